@@ -14,7 +14,6 @@ using FICHSUP.metier;
 using FICHSUP.Format;
 using FICHSUP_T2A7.Properties;
 using Quatevia.Outils.ParamRep;
-using BHN.XSD;
 using Quatevia.Outils.Format;
 
 namespace FICHSUP_T2A7.Classe

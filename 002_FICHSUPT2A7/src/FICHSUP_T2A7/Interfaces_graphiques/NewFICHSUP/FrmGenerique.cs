@@ -260,7 +260,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             {
                 Util oUtil = new Util();
 
-                CTrtBD oTraitementBD = oUtil._oTrtBD;
+                DatabaseProcessor oTraitementBD = oUtil._oTrtBD;
                 //Chargement de la liste des périodes 
                 cmbPeriode = (QUATEVIAComboBox)oUtil.LoadRefBDFichSup(this.cmbPeriode, "Select CODE,LIBELLE from ref where TYPE='M'", "CODE", "LIBELLE");
                 // The start period is read from the parameter named "Periode". Both lists depend

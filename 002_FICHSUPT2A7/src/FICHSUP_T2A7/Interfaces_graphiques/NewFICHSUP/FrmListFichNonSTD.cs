@@ -4,10 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 
-using Quatevia.Commun.ParametrageRepertoire;
-using GestionArchivePOP;
 using Quatevia.ePOP3;
-using ControlIntegrite;
 using FICHSUP_T2A7.Classe;
 
 

@@ -39,7 +39,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		private string _PathApplication;
 		private Label label3;
 		private QUATEVIALabel quateviaLabelInfo;
-		private CTrtBD _oTrBD;
+		private DatabaseProcessor _oTrBD;
 		private string _Mode;
 		private string _FINESS;
 		private string _TYPFIC;

@@ -1,7 +1,5 @@
 using QUATEVIA.API.PP.UTILS.BD;
 using QUATEVIA.API.PP.UTILS.DESIGN;
-using QUATEVIA.API.PP.UTILS.LOG;
-using Quatevia.Commun.ParametrageRepertoire;
 using FICHSUP.BDD;
 using System;
 using System.ComponentModel;
@@ -23,7 +21,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         private Util U;
         private string _PathApplication;
         private QUATEVIALabel quateviaLabelInfo;
-        private CTrtBD _oTrBD;
+        private DatabaseProcessor _oTrBD;
         private string[] _LibColonne;
         private string _Mode;
         private string _FINESS;
