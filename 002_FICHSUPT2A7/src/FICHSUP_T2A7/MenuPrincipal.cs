@@ -9,6 +9,7 @@ using System.Text;
 using System.IO;
 using FICHSUP_T2A7.Classe;
 using FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP;
+using Quatevia.Outils.ParamRep;
 using System.Data;
 
 namespace FICHSUP_T2A7
