@@ -37,6 +37,7 @@ namespace FICHSUP_T2A7.Classe
          #endregion
         #region VARIABLES Publique
         public string _Version;
+        public string[] _TABpref;
 
         #endregion
         /// <summary>

@@ -420,7 +420,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				text7 = text7 + StringResources.StringTable.Get(47806) + Environment.NewLine;
 				text7 = text7 + StringResources.StringTable.Get(47942) + cboSelFicListe.Text + StringResources.StringTable.Get(47990) + Environment.NewLine;
 				text7 = text7 + StringResources.StringTable.Get(47806) + Environment.NewLine;
-				_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, bLastAppel: false, bMoveNext: false, bAddNext: true, text7);
+				_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, AffCart: false, AffDate: false, Append: true, text7);
 				int num = 0;
 				int num2 = 0;
 				int num3 = 0;
@@ -532,13 +532,13 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				oFmtFichSup.ControlValidFic(sPathWorkApp, text3, text2, text4, text6, out num, out num2, out num3);
 				text7 = _oUtil._oMet.EcritTitreLog(StringResources.StringTable.Get(48148));
 				text7 += _oUtil._oMet.EcritResultLog(num, num2, num3);
-				_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, bLastAppel: false, bMoveNext: false, bAddNext: true, text7);
+				_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, AffCart: false, AffDate: false, Append: true, text7);
 				// A positive num3 marks the format check as failed: its detail file is merged into
 				// the main log and the returned text gets the marker that btnValider looks for.
 				if (num3 > 0)
 				{
-					oMet.CopieFicInFic(text2, text, bDelFileIn: true);
-					_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, bLastAppel: false, bMoveNext: false, bAddNext: true, Environment.NewLine);
+					oMet.CopieFicInFic(text2, text, bAppend: true);
+					_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, AffCart: false, AffDate: false, Append: true, Environment.NewLine);
 					oMet.DeleteFile(text2);
 					text8 = StringResources.StringTable.Get(48266);
 					if (num2 > 0)
@@ -550,11 +550,11 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				// comparison of the selected parameters against the file.
 				if (NomParamRepDBA == StringResources.StringTable.Get(48104))
 				{
-					_oUtil._oMet.CompPeriodeLac(sPathWorkApp, text4, text5, sPathFicSup, sPathTestApp, bAPPELE: false, NomParamRepDBA, bChk_Format_2010: true, out num, out num2, out num3, sTmpFiness, sTmpPeriodicite, sTmpAnnee, sprSelFmt);
+					_oUtil._oMet.CompPeriodeLac(sPathWorkApp, text4, text5, sPathFicSup, sPathTestApp, bAffCart: false, NomParamRepDBA, bAppendFicOut: true, out num, out num2, out num3, sTmpFiness, sTmpPeriodicite, sTmpAnnee, sprSelFmt);
 				}
 				else
 				{
-					_oUtil._oMet.CompPeriodeParamVsFic(sPathWorkApp, text4, text5, sPathFicSup, sPathTestApp, bAPPELE: false, NomParamRepDBA, bChk_Format_2010: true, out num, out num2, out num3, sTmpFiness, sTmpPeriodicite, sTmpAnnee, sprSelFmt);
+					_oUtil._oMet.CompPeriodeParamVsFic(sPathWorkApp, text4, text5, sPathFicSup, sPathTestApp, bAffCart: false, NomParamRepDBA, bAppendFicOut: true, out num, out num2, out num3, sTmpFiness, sTmpPeriodicite, sTmpAnnee, sprSelFmt);
 				}
 				// num3 now holds the result of the period check, not the format check.
 				if (num3 > 0)
@@ -697,7 +697,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				text2 = text2 + StringResources.StringTable.Get(53610) + EchapperSql(sTmpFiness) + StringResources.StringTable.Get(53646) + EchapperSql(sTmpAnnee) + StringResources.StringTable.Get(20568);
 				string text4 = Environment.NewLine + StringResources.StringTable.Get(53680) + Environment.NewLine;
 				text4 = text4 + StringResources.StringTable.Get(53802) + Environment.NewLine;
-				_oUtil._oMet.EcritFichierLog(sPathFicSup, bLastAppel: false, bAddNext: true, text4);
+				_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, text4);
 				string text5 = "";
 				text4 = "";
 				string text6 = "";
@@ -729,7 +729,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					DataTable dataTable = _oUtil._oAccesBD.doREQ_SEL_DT(text6, StringResources.StringTable.Get(48342));
 					if (dataTable.Rows.Count != 0)
 					{
-						_oUtil._oMet.EcritFichierLog(sPathFicSup, bLastAppel: false, bAddNext: true, Environment.NewLine + StringResources.StringTable.Get(53944) + text5 + StringResources.StringTable.Get(54064) + Environment.NewLine);
+						_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, Environment.NewLine + StringResources.StringTable.Get(53944) + text5 + StringResources.StringTable.Get(54064) + Environment.NewLine);
 						for (int num2 = 0; num2 < dataTable.Rows.Count; num2++)
 						{
 							text4 = "";
@@ -737,7 +737,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 							{
 								text4 += dataTable.Rows[num2].ItemArray[j].ToString();
 							}
-							_oUtil._oMet.EcritFichierLog(sPathFicSup, bLastAppel: false, bAddNext: true, text4 + Environment.NewLine);
+							_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, text4 + Environment.NewLine);
 						}
 						// The delete runs only after the rows it will remove have been written to
 						// the log.
@@ -748,12 +748,12 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					}
 					else
 					{
-						_oUtil._oMet.EcritFichierLog(sPathFicSup, bLastAppel: false, bAddNext: true, StringResources.StringTable.Get(54122) + text5 + StringResources.StringTable.Get(54190) + Environment.NewLine);
+						_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, StringResources.StringTable.Get(54122) + text5 + StringResources.StringTable.Get(54190) + Environment.NewLine);
 					}
 				}
 				if (text8 == "")
 				{
-					_oUtil._oMet.EcritFichierLog(sPathFicSup, bLastAppel: false, bAddNext: true, text4 + StringResources.StringTable.Get(54234) + Environment.NewLine + Environment.NewLine);
+					_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, text4 + StringResources.StringTable.Get(54234) + Environment.NewLine + Environment.NewLine);
 				}
 			}
 			catch
@@ -837,7 +837,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				text4 = text4 + StringResources.StringTable.Get(53802) + Environment.NewLine;
 				if (dataTable.Rows.Count == 0)
 				{
-					_oUtil._oMet.EcritFichierLog(sPathFicSup, bLastAppel: false, bAddNext: true, text4 + StringResources.StringTable.Get(54234) + Environment.NewLine);
+					_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, text4 + StringResources.StringTable.Get(54234) + Environment.NewLine);
 				}
 				else
 				{
@@ -850,7 +850,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 						}
 						text4 += Environment.NewLine;
 					}
-					_oUtil._oMet.EcritFichierLog(sPathFicSup, bLastAppel: false, bAddNext: true, text4);
+					_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, text4);
 					_oUtil._oAccesBD.doREQ_ACT(text2);
 				}
 			}
@@ -914,7 +914,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 						MessageBox.Show(StringResources.StringTable.Get(58408) + text + StringResources.StringTable.Get(58730), StringResources.StringTable.Get(58558) + text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 						if (File.Exists(sPathFicSup + StringResources.StringTable.Get(47748)))
 						{
-							oMet.CopieFicInFic(sPathFicSup + StringResources.StringTable.Get(47748), sPathFicSup, bDelFileIn: true);
+							oMet.CopieFicInFic(sPathFicSup + StringResources.StringTable.Get(47748), sPathFicSup, bAppend: true);
 							oMet.DeleteFile(sPathFicSup + StringResources.StringTable.Get(47748));
 						}
 						Process.Start(sPathFicSup).WaitForExit();
@@ -963,8 +963,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					// period deleted first.
 					OptionnalDeleteElems(strAlimBD);
 				}
-				_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, bLastAppel: false, bMoveNext: false, bAddNext: true, StringResources.StringTable.Get(58900));
-				_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, bLastAppel: false, bMoveNext: false, bAddNext: true, "");
+				_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, AffCart: false, AffDate: false, Append: true, StringResources.StringTable.Get(58900));
+				_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, AffCart: false, AffDate: false, Append: true, "");
 				string text = StringResources.StringTable.Get(48342) + strAlimBD;
 				string text2 = sPathFicSup + StringResources.StringTable.Get(47748);
 				string text3 = checkFmtFichier();
@@ -997,7 +997,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				_oUtil._oMet.GroupTable(sPathWorkApp, text, strAlimBD, text4, text5, text2, num, num2, num3, num4, sTmpFiness, sTmpPeriodicite, sTmpAnnee, text3, sprSelFmt);
 				if (File.Exists(text2))
 				{
-					oMet.CopieFicInFic(text2, sPathFicSup, bDelFileIn: true);
+					oMet.CopieFicInFic(text2, sPathFicSup, bAppend: true);
 					oMet.DeleteFile(text2);
 				}
 				Process.Start(sPathFicSup).WaitForExit();
@@ -1108,7 +1108,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 			string wherewhat = StringResources.StringTable.Get(60158);
 			try
 			{
-				NomQUATEVIAComboBox = (QUATEVIAComboBox)_oUtil.LoadRefNewVersionFichSup(NomQUATEVIAComboBox, bSTC ? text : text2, requete, valueMember, wherewhat, null, bJOCKER: true);
+				NomQUATEVIAComboBox = (QUATEVIAComboBox)_oUtil.LoadRefNewVersionFichSup(NomQUATEVIAComboBox, bSTC ? text : text2, requete, valueMember, wherewhat, null, bConcat: true);
 				if (NomQUATEVIAComboBox == null)
 				{
 					throw new NullReferenceException(StringResources.StringTable.Get(60176));
@@ -1240,7 +1240,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 			string wherewhat = StringResources.StringTable.Get(60158);
 			try
 			{
-				NomQUATEVIAComboBox = (QUATEVIAComboBox)_oUtil.LoadRefNewVersionFichSup(NomQUATEVIAComboBox, text, requete, valueMember, wherewhat, null, bJOCKER: true);
+				NomQUATEVIAComboBox = (QUATEVIAComboBox)_oUtil.LoadRefNewVersionFichSup(NomQUATEVIAComboBox, text, requete, valueMember, wherewhat, null, bConcat: true);
 				if (NomQUATEVIAComboBox == null)
 				{
 					throw new NullReferenceException(StringResources.StringTable.Get(60176));

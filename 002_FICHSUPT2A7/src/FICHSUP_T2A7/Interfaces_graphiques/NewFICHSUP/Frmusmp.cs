@@ -34,6 +34,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         private string _FormatFichierExport;
         private string _IdEtabInst;
         private string _IdPeriode;
+        private string m_AccesBD;
 
 		//==============================================
 		// Methodes
