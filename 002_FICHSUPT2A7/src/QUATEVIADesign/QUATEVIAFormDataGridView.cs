@@ -91,15 +91,16 @@ namespace QUATEVIADesign
                 }
                 else
                 {
+                    // 1re colonne d'action : image de imageListModif, 2e : image de imageListSupp
                     DataGridViewImageColumn oColImage = new DataGridViewImageColumn();
                     if (iAction < tImages.Length && tImages[iAction].Images.Count > 0)
                         oColImage.Image = tImages[iAction].Images[0];
                     iAction++;
+                    oColImage.ToolTipText = sColonnes[i];
                     oColonne = oColImage;
                 }
                 oColonne.Name = sColonnes[i];
                 oColonne.HeaderText = sLibelles[i];
-                oColonne.ToolTipText = sColonnes[i];
                 oGrille.Columns.Add(oColonne);
             }
             oGrille.DataSource = oTable.DefaultView;
