@@ -14,7 +14,8 @@ namespace Quatevia.ControlFiness
         Finess = noFiness,
         Mco = noFiness,
         // Numéro FINESS de l'établissement géographique
-        noFinessEtablissement
+        noFinessEtablissement,
+        Eta = noFinessEtablissement
     }
 
     /// <summary>

@@ -1,0 +1,58 @@
+using System;
+using System.Configuration;
+using System.IO;
+using Mono.Data.Sqlite;
+using Xunit;
+
+// Les réglages (répertoire de travail) et la base d'AccesBD sont statiques : un test à la fois
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace FICHSUP.Tests
+{
+    /// <summary>
+    /// Répertoire de travail temporaire (cinq sous-répertoires et base SQLite), choisi comme
+    /// répertoire de travail de l'application
+    /// </summary>
+    internal static class BaseDeTest
+    {
+        public static readonly string[] SousRepertoires = { "FichierAImporter", "FichiersGeneres", "Reference", "ResultatETL", "Temp" };
+
+        public static string Creer(string sSql)
+        {
+            string sRepertoire = Path.Combine(Path.GetTempPath(), "fichsup_" + Guid.NewGuid().ToString("N"));
+            foreach (string sSous in SousRepertoires)
+                Directory.CreateDirectory(Path.Combine(sRepertoire, sSous));
+            string sBase = (sRepertoire + ConfigurationManager.AppSettings["NomBase"]).Replace('\\', '/');
+            SqliteConnection.CreateFile(sBase);
+            using (SqliteConnection oConnexion = new SqliteConnection("Data Source=" + sBase))
+            using (SqliteCommand oCommande = new SqliteCommand(sSql, oConnexion))
+            {
+                oConnexion.Open();
+                oCommande.ExecuteNonQuery();
+            }
+            Quatevia.Outils.ParamRep.Properties.Settings.Default.RepertoireTravail = sRepertoire;
+            return sRepertoire;
+        }
+
+        /// <summary>
+        /// La base livrée avec le programme (002_FICHSUPT2A7/Base/FICHSUP.sql)
+        /// </summary>
+        public static string CreerDepuisBaseLivree()
+        {
+            return Creer(File.ReadAllText(Path.Combine(DossierProgramme(), "Base", "FICHSUP.sql")));
+        }
+
+        public static string DossierProgramme()
+        {
+            DirectoryInfo oDossier = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(oDossier.FullName, "002_FICHSUPT2A7")))
+                oDossier = oDossier.Parent;
+            return Path.Combine(oDossier.FullName, "002_FICHSUPT2A7");
+        }
+
+        public static object Scalaire(string sRequete)
+        {
+            return new QUATEVIA.API.PP.UTILS.BD.AccesBD().doREQ_SEL(sRequete);
+        }
+    }
+}
