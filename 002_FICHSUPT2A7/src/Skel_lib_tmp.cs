@@ -7,5 +7,4 @@ namespace Quatevia.ControlIntegrite { public class ControlIntegrite {} }
 namespace Quatevia.ePOP3 { public class Basket {} public class ePOPArchive {} public class EPOPClientConfiguration {} }
 namespace ePOP { public class IniFile {} }
 namespace nsApropos { public class Apropos {} }
-namespace FICHSUP_T2A7.Properties { public class Settings {} }
 namespace QUATEVIA.API.PP.UTILS.BD { public class BDLib {} }
