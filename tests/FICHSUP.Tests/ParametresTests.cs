@@ -31,14 +31,17 @@ namespace FICHSUP.Tests
         {
             string sFichier = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
             Reglages.Default.RepertoireTravail = "/srv/fichsup/travail";
+            Reglages.Default.RepertoireSauvegarde = "";
             Assert.True(ParamRepertoire.ExporterParametre("FICHSUP", sFichier));
             Reglages.Default.RepertoireTravail = "/autre";
+            Reglages.Default.RepertoireSauvegarde = "/autre/sauvegarde";
             Reglages.Default.Save();
 
             Assert.True(ParamRepertoire.ImporterParametre(sFichier, Path.Combine(Path.GetTempPath(), "FICHSUP_import")));
             Reglages.Default.Reload();
 
             Assert.Equal("/srv/fichsup/travail", Reglages.Default.RepertoireTravail);
+            Assert.Equal("", Reglages.Default.RepertoireSauvegarde);
         }
 
         [Fact]

@@ -36,7 +36,9 @@ namespace Quatevia.Outils.ParamRep
                 foreach (SettingsNom sNom in Enum.GetValues(typeof(SettingsNom)))
                 {
                     XmlElement oParam = oDoc.CreateElement(sNom.ToString());
-                    oParam.InnerText = (string)Properties.Settings.Default[sNom.ToString()];
+                    // Un paramètre vide reste un élément vide (sans texte mis en forme)
+                    if ((string)Properties.Settings.Default[sNom.ToString()] != "")
+                        oParam.InnerText = (string)Properties.Settings.Default[sNom.ToString()];
                     oRacine.AppendChild(oParam);
                 }
                 oDoc.Save(sFichier);
