@@ -1,0 +1,121 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using FICHSUP.BDD;
+using FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP;
+using QUATEVIA.API.PP.UTILS.BD;
+using Quatevia.ControlFiness;
+using Xunit;
+
+namespace FICHSUP.Tests
+{
+    /// <summary>
+    /// Fichier > Paramètres FINESS sur la base livrée ; Application.ExecutablePath (Mono : premier
+    /// argument du processus) désigne le FICHSUP.exe copié à côté des tests, avec Config/ et Finess.db
+    /// </summary>
+    public class FrmNFinessTests : IDisposable
+    {
+        [DllImport("__Internal")]
+        private static extern int mono_runtime_set_main_args(int argc, string[] argv);
+
+        private readonly string[] _tArgs = Environment.GetCommandLineArgs();
+
+        public FrmNFinessTests()
+        {
+            string[] tArgs = (string[])_tArgs.Clone();
+            tArgs[0] = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FICHSUP.exe");
+            mono_runtime_set_main_args(tArgs.Length, tArgs);
+            BaseDeTest.CreerDepuisBaseLivree();
+        }
+
+        public void Dispose()
+        {
+            mono_runtime_set_main_args(_tArgs.Length, _tArgs);
+        }
+
+        private static T Ctrl<T>(Form frm, string sNom) where T : Control
+        {
+            return (T)frm.Controls.Find(sNom, true).Single();
+        }
+
+        /// <summary>
+        /// Clique Valider ; la boîte de message affichée est fermée par une minuterie et son texte rendu
+        /// </summary>
+        private static string Valider(FrmNFiness frm)
+        {
+            string sMessage = null;
+            Timer oMinuterie = new Timer { Interval = 100 };
+            oMinuterie.Tick += (s, e) =>
+            {
+                Form oBoite = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (oBoite == null) return;
+                sMessage = (string)oBoite.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oBoite);
+                oBoite.Close();
+            };
+            oMinuterie.Start();
+            typeof(FrmNFiness).GetMethod("quateviaButtonValider_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(frm, new object[] { frm.quateviaButtonValider, EventArgs.Empty });
+            oMinuterie.Dispose();
+            return sMessage;
+        }
+
+        [Fact]
+        public void Valider_FinessConnu_Enregistre()
+        {
+            FrmNFiness frm = new FrmNFiness();
+            frm.Show();
+            Assert.Equal("750000001", Ctrl<TextBox>(frm, "quateviaTextboxFiness").Text);
+            Assert.Equal("V01", Ctrl<ComboBox>(frm, "quateviaComboFormat").SelectedValue);
+            Assert.Equal("2024", Ctrl<ComboBox>(frm, "quateviaComboVersionSyntaxe").Text);
+            Ctrl<ComboBox>(frm, "quateviaComboFormat").SelectedValue = "V02";
+            Ctrl<ComboBox>(frm, "quateviaComboVersionSyntaxe").SelectedValue = "2023";
+
+            Assert.Equal("Enregistrement terminé.", Valider(frm));
+
+            DatabaseProcessor oTrtBD = new DatabaseProcessor(new AccesBD());
+            Assert.Equal("750000001", oTrtBD.RechBDDParamByNom("NumFiness"));
+            Assert.Equal("V02", oTrtBD.RechBDDParamByNom("VersionSyntaxe"));
+            Assert.Equal("2023", oTrtBD.RechBDDParamByNom("Version"));
+            Assert.Equal("1", oTrtBD.RechBDDParamByNom("ChkOPError"));
+            Assert.Equal("0", oTrtBD.RechBDDParamByNom("ChkOPErrorC"));
+            Assert.True(frm.IsDisposed);
+        }
+
+        [Theory]
+        [InlineData("123456789")]
+        [InlineData("920000005")]
+        public void Valider_FinessAbsentOuHorsMco_RefuseSansEnregistrer(string sFiness)
+        {
+            FrmNFiness frm = new FrmNFiness();
+            frm.Show();
+            Ctrl<TextBox>(frm, "quateviaTextboxFiness").Text = sFiness;
+            Ctrl<ComboBox>(frm, "quateviaComboVersionSyntaxe").SelectedValue = "2023";
+
+            Assert.Equal("System.Exception :MCO : Le numero FINESS est absent de la liste de référence pour l'année", Valider(frm));
+
+            DatabaseProcessor oTrtBD = new DatabaseProcessor(new AccesBD());
+            Assert.Equal("750000001", oTrtBD.RechBDDParamByNom("NumFiness"));
+            Assert.Equal("2024", oTrtBD.RechBDDParamByNom("Version"));
+            Assert.False(frm.IsDisposed);
+            frm.Dispose();
+        }
+
+        [Fact]
+        public void RechListFinessParCol_ParFinessEtablissementEtMco()
+        {
+            CtrlFinessSrv oSrv = new CtrlFinessSrv(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Finess.db"));
+
+            Assert.Equal(3, oSrv.RechListFinessParCol(NomColonne.noFiness, "750000001").Count);
+            CtrlFiness oSite = oSrv.RechListFinessParCol(NomColonne.Eta, "750000027").Single();
+            Assert.Equal("CENTRE HOSPITALIER EXEMPLE - SITE NORD", oSite.RaisonSociale);
+            Assert.Equal("2023", oSite.Annee);
+            CtrlFiness oClinique = oSrv.RechListFinessParCol(NomColonne.Mco, "920000005").Single();
+            Assert.Equal("920000013", oClinique.NoFinessEta);
+            Assert.Equal("", oClinique.Mco);
+            Assert.Empty(oSrv.RechListFinessParCol(NomColonne.Finess, "750000019"));
+        }
+    }
+}
