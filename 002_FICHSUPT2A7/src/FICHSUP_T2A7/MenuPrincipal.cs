@@ -640,6 +640,7 @@ namespace FICHSUP_T2A7
                 frm.Text = "Paramètres FINESS";
                 frm.quateviaLabelTitre.Text = "Paramètres FINESS";
                 frm.ShowDialog();
+                frm.Dispose();
                 GererMenus();
             }
             catch (Exception ex)

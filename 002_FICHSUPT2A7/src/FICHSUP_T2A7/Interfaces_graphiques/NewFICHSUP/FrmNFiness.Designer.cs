@@ -260,7 +260,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 
                     MessageBox.Show("Enregistrement terminé.", "Enregistrement terminé.", MessageBoxButtons.OK,
                                     MessageBoxIcon.Asterisk);
-                    Dispose();
+                    // Close termine ShowDialog (MenuPrincipal libère ensuite la fenêtre) ; sous Mono, Dispose ici laisse la fenêtre principale bloquée
+                    Close();
                 }
             }
             catch (FormatException ex)
