@@ -856,14 +856,12 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         {
             try
             {
-                // The display and value field names are the period ones and not PARAM_VALUE. This
-                // binding is kept as the loader expects it.
                 LGCannee =
                     (QUATEVIA.API.PP.UTILS.DESIGN.QUATEVIAComboBox)
                     MyClasseUtil.LoadRefBDFichSup(LGCannee, @"SELECT DISTINCT PARAM_VALUE FROM SOLID_CONF WHERE FILE_NAME " +
                      @"like 'FICHSUP_ANNEE%'",
-                     @"LIB_PERIODE",
-                     @"STR_SIGLE_PERIODE");
+                     @"PARAM_VALUE",
+                     @"PARAM_VALUE");
                 string sValeurDefaut = myTrtBD.RechBDDParamByNom(@"CTBNMANNEESELECT");
                     // Récupération dans la base
                 LGCannee.SelectedValue = sValeurDefaut;
@@ -1173,10 +1171,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 {
                     template_name = CheckFichiers.CheckedItems[i].ToString();
 
-                    // Keeps only the text before the first tab as the template name. If an item
-                    // has no tab, IndexOf returns -1 and Substring throws, which aborts the whole
-                    // export through the outer catch.
-                    template_name = template_name.Substring(0, template_name.IndexOf("\t")); // substring avant le \t
+                    template_name = template_name.Substring(0, template_name.IndexOf(" - ")); // substring avant le " - "
 
                     myBD = CheckFichiers.CheckedItems[i].ToString();
 
@@ -1394,10 +1389,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 string sCondition;
                 string sRequete;
                 string sLibelle = sLigneFichier;
-                // The same tab rule applies here. The caller passes the full list item, so the
-                // template name is recomputed from it and the whole item is kept as the label for
-                // the report header.
-                string template_name = sLigneFichier.Substring(0, sLigneFichier.IndexOf("\t"));
+                // The caller passes the full list item, so the template name is recomputed from it
+                // and the whole item is kept as the label for the report header.
+                string template_name = sLigneFichier.Substring(0, sLigneFichier.IndexOf(" - "));
                 string modele = myRow.ItemArray[3].ToString();
                 string sPathModele = sPATH_TEMP + ConfigurationManager.AppSettings[modele];
                 string sMatricule = EchapperSql(CPMInserrer);
