@@ -1,0 +1,92 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ePOP;
+using FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP;
+using Quatevia.ePOP3;
+using Xunit;
+
+namespace FICHSUP.Tests
+{
+    public class ExportTests
+    {
+        [Fact]
+        public void IniFile_EcritPuisLitLaValeur()
+        {
+            string sIni = Path.Combine(Path.GetTempPath(), "fichsup_" + Guid.NewGuid().ToString("N") + ".ini");
+            IniFile oIni = new IniFile(sIni);
+
+            oIni.IniWriteValue("STC", "CHEMIN_RETOUR_STC", "/tmp/retour");
+
+            Assert.Equal("/tmp/retour", new IniFile(sIni).IniReadValue("STC", "CHEMIN_RETOUR_STC"));
+        }
+
+        [Fact]
+        public void EPOPArchive_ContientLeFichier_EtUneEntreeAbsenteLeveUneException()
+        {
+            string sRep = Path.Combine(Path.GetTempPath(), "fichsup_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(sRep);
+            string sFichier = Path.Combine(sRep, "750000001.2024.01.A01");
+            File.WriteAllText(sFichier, "ligne 1");
+            ePOPArchive oArchive = new ePOPArchive { DatafileName = "datafile", RepertoireTemporaire = sRep, ArchiveFilePath = Path.Combine(sRep, "archive.txt") };
+            oArchive.ajoutFichier(sFichier);
+
+            oArchive.construitArchive();
+            oArchive.verifieArchive(oArchive.ArchiveFilePath);
+
+            oArchive.ajoutFichier(Path.Combine(sRep, "absent.txt"));
+            Assert.Throws<Exception>(() => oArchive.verifieArchive(oArchive.ArchiveFilePath));
+        }
+
+        /// <summary>
+        /// Sous Mono, Application.ExecutablePath est le premier argument du processus : l'écran est donc
+        /// ouvert par un processus fils lancé sur cet assemblage (Main ci-dessous), dont le répertoire
+        /// contient le Config/ du programme, copié par la référence de projet
+        /// </summary>
+        [Fact]
+        public void Ecran_SOuvreAvecSesListesRempliesDepuisLaBase()
+        {
+            ProcessStartInfo oInfo = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FICHSUP.Tests.exe") + "\"");
+            oInfo.UseShellExecute = false;
+            oInfo.RedirectStandardOutput = true;
+            using (Process oFils = Process.Start(oInfo))
+            {
+                // Une boîte de message bloquerait le fils : il est arrêté au bout d'une minute
+                if (!oFils.WaitForExit(60000))
+                    oFils.Kill();
+                string sSortie = oFils.StandardOutput.ReadToEnd();
+
+                Assert.Equal("750000001|/tmp/retour|01:01,02,03,12|2024:2023,2024|MCOA - Activite MCO, fichier A;MCOB - Activite MCO, fichier B:3", sSortie.Trim());
+            }
+        }
+
+        [STAThread]
+        internal static void Main()
+        {
+            string sTravail = BaseDeTest.CreerDepuisBaseLivree();
+            new IniFile(sTravail + "/FSDM.INI").IniWriteValue("STC", "CHEMIN_RETOUR_STC", "/tmp/retour");
+            using (FrmListExportFichier oEcran = new FrmListExportFichier())
+            {
+                ComboBox oPeriode = Champ<ComboBox>(oEcran, "LGCperiode");
+                ComboBox oAnnee = Champ<ComboBox>(oEcran, "LGCannee");
+                CheckedListBox oFichiers = Champ<CheckedListBox>(oEcran, "CheckFichiers");
+                Console.WriteLine(string.Join("|", Champ<TextBox>(oEcran, "LGCnomSauv").Text, Champ<TextBox>(oEcran, "LGCPeriodeEtab").Text,
+                    oPeriode.SelectedValue + ":" + Valeurs(oPeriode), oAnnee.SelectedValue + ":" + Valeurs(oAnnee),
+                    string.Join(";", oFichiers.CheckedItems.Cast<object>()) + ":" + oFichiers.Items.Count));
+            }
+        }
+
+        private static string Valeurs(ComboBox oCombo)
+        {
+            return string.Join(",", oCombo.Items.Cast<object>().Select(o => ((System.Data.DataRowView)o)[oCombo.ValueMember]));
+        }
+
+        private static T Champ<T>(object oObjet, string sNom)
+        {
+            return (T)oObjet.GetType().GetField(sNom, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oObjet);
+        }
+    }
+}
