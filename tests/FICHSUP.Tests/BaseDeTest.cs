@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Runtime.InteropServices;
 using Mono.Data.Sqlite;
 using Xunit;
 
@@ -48,6 +49,31 @@ namespace FICHSUP.Tests
             while (!Directory.Exists(Path.Combine(oDossier.FullName, "002_FICHSUPT2A7")))
                 oDossier = oDossier.Parent;
             return Path.Combine(oDossier.FullName, "002_FICHSUPT2A7");
+        }
+
+        /// <summary>
+        /// Sous Mono, Application.ExecutablePath est le premier argument du processus, ici l'hôte de
+        /// test : le temps d'un test, il désigne le FICHSUP.exe copié à côté des tests, avec Config/
+        /// et Finess.db, comme au démarrage du programme
+        /// </summary>
+        public sealed class ExecutableDuProgramme : IDisposable
+        {
+            [DllImport("__Internal")]
+            private static extern int mono_runtime_set_main_args(int argc, string[] argv);
+
+            private readonly string[] _tArgs = Environment.GetCommandLineArgs();
+
+            public ExecutableDuProgramme()
+            {
+                string[] tArgs = (string[])_tArgs.Clone();
+                tArgs[0] = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FICHSUP.exe");
+                mono_runtime_set_main_args(tArgs.Length, tArgs);
+            }
+
+            public void Dispose()
+            {
+                mono_runtime_set_main_args(_tArgs.Length, _tArgs);
+            }
         }
 
         public static object Scalaire(string sRequete)

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using FICHSUP.BDD;
 using FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP;
@@ -13,27 +12,20 @@ using Xunit;
 namespace FICHSUP.Tests
 {
     /// <summary>
-    /// Fichier > Paramètres FINESS sur la base livrée ; Application.ExecutablePath (Mono : premier
-    /// argument du processus) désigne le FICHSUP.exe copié à côté des tests, avec Config/ et Finess.db
+    /// Fichier > Paramètres FINESS sur la base livrée
     /// </summary>
     public class FrmNFinessTests : IDisposable
     {
-        [DllImport("__Internal")]
-        private static extern int mono_runtime_set_main_args(int argc, string[] argv);
-
-        private readonly string[] _tArgs = Environment.GetCommandLineArgs();
+        private readonly BaseDeTest.ExecutableDuProgramme _oExecutable = new BaseDeTest.ExecutableDuProgramme();
 
         public FrmNFinessTests()
         {
-            string[] tArgs = (string[])_tArgs.Clone();
-            tArgs[0] = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FICHSUP.exe");
-            mono_runtime_set_main_args(tArgs.Length, tArgs);
             BaseDeTest.CreerDepuisBaseLivree();
         }
 
         public void Dispose()
         {
-            mono_runtime_set_main_args(_tArgs.Length, _tArgs);
+            _oExecutable.Dispose();
         }
 
         private static T Ctrl<T>(Form frm, string sNom) where T : Control
