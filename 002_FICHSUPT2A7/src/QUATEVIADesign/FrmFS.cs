@@ -56,6 +56,8 @@ namespace QUATEVIADesign
             this.quateviaButtonAnnuler.Name = "quateviaButtonAnnuler";
             this.quateviaButtonAnnuler.Size = new Size(88, 28);
             this.quateviaButtonAnnuler.Text = "&Annuler";
+            // Annuler ferme la fenêtre ouverte en boîte de dialogue
+            this.quateviaButtonAnnuler.DialogResult = DialogResult.Cancel;
             // 
             // FrmFS
             // 
