@@ -10,7 +10,7 @@ namespace Quatevia.ePOP3
     public partial class Basket
     {
         private string _sNom;
-        public List<string> Fichiers = new List<string>();
+        private List<string> _lFichiers = new List<string>();
 
         public Basket(string sNom)
         {
@@ -19,7 +19,7 @@ namespace Quatevia.ePOP3
 
         public void AddFile(string sFichier)
         {
-            Fichiers.Add(sFichier);
+            _lFichiers.Add(sFichier);
         }
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace Quatevia.ePOP3
         public void Export(string sRepertoire)
         {
             List<string> lNoms = new List<string>();
-            foreach (string sFichier in Fichiers)
+            foreach (string sFichier in _lFichiers)
             {
                 string sCible = Path.Combine(sRepertoire, Path.GetFileName(sFichier.Replace('\\', '/')));
                 if (!File.Exists(sCible))
