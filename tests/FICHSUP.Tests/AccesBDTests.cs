@@ -1,5 +1,6 @@
 using System.Data;
 using System.IO;
+using FICHSUP.Format;
 using QUATEVIA.API.PP.UTILS.BD;
 using Xunit;
 
@@ -82,6 +83,44 @@ namespace FICHSUP.Tests
 
             Assert.Equal(0L, BaseDeTest.Scalaire("SELECT COUNT(*) FROM BASE_PMSI"));
             Assert.Equal(2, oAccesBD.doREQ_SEL_DT("SELECT * FROM BASE_PMSI", "BASE_PMSI").Columns.Count);
+        }
+
+        // Description XML d'un format (table FMT : nom, longueur, type), lue par CreationFmtBdd
+        private static string FormatXml(string sRep, string sLongueurNb)
+        {
+            string sXml = Path.Combine(sRep, "Temp", "fmt.xml");
+            string sChamp = "<FMT><MCO>{0}</MCO><L02_MCO_FILLER2_LONG>{1}</L02_MCO_FILLER2_LONG><L02_MCO_FILLER2>{2}</L02_MCO_FILLER2></FMT>";
+            File.WriteAllText(sXml, "<FORMATS>" + string.Format(sChamp, "FINESS", "9", "Text") + string.Format(sChamp, "NB", sLongueurNb, "Integer") + "</FORMATS>");
+            return sXml;
+        }
+
+        [Fact]
+        public void CreationFmtBdd_PuisSchemaIni_ColonnesTypeesSelonLeFormat()
+        {
+            string sRep = BaseDeTest.Creer("CREATE TABLE VARSTRUCT (CODVAR TEXT, VALEUR TEXT);");
+            File.WriteAllText(Path.Combine(sRep, "Temp", "ABC"), "");
+            string sSchema = Path.Combine(sRep, "Temp", "schema.ini");
+            FormatChecker oFmt = new FormatChecker();
+
+            oFmt.CreationFmtBdd(sRep, new[] { "ABC" }, new[] { FormatXml(sRep, "3") }, new[] { "FMT" });
+            // Sans clé QUIDEST dans App.config, le schema.ini est écrit au chemin donné
+            oFmt.SchemaIni(sSchema, sRep + @"\Temp\ABC", ";", sRep + @"\ABC_wc.txt");
+
+            Assert.Equal(new[] { "FINESS;0;9;Text", "NB;9;3;Integer" }, File.ReadAllLines(Path.Combine(sRep, "ABC_wc.txt")));
+            Assert.Contains("Col1=FINESS Text", File.ReadAllLines(sSchema));
+            Assert.Contains("Col2=NB Integer", File.ReadAllLines(sSchema));
+        }
+
+        [Fact]
+        public void CreationFmtBdd_LongueurNonNumerique_FichierRefaitApresCorrection()
+        {
+            string sRep = BaseDeTest.Creer("CREATE TABLE VARSTRUCT (CODVAR TEXT, VALEUR TEXT);");
+            FormatChecker oFmt = new FormatChecker();
+
+            Assert.Throws<System.Exception>(() => oFmt.CreationFmtBdd(sRep, new[] { "ABC" }, new[] { FormatXml(sRep, "x") }, new[] { "FMT" }));
+            oFmt.CreationFmtBdd(sRep, new[] { "ABC" }, new[] { FormatXml(sRep, "3") }, new[] { "FMT" });
+
+            Assert.Equal(new[] { "FINESS;0;9;Text", "NB;9;3;Integer" }, File.ReadAllLines(Path.Combine(sRep, "ABC_wc.txt")));
         }
     }
 }

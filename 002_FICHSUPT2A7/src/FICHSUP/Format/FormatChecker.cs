@@ -194,14 +194,17 @@ namespace FICHSUP.Format
                 throw new System.ArgumentException("Le programme est renseigné mais inexistant.", sNomFic);
             }
 
-            // The program file is opened only to check it can be opened; it is never read.
-            FileStream stream = new FileStream(sNomFic, FileMode.Open);
-            StreamReader reader = new StreamReader(stream, Encoding.Default);
-            FileStream stream2 = new FileStream(sFicFmt, FileMode.Open);
-            StreamReader reader2 = new StreamReader(stream2, Encoding.Default);
-            StreamWriter writer = new StreamWriter(str2, false, Encoding.Default);
+            StreamReader reader = null;
+            StreamReader reader2 = null;
+            StreamWriter writer = null;
             try
             {
+                // The program file is opened only to check it can be opened; it is never read.
+                FileStream stream = new FileStream(sNomFic, FileMode.Open, FileAccess.Read);
+                reader = new StreamReader(stream, Encoding.Default);
+                FileStream stream2 = new FileStream(sFicFmt, FileMode.Open);
+                reader2 = new StreamReader(stream2, Encoding.Default);
+                writer = new StreamWriter(str2, false, Encoding.Default);
                 // The section name is the program file's name after its last backslash with ".txt"
                 // appended, so a program "C:\x\ABC" gives "[ABC.txt]"; the text driver matches the
                 // data file by this name.
@@ -218,14 +221,15 @@ namespace FICHSUP.Format
                     str = reader2.ReadLine();
                     if (str != null)
                     {
-                        // Each format line must hold at least three ';'-separated fields: field 0
-                        // becomes the column name and field 2 its type, giving "ColN=name type"; a
-                        // shorter line throws and is reported as a schema.ini creation failure.
+                        // Each format line must hold at least four ';'-separated fields
+                        // (name;start;length;type): field 0 becomes the column name and field 3
+                        // its type, giving "ColN=name type"; a shorter line throws and is
+                        // reported as a schema.ini creation failure.
                         string[] strArray2 = str.Split(new char[] { ';' });
                         // Columns are numbered from 1 in the order the format file lists them, so
                         // that order must match the field order of the delimited data.
                         num++;
-                        writer.WriteLine(((("Col" + num) + "=") + strArray2[0] + " ") + strArray2[2]);
+                        writer.WriteLine(((("Col" + num) + "=") + strArray2[0] + " ") + strArray2[3]);
                     }
                 }
                 while (str != null);
@@ -236,15 +240,15 @@ namespace FICHSUP.Format
             }
             catch  
             {
-                // Any failure, including the missing-file check just above, is replaced by this
-                // generic message and the original exception is lost.
+                // Any failure, including a file that can't be opened and the missing-file check
+                // just above, is replaced by this generic message and the original exception is lost.
                 throw new System.Exception("Un problème est survenu lors de la création du schema.ini");
             }
             finally
             {
-                reader.Close();
-                reader2.Close();
-                writer.Close();
+                if (reader != null) reader.Close();
+                if (reader2 != null) reader2.Close();
+                if (writer != null) writer.Close();
             }
         }
 
@@ -255,8 +259,8 @@ namespace FICHSUP.Format
         /// <remarks></remarks>
         public void CreationFmtBdd(string sPathApplication, string[] sExtension, string[] sFicXml, string[] sNomTable)
         {
-            string str2;
-            System.IO.StreamWriter writer;
+            string str2 = null;
+            System.IO.StreamWriter writer = null;
 
             string str = sPathApplication + ConfigurationManager.AppSettings["CHEMINPMSITXT"];
             CFonctions fonc = new CFonctions();
@@ -337,21 +341,25 @@ namespace FICHSUP.Format
                     {
                         // Each output line is "name;start;length;type", where start is the 0-based
                         // offset of the field in a fixed record; this layout is what SchemaIni
-                        // later reads as fields 0 and 2.
+                        // later reads as fields 0 and 3.
                         writer.WriteLine(dataRow["MCO"].ToString() + ";" + j.ToString() + ";" + dataRow["L02_MCO_FILLER2_LONG"].ToString() + ";" + dataRow["L02_MCO_FILLER2"].ToString());
                         // The offset accumulates field lengths: lengths 9, 2 and 5 give starts 0,
                         // 9 and 11. A non-numeric length aborts the whole loop through the catch
                         // below.
                         j += System.Convert.ToInt32(dataRow["L02_MCO_FILLER2_LONG"]);
                     }
-                    // An exception between opening the writer and this Close leaves the file open
-                    // and partly written; since existing files are skipped, that partial file is
-                    // then reused.
                     writer.Close();
                 }
             }
             catch (System.Exception exception)
             {
+                // The file being written is closed and removed: since existing files are skipped,
+                // a partial file would otherwise be reused.
+                if (writer != null)
+                {
+                    writer.Close();
+                    File.Delete(str2);
+                }
                 throw new System.Exception("Problème lors de la création des fichiers de format MCO" + exception.Message);
             }
         }
@@ -529,14 +537,13 @@ namespace FICHSUP.Format
             try
             {
                 DataSet daSet = new DataSet(sNomDataSet);
-                StreamReader srtXml = new StreamReader(xmlFilename, System.Text.Encoding.Default);
-                // DTDs are ignored and no external resolver is used, so the XML cannot pull in
-                // external entities or files.
-                XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null };
-                daSet.ReadXml(XmlReader.Create(srtXml, settings));
-                // The reader is closed only on success; if ReadXml throws, the stream stays open
-                // until collected.
-                srtXml.Close();
+                using (StreamReader srtXml = new StreamReader(xmlFilename, System.Text.Encoding.Default))
+                {
+                    // DTDs are ignored and no external resolver is used, so the XML cannot pull in
+                    // external entities or files.
+                    XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null };
+                    daSet.ReadXml(XmlReader.Create(srtXml, settings));
+                }
                 return (daSet);
             }
             catch (Exception ex)
@@ -551,10 +558,11 @@ namespace FICHSUP.Format
             try
             {
                 DataSet daSet = new DataSet();
-                StreamReader srtXml = new StreamReader(xmlFilename, System.Text.Encoding.Default);
-                XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null };
-                daSet.ReadXml(XmlReader.Create(srtXml, settings));
-                srtXml.Close();
+                using (StreamReader srtXml = new StreamReader(xmlFilename, System.Text.Encoding.Default))
+                {
+                    XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null };
+                    daSet.ReadXml(XmlReader.Create(srtXml, settings));
+                }
                 return (daSet);
             }
             catch (Exception ex)
