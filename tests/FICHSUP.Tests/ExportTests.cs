@@ -4,7 +4,9 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using ePOP;
+using FICHSUP.BDD;
 using FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP;
+using QUATEVIA.API.PP.UTILS.BD;
 using Quatevia.ePOP3;
 using Xunit;
 
@@ -69,6 +71,20 @@ namespace FICHSUP.Tests
         private static T Champ<T>(object oObjet, string sNom)
         {
             return (T)oObjet.GetType().GetField(sNom, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oObjet);
+        }
+
+        [Fact]
+        public void Ecran_UnFichierEnregistreAbsentDeLaListe_LesAutresRestentCoches()
+        {
+            string sTravail = BaseDeTest.CreerDepuisBaseLivree();
+            new IniFile(sTravail + "/FSDM.INI").IniWriteValue("STC", "CHEMIN_RETOUR_STC", "/tmp/retour");
+            new DatabaseProcessor(new AccesBD()).CopieDataToBDD("TAG_STC", "MCOA;MCOZ;MCOB");
+
+            using (new BaseDeTest.ExecutableDuProgramme())
+            using (FrmListExportFichier oEcran = new FrmListExportFichier())
+            {
+                Assert.Equal(new object[] { "MCOA - Activite MCO, fichier A", "MCOB - Activite MCO, fichier B" }, Champ<CheckedListBox>(oEcran, "CheckFichiers").CheckedItems.Cast<object>());
+            }
         }
     }
 }

@@ -1,10 +1,13 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using FICHSUP.BDD;
 using FICHSUP_T2A7;
+using FICHSUP_T2A7.Classe;
 using QUATEVIA.API.PP.UTILS.BD;
+using QUATEVIA.API.PP.UTILS.DESIGN;
 using Xunit;
 
 namespace FICHSUP.Tests
@@ -61,6 +64,71 @@ namespace FICHSUP.Tests
                 Assert.True(Visible(oMenu, "mnuStat_Smur"));
                 Assert.False(Visible(oMenu, "mnuStc_BphNbAct"));
                 Assert.False(Visible(oMenu, "mnuStc_Usmp"));
+            }
+        }
+
+        [Fact]
+        public void Montant_SansPoint_ChiffresSeulsCommeAvecDecimales()
+        {
+            Util oUtil = new Util();
+
+            Assert.Equal("1200", oUtil.Montant("12"));
+            Assert.Equal("12.00", oUtil.MaskMontant(oUtil.Montant("12")));
+        }
+
+        [Fact]
+        public void MontantKeyPress_PointSaisi_Accepte()
+        {
+            KeyPressEventArgs e = new KeyPressEventArgs('.');
+
+            new Util().Montant_KeyPress(new QUATEVIATextbox { Text = "12" }, e);
+
+            Assert.False(e.Handled);
+        }
+
+        // Grille d'un écran affiché, remplie par RemplirDataGrid : une ligne, la première colonne à la valeur longue
+        private static QUATEVIADataGrid Grille(Util oUtil, Form oEcran, int iNbColonnes)
+        {
+            DataSet ds = new DataSet();
+            DataTable dt = ds.Tables.Add("T");
+            string[] tColonnes = new string[iNbColonnes];
+            for (int i = 0; i < iNbColonnes; i++)
+                dt.Columns.Add(tColonnes[i] = "C" + i);
+            DataRow dr = dt.Rows.Add();
+            for (int i = 0; i < iNbColonnes; i++)
+                dr[i] = i == 0 ? "CENTRE HOSPITALIER EXEMPLE - SITE NORD" : "x";
+            QUATEVIADataGrid oGrille = new QUATEVIADataGrid();
+            oUtil.RemplirDataGrid(oGrille, ds, tColonnes, tColonnes);
+            oEcran.Controls.Add(oGrille);
+            oEcran.Show();
+            return oGrille;
+        }
+
+        [Fact]
+        public void AjustementColonnes_PlusDeVingtColonnes()
+        {
+            Util oUtil = new Util();
+            using (Form oEcran = new Form())
+            {
+                QUATEVIADataGrid oGrille = Grille(oUtil, oEcran, 21);
+
+                oUtil.DataGridColumnAutoResize(ref oGrille, 0);
+
+                Assert.True(oGrille.TableStyles["T"].GridColumnStyles[20].Width > 0);
+            }
+        }
+
+        [Fact]
+        public void AjustementColonnes_PremiereColonneALaLargeurDeSesDonnees()
+        {
+            Util oUtil = new Util();
+            using (Form oEcran = new Form())
+            {
+                QUATEVIADataGrid oGrille = Grille(oUtil, oEcran, 2);
+
+                oUtil.DataGridColumnAutoResize(ref oGrille, 0);
+
+                Assert.True(oGrille.TableStyles["T"].GridColumnStyles[0].Width > 100);
             }
         }
     }

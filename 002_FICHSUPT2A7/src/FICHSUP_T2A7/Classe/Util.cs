@@ -247,9 +247,9 @@ namespace FICHSUP_T2A7.Classe
                 Graphics graphics = oDataGrid.CreateGraphics();
 
                 int m = 0, n = 0, p = 0;
-                int[] DisplayColumns = new int[20];
-                int[] DisplayColumnsStyle = new int[20];
-                float[] maxwidth = new float[20];
+                int[] DisplayColumns = new int[table.Columns.Count];
+                int[] DisplayColumnsStyle = new int[table.Columns.Count];
+                float[] maxwidth = new float[table.Columns.Count];
                 SizeF stringBounds;
                 Font font;
                 foreach (DataColumn dataColumn in table.Columns)
@@ -273,7 +273,8 @@ namespace FICHSUP_T2A7.Classe
                     }
                     m++;
                 }
-
+                // Only the p visible styles are sized below.
+                Array.Resize(ref DisplayColumnsStyle, p);
 
                 font = oDataGrid.TableStyles[tableName].HeaderFont;
                 p = 0;
@@ -321,7 +322,7 @@ namespace FICHSUP_T2A7.Classe
                     oDataGrid.TableStyles[tableName].GridColumnStyles[i].Width = Convert.ToInt32(maxwidth[p]);
                     p++;
                 }
-
+                graphics.Dispose();
             }
             catch
             {
@@ -381,7 +382,8 @@ namespace FICHSUP_T2A7.Classe
                     }
                     m++;
                 }
-
+                // Only the p visible styles are sized below.
+                Array.Resize(ref DisplayColumnsStyle, p);
 
                 font = oDataGrid.TableStyles[tableName].HeaderFont;
                 p = 0;
@@ -443,7 +445,7 @@ namespace FICHSUP_T2A7.Classe
                     oDataGrid.TableStyles[tableName].GridColumnStyles[i].Width = Convert.ToInt32(maxwidth[p]);
                     p++;
                 }
-
+                graphics.Dispose();
             }
             catch
             {
@@ -958,9 +960,11 @@ namespace FICHSUP_T2A7.Classe
 
                 foreach (string s in sTab)
                 {
-                    // FindString matches the start of the item text. A tag with no item gives -1,
-                    // which SetItemChecked rejects, and that exception is rethrown.
-                    NomCheckedListBox.SetItemChecked(NomCheckedListBox.FindString(s), true);
+                    // FindString matches the start of the item text. A tag with no item gives -1
+                    // and is skipped.
+                    int iIndex = NomCheckedListBox.FindString(s);
+                    if (iIndex != -1)
+                        NomCheckedListBox.SetItemChecked(iIndex, true);
                 }
             }
             catch
@@ -1193,8 +1197,8 @@ namespace FICHSUP_T2A7.Classe
                     }
                     else
                     {
-                        // Without a point the text gets ".00" appended, so "12" gives "12.00".
-                        sRetour += ".00";
+                        // Without a point the text gets "00" appended, so "12" gives "1200".
+                        sRetour += "00";
                     }
                 }
                 return sRetour;
@@ -1310,18 +1314,18 @@ namespace FICHSUP_T2A7.Classe
         {
             try
             {
-                // A typed point is re-sent through SendKeys. The original keystroke is then marked
-                // handled by the digit test below, so one point is inserted.
-                if (e.KeyChar == '.')
+                // A typed comma is re-sent as a point through SendKeys. The comma itself is then
+                // marked handled by the digit test below, so one point is inserted.
+                if (e.KeyChar == ',')
                     System.Windows.Forms.SendKeys.Send(".");
 
-                // A comma is refused in an empty box or once the text already holds a point after
+                // A point is refused in an empty box or once the text already holds a point after
                 // its first character.
-                if ((e.KeyChar == ',') && ((QUATEVIATextbox.Text.IndexOf(".") > 0) || (QUATEVIATextbox.Text == "")))
+                if ((e.KeyChar == '.') && ((QUATEVIATextbox.Text.IndexOf(".") > 0) || (QUATEVIATextbox.Text == "")))
                     e.Handled = true;
 
-                // Only digits, backspace (8) and comma get through.
-                if (!char.IsDigit(e.KeyChar) && e.KeyChar != (char)(8) && e.KeyChar != ',')
+                // Only digits, backspace (8) and point get through.
+                if (!char.IsDigit(e.KeyChar) && e.KeyChar != (char)(8) && e.KeyChar != '.')
                     e.Handled = true;
 
                 // Enter (13) moves to the next control as if Tab had been pressed.
