@@ -38,6 +38,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         private string _cheminFichier;
         private string anneeSejour;
         private string periode;
+        private string mois;
         private string ghm;
         private QUATEVIA.API.PP.UTILS.DESIGN.QUATEVIATextboxNombre quateviaTextBoxNombre;
         private System.Windows.Forms.Label labelCode;
@@ -72,6 +73,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 codeUF = oTrtBDFichSup.RechBDDParamByNom("CodeUF");
                 anneeSejour = oTrtBDFichSup.RechBDDParamByNom("AnneeSejour");
                 periode = oTrtBDFichSup.RechBDDParamByNom("Periode");
+                mois = periode;
 
                 // The combo box is bound to the TypeDonneur reference list. Its SelectedValue is
                 // what gets saved.
@@ -521,7 +523,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                                                                               "GHM",
                                                                               "GHM_BASE_INTIT"
                                                                             }, new string[] {this.codeUF,
-                                                                                             this._cheminFichier,
+                                                                                             this.mois,
                                                                                              this.anneeSejour,
                                                                                              this.periode,
                                                                                              this.quateviaTextBoxCode.Text,
@@ -683,9 +685,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             {
                 string _valeurEnTete = string.Empty;
 
-                // A click on the header row (index -1) leaves _valeurEnTete empty, so the switch
-                // reaches default and only closes the panel.
-                if (e.RowIndex != -1)
+                // A click on the header row or on a row header (index -1) leaves _valeurEnTete
+                // empty, so the switch reaches default and only closes the panel.
+                if (e.RowIndex != -1 && e.ColumnIndex != -1)
                 {
                     this.dataGridEx.Select();
 
@@ -706,9 +708,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                     // that list shifts every read here.
                     this.codeUF = this.dataGridEx.Rows[e.RowIndex].Cells[ 3 ].Value.ToString();
                     this.numAdmin = this.dataGridEx.Rows[e.RowIndex].Cells[ 7 ].Value.ToString();
-                    // The MOIS cell is kept in _cheminFichier, which Stockagevariable and the
-                    // insert then reuse as the MOIS value.
-                    this._cheminFichier = this.dataGridEx.Rows[e.RowIndex].Cells[ 4 ].Value.ToString();
+                    // The MOIS cell is kept in mois, which the insert then reuses as the MOIS value.
+                    this.mois = this.dataGridEx.Rows[e.RowIndex].Cells[ 4 ].Value.ToString();
                     // Année visualisée
                     this.anneeSejour = this.dataGridEx.Rows[e.RowIndex].Cells[ 5 ].Value.ToString();
                     // Mois visualisé

@@ -69,8 +69,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         public FrmConsExtSpec()
         {
             this.components = null;
-            // This array is indexed by the filter combo's SelectedIndex, so it must keep the same
-            // length and order as iFiltreValues.
+            // iFiltreValues is the filter combo's list; the search filters on its selected column.
             this.iPeriodeValues = new string[] { "0", "01", "02" };
             this.iFiltreValues = new string[] { "FI", "period", "EXTSP.B09C" };
             try
@@ -266,7 +265,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 if (textBoxRecherche.Text != string.Empty && this.quateviaComboBoxFiltre.SelectedItem.ToString() != string.Empty)
                 {
                     _sql = StringResources.StringTable.OdhNTd3bZC(42828);
-                    _sql += this.iPeriodeValues[this.quateviaComboBoxFiltre.SelectedIndex];
+                    _sql += this.iFiltreValues[this.quateviaComboBoxFiltre.SelectedIndex];
                     // Single quotes in the search text are doubled, so the typed value stays
                     // inside the SQL string literal that is concatenated here.
                     _sql = _sql + StringResources.StringTable.OdhNTd3bZC(18580) + textBoxRecherche.Text.Replace("'", "''") + StringResources.StringTable.OdhNTd3bZC(18602);
@@ -325,7 +324,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             try
             {
                 String columnName = String.Empty;
-                if (e.RowIndex != -1)
+                // A click on a header (row or column index -1) reads nothing and closes the entry panel.
+                if (e.RowIndex != -1 && e.ColumnIndex != -1)
                 {
                     dataGridEx.Select();
                     // For a cell whose value type is DBNull, the column tooltip text is used as
@@ -1107,9 +1107,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                     MessageBox.Show("Vous devez saisir un nombre inférieur à 31", StringResources.StringTable.OdhNTd3bZC(1716), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
                 }
-                // The formatted line is written to the file first. The uniqueness test and the
-                // database write run after it, so an exception from either of them comes after the
-                // file has already received the entry.
+                // The formatted line is only checked against the file's format (nothing is written
+                // to the file). The uniqueness test and the database write run after it.
                 this._Util.SaisieValide(_cheminFichier, this.GetMessageSaisieExtSpe());
                 // The add path tests uniqueness with a fixed argument. The modify path passes the
                 // current row id in that position instead.
@@ -1225,7 +1224,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             }
             catch (Exception exception)
             {
-                // Any failure in the share check, the file write, the uniqueness test or the
+                // Any failure in the share check, the format check, the uniqueness test or the
                 // database call ends here. The panel state is left unchanged.
                 MessageBox.Show(StringResources.StringTable.OdhNTd3bZC(20604) + Environment.NewLine + exception.GetBaseException().Message, StringResources.StringTable.OdhNTd3bZC(1716), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }

@@ -298,8 +298,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         private void quateviaCBPeriodeVisu_SelectedIndexChanged(object sender, EventArgs e)
         {
             // This also runs when the constructor sets the start value, so the field holds the
-            // viewing code from load onward.
-            this._PERIODEVISU = this.quateviaCBPeriodeVisu.SelectedValue.ToString();
+            // viewing code from load onward; with no period selected it is empty.
+            this._PERIODEVISU = Convert.ToString(this.quateviaCBPeriodeVisu.SelectedValue);
         }
 	}
 }

@@ -155,10 +155,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             try
             {
                 this.Cursor = Cursors.WaitCursor;
-                _sql = "SELECT * FROM FICHIER_ATR_RSA,FICHIER_ATR_RSS,FICHIER_ATR_NOA,FICHIER_ATR_NOS ";
-                _sql += "WHERE FICHIER_ATR_RSA.FICHIER_ATR_RSA_ID = FICHIER_ATR_RSS.FICHIER_ATR_RSS fICHIER_ATR_RSS_ID ";
-                _sql += "AND FICHIER_ATR_RSA.FICHIER_ATR_RSA_ID = FICHIER_ATR_NOA.FICHIER_ATR_NOA_ID ";
-                _sql += "AND FICHIER_ATR_RSS.FICHIER_ATR_RSS_ID = FICHIER_ATR_NOS.FICHIER_ATR_NOS_ID";
+                // The grid columns are those of FICHIER_A_0001, the table the period search lists.
+                _sql = "SELECT * FROM FICHIER_A_0001";
                 dsQUATEVIA = AccesBD.do_REQ_SEL_DS(_sql, "BDD_Path");
 
                 quateviaComboBoxFiltre.DataSource = _Champ;
@@ -289,9 +287,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             {
                 string type = string.Empty;
 
-                // A header click has row index -1. Nothing is read from the row, type stays empty,
-                // and the default case locks the panel.
-                if (e.RowIndex != -1)
+                // A header click has row or column index -1. Nothing is read from the row, type
+                // stays empty, and the default case locks the panel.
+                if (e.RowIndex != -1 && e.ColumnIndex != -1)
                 {
                     dataGridEx.Select();
                     // The edit and delete columns hold images (Byte[]), so their action name comes
@@ -815,9 +813,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 
         private void quateviaButtonValider_Click(object sender, System.EventArgs e)
         {
-            // A UO finess must be selected, because SelectedItem is read here before the try
-            // block.
-            string[] _ColModif = { quateviaCBFINESSETAUO.SelectedItem.ToString() };
+            // With no UO finess selected this is empty; the finess check in the try block then
+            // fails and nothing is saved.
+            string[] _ColModif = { Convert.ToString(quateviaCBFINESSETAUO.SelectedItem) };
             string[] _Colref = { "FICHIER_A_0001_CarbuantMedecine" };
 
             string strBase = "FICHSUP";

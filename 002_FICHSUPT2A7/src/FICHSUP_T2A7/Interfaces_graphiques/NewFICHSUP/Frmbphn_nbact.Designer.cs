@@ -576,7 +576,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             try
             {
                 string col = string.Empty;
-                if (e.RowIndex != -1)
+                if (e.RowIndex != -1 && e.ColumnIndex != -1)
                 {
                     dataGridEx.Select();
                     if (dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].ValueType.Name == TYPEIMAGE)
@@ -658,7 +658,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 
         private void quateviaButtonValider_QUATEVIAClick(object sender, System.EventArgs e)
         {
-            string[] instrumatch = new string[] { QUATEVIAComboBox.SelectedValue.ToString() };
+            string[] instrumatch = new string[] { Convert.ToString(QUATEVIAComboBox.SelectedValue) };
             string[] blockmatch = new string[] { CHAMP_REFERENCE };
             string table = NOMTABLE;
             string fichpath = cr._PathApplication + System.Configuration.ConfigurationManager.AppSettings[nomF];
