@@ -1,5 +1,6 @@
 using System;
 using FICHSUP.BDD;
+using FICHSUP.metier;
 using QUATEVIA.API.PP.UTILS.BD;
 using Xunit;
 
@@ -26,6 +27,12 @@ namespace FICHSUP.Tests
 
             Exception ex = Assert.Throws<Exception>(() => oTrtBD.RechBDDParamByNom("TYPE_FICHIER"));
             Assert.Contains("TYPE_FICHIER", ex.Message);
+        }
+
+        [Fact]
+        public void CalculTrimPrec_Trimestre4A_RendLe3ADeLAnneePrecedente()
+        {
+            Assert.Equal("3A-2023", new CFonctions().CalculTrimPrec("4A", "2024"));
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using ePOP;
+using FICHSUP.metier;
 using FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP;
 using Quatevia.ePOP3;
 using Xunit;
@@ -69,6 +70,27 @@ namespace FICHSUP.Tests
         private static T Champ<T>(object oObjet, string sNom)
         {
             return (T)oObjet.GetType().GetField(sNom, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oObjet);
+        }
+
+        [Fact]
+        public void TrPeriodeToDate_Periode0_VaJusquAuMoisDeDecembre()
+        {
+            CFonctions oFonc = new CFonctions();
+
+            Assert.Equal(new[] { "01/01/2024", "31/12/2024" }, oFonc.TrPeriodeToDate("0", "2024", "/"));
+            Assert.Equal(new[] { "01/12/2024", "31/12/2024" }, oFonc.TrPeriodeToDateMois("0", "2024", "/"));
+        }
+
+        [Fact]
+        public void StringToDate_AnneeSurDeuxChiffres_EstLueSurQuatre()
+        {
+            Assert.Equal(new DateTime(2024, 12, 25), new CFonctions().StringToDate("251224"));
+        }
+
+        [Fact]
+        public void StringToDate_DateSurSixChiffresEntoureeDeSeparateurs_EstLue()
+        {
+            Assert.Equal(new DateTime(2024, 12, 25), new CFonctions().StringToDate("/251224/"));
         }
     }
 }

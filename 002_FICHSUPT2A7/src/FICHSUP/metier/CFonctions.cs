@@ -67,14 +67,14 @@ namespace FICHSUP.metier
         /// <returns>tableau de chaine de caractères contenant les valeurs en date</returns>	
         public string[] TrPeriodeToDate(string sPer, string sAnnee, string sep)
         {
-            // Calcul du nb de jours dans le mois
-            int nbJours = DateTime.DaysInMonth(Convert.ToInt32(sAnnee), Convert.ToInt32(sPer));
             string[] sRetour = new string[2];
 
-            if (!(Convert.ToInt32(sPer) <= 12 || Convert.ToInt32(sPer) >= 0) || !(sAnnee.Length == 4))
+            if (!(Convert.ToInt32(sPer) <= 12 && Convert.ToInt32(sPer) >= 0) || !(sAnnee.Length == 4))
                 throw new Exception("La periode est en dehors des bornes ou l'annee n'est pas sur 4 caracteres !");
             if (sPer == "0")
                 sPer = "12";
+            // Calcul du nb de jours dans le mois
+            int nbJours = DateTime.DaysInMonth(Convert.ToInt32(sAnnee), Convert.ToInt32(sPer));
 
             // A null separator yields compact dates, such as "01012024".
             if (sep == null)
@@ -97,14 +97,14 @@ namespace FICHSUP.metier
         /// <returns>tableau de chaine de caractères contenant les valeurs en date</returns>	
         public string[] TrPeriodeToDateMois(string sPer, string sAnnee, string sep)
         {
-            // Calcul du nb de jours dans le mois
-            int nbJours = DateTime.DaysInMonth(Convert.ToInt32(sAnnee), Convert.ToInt32(sPer));
             string[] sRetour = new string[2];
 
-            if (!(Convert.ToInt32(sPer) <= 12 || Convert.ToInt32(sPer) >= 0) || !(sAnnee.Length == 4))
+            if (!(Convert.ToInt32(sPer) <= 12 && Convert.ToInt32(sPer) >= 0) || !(sAnnee.Length == 4))
                 throw new Exception("La periode est en dehors des bornes ou l'annee n'est pas sur 4 caracteres !");
             if (sPer == "0")
                 sPer = "12";
+            // Calcul du nb de jours dans le mois
+            int nbJours = DateTime.DaysInMonth(Convert.ToInt32(sAnnee), Convert.ToInt32(sPer));
 
             if (sep == null)
                 sep = "";
@@ -154,6 +154,7 @@ namespace FICHSUP.metier
             }
             catch (DirectoryNotFoundException)
             {
+                return false;
             }
             catch (System.Security.SecurityException)
             {
@@ -172,10 +173,11 @@ namespace FICHSUP.metier
             {
                 // Deleting before creating guarantees the folder ends up empty. Any failure is
                 // rethrown as a generic message naming the folder.
-                if (Directory.Exists(sDir))
-                    DeleteFolder(sDir);
+                if (Directory.Exists(sDir) && !DeleteFolder(sDir))
+                    throw new Exception();
 
-                CreateFolder(sDir);
+                if (!CreateFolder(sDir))
+                    throw new Exception();
             }
             catch (Exception)
             {
@@ -239,15 +241,17 @@ namespace FICHSUP.metier
             {
                 case (6):
                     // Six-character form JJMMAA. Characters 0-1 give the day, 2-3 the month, and
-                    // 4-5 the year, which is passed to DateTime as it stands.
-                    d = new DateTime(Convert.ToInt32(sDate.Substring(4, 2)), Convert.ToInt32(sDate.Substring(2, 2)), Convert.ToInt32(sDate.Substring(0, 2)));
+                    // 4-5 the two-digit year, widened to four digits (for example 24 gives 2024).
+                    d = new DateTime(System.Globalization.CultureInfo.InvariantCulture.Calendar.ToFourDigitYear(Convert.ToInt32(sDate.Substring(4, 2))), Convert.ToInt32(sDate.Substring(2, 2)), Convert.ToInt32(sDate.Substring(0, 2)));
                     break;
                 case (8):
 					// An eight-character value can be either JJMMAAAA or a six-digit date wrapped
 					// in separators. Trim removes only leading and trailing '/' or '-'; separators
-					// inside the string stay in place. Example: "25122023" is read as day 25,
-					// month 12, year 2023.
+					// inside the string stay in place; a wrapped six-digit date is then read as
+					// JJMMAA. Example: "25122023" is read as day 25, month 12, year 2023.
 					sDate=sDate.Trim(sep); 
+					if (sDate.Length == 6)
+						return StringToDate(sDate);
 					d = new DateTime(Convert.ToInt32(sDate.Substring(4, 4)), Convert.ToInt32(sDate.Substring(2, 2)), Convert.ToInt32(sDate.Substring(0, 2)));
                     break;
                 case (10):
@@ -304,7 +308,7 @@ namespace FICHSUP.metier
             if (!IsInteger(an))
                 return null;
 
-            if (!IsInteger(trim))
+            if (trim != "4A" && !IsInteger(trim))
                 return null;
 
             switch (trim)
@@ -421,7 +425,9 @@ namespace FICHSUP.metier
             // Both files use the system default ANSI code page, so the text is copied line by line
             // in that encoding.
             StreamReader sr = new StreamReader(sNomFicSrc, Encoding.Default);
-            StreamWriter sw = new StreamWriter(sNomFicDest, bAppend, Encoding.Default);
+            StreamWriter sw;
+            try { sw = new StreamWriter(sNomFicDest, bAppend, Encoding.Default); }
+            catch { sr.Close(); throw; }
             try
             {
                 string line;
