@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using ePOP;
 using FICHSUP.BDD;
+using FICHSUP.metier;
 using FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP;
 using QUATEVIA.API.PP.UTILS.BD;
 using Quatevia.ePOP3;
@@ -85,6 +86,27 @@ namespace FICHSUP.Tests
             {
                 Assert.Equal(new object[] { "MCOA - Activite MCO, fichier A", "MCOB - Activite MCO, fichier B" }, Champ<CheckedListBox>(oEcran, "CheckFichiers").CheckedItems.Cast<object>());
             }
+        }
+
+        [Fact]
+        public void TrPeriodeToDate_Periode0_VaJusquAuMoisDeDecembre()
+        {
+            CFonctions oFonc = new CFonctions();
+
+            Assert.Equal(new[] { "01/01/2024", "31/12/2024" }, oFonc.TrPeriodeToDate("0", "2024", "/"));
+            Assert.Equal(new[] { "01/12/2024", "31/12/2024" }, oFonc.TrPeriodeToDateMois("0", "2024", "/"));
+        }
+
+        [Fact]
+        public void StringToDate_AnneeSurDeuxChiffres_EstLueSurQuatre()
+        {
+            Assert.Equal(new DateTime(2024, 12, 25), new CFonctions().StringToDate("251224"));
+        }
+
+        [Fact]
+        public void StringToDate_DateSurSixChiffresEntoureeDeSeparateurs_EstLue()
+        {
+            Assert.Equal(new DateTime(2024, 12, 25), new CFonctions().StringToDate("/251224/"));
         }
     }
 }
