@@ -3,7 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml;
 using ePOP;
+using FICHSUP.Fichiers;
 using FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP;
 using Quatevia.ePOP3;
 using Xunit;
@@ -69,6 +71,44 @@ namespace FICHSUP.Tests
         private static T Champ<T>(object oObjet, string sNom)
         {
             return (T)oObjet.GetType().GetField(sNom, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oObjet);
+        }
+
+        [Fact]
+        public void RemplirFichierSep_EcritLesLignesSepareesParLeSeparateur()
+        {
+            BaseDeTest.Creer("CREATE TABLE T (A TEXT, B TEXT); INSERT INTO T VALUES ('x', '1');");
+            string sFichier = Path.Combine(Path.GetTempPath(), "fichsup_" + Guid.NewGuid().ToString("N") + ".txt");
+
+            using (StreamWriter oEcrivain = new StreamWriter(sFichier))
+                new CFichierText().RemplirFichierSep("", oEcrivain, "T", "SELECT A, B FROM T", ";");
+
+            Assert.Equal("x;1" + Environment.NewLine, File.ReadAllText(sFichier));
+        }
+
+        [Fact]
+        public void FichierXml_ReaderRendLeLecteurOuvert()
+        {
+            string sRep = Path.Combine(Path.GetTempPath(), "fichsup_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(sRep);
+            File.WriteAllText(Path.Combine(sRep, "liste.xml"), "<Liste><Champ>a</Champ></Liste>");
+
+            Assert.Equal(ReadState.Interactive, new CFichierXml("liste.xml", sRep).Reader.ReadState);
+        }
+
+        [Theory]
+        [InlineData("<Liste><Champ>a</Champ><Champ>b</Champ><Fin>c</Fin></Liste>", "Liste:0:Pz0,Champ:1:Cr1,Fin:1:Cr1")]
+        [InlineData("<Liste><Vide/><Champ>a</Champ></Liste>", "Liste:0:Pz0,Vide:1:,Champ:1:Cr1")]
+        [InlineData("<Liste><Champ>a</Champ><Champ/><Fin>c</Fin></Liste>", "Liste:0:Pz0,Champ:1:Cr1,Fin:1:Cr1")]
+        [InlineData("<Liste>a</Liste>", "Liste:0:Cr0")]
+        public void DecrypteurXml_RendIndexEtTypeDeChaqueElement(string sXml, string sAttendu)
+        {
+            string sFichier = Path.Combine(Path.GetTempPath(), "fichsup_" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(sFichier, sXml);
+
+            CFichierXml[] tElements = new CFichierXml().DecrypteurXml(sFichier, 3);
+
+            Assert.NotNull(tElements);
+            Assert.Equal(sAttendu, string.Join(",", tElements.Where(o => o != null).Select(o => o.NomElem + ":" + o.Index + ":" + o.Type)));
         }
     }
 }

@@ -162,7 +162,7 @@ namespace FICHSUP.Fichiers
             }
 
             // The separator must match this pattern before any query is run.
-            regex = new Regex("^;|,|&|*$");
+            regex = new Regex("^(;|,|&|\\*)");
             okreg = regex.IsMatch(sep);
             if (!okreg)
             {
@@ -475,23 +475,25 @@ namespace FICHSUP.Fichiers
         {
             // Both files use the system ANSI code page. The output file is overwritten, not
             // appended to.
-            StreamReader srme = new StreamReader(sNomFicIn, System.Text.Encoding.Default);
-            StreamWriter swmenew = new StreamWriter(sNomFicOut, false, System.Text.Encoding.Default);
-
-            String sLignecur = "";
-            String sLigneFin = "";
-            // on lit les enregistrement ME en remplacant la date de l'extraction 
-
-            while ((sLignecur = srme.ReadLine()) != null)
+            // Both files are closed even when a line or the disk fails.
+            using (StreamReader srme = new StreamReader(sNomFicIn, System.Text.Encoding.Default))
+            using (StreamWriter swmenew = new StreamWriter(sNomFicOut, false, System.Text.Encoding.Default))
             {
-                // Characters 16 and 17 (0-based) are replaced with "02" and the rest of the line
-                // is kept. For example, "AAAAAAAAAAAAAAAA11XYZ" becomes "AAAAAAAAAAAAAAAA02XYZ". A
-                // line shorter than 18 characters throws ArgumentOutOfRangeException.
-                sLigneFin = sLignecur.Substring(0, 16) + "02" + sLignecur.Substring(18, sLignecur.Length - 18);
-                swmenew.WriteLine(sLigneFin);
+                String sLignecur = "";
+                String sLigneFin = "";
+                // on lit les enregistrement ME en remplacant la date de l'extraction 
+
+                while ((sLignecur = srme.ReadLine()) != null)
+                {
+                    // Characters 16 and 17 (0-based) are replaced with "02" and the rest of the line
+                    // is kept. For example, "AAAAAAAAAAAAAAAA11XYZ" becomes "AAAAAAAAAAAAAAAA02XYZ". A
+                    // line shorter than 18 characters throws ArgumentOutOfRangeException.
+                    sLigneFin = sLignecur.Substring(0, 16) + "02" + sLignecur.Substring(18, sLignecur.Length - 18);
+                    swmenew.WriteLine(sLigneFin);
+                }
+                srme.Close();
+                swmenew.Close();
             }
-            srme.Close();
-            swmenew.Close();
         }
 
 

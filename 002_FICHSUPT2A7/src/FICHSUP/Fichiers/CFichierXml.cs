@@ -67,9 +67,10 @@ namespace FICHSUP.Fichiers
         public override void Open()
         {
             // Each call builds a new reader over the whole file, because Lire closes the previous
-            // one.
+            // one; a previous reader still open (the constructor's) is closed first.
             if (Exist(FullPath))
             {
+                Fermer();
                 _Reader = new XmlTextReader(FullPath);
                 _Reader.XmlResolver = null;
             }
@@ -153,7 +154,8 @@ namespace FICHSUP.Fichiers
             }
             finally
             {
-                if (f != null)
+                // The reader belongs to the caller: it stays open when a node was read.
+                if (f != null && f.ReadState != ReadState.Interactive)
                     f.Close();
             }
         }
@@ -213,8 +215,8 @@ namespace FICHSUP.Fichiers
             // The array holds at most nblg entries; recording one more element throws, and the
             // catch below then returns null. Unused slots stay null.
             CFichierXml[] etoile = new CFichierXml[nblg];
-            // n is the current depth (incremented on a start tag, decremented on an end tag) and
-            // becomes each entry's Index; i counts entries stored.
+            // n is the current depth (incremented on a start tag, decremented on an end tag, except
+            // for skipped and empty elements) and becomes each entry's Index; i counts entries stored.
             int n = 0;
             int i = 0;
             bool boucle=true;
@@ -241,10 +243,12 @@ namespace FICHSUP.Fichiers
                                 // the first of a run is recorded.
                                 if (rd.Name == cpush)
                                 {
-                                    iso = true;
+                                    // An empty repeat (<x/>) has no end tag: nothing to skip.
+                                    iso = !rd.IsEmptyElement;
                                     cpop = cpush;
                                     break;
                                 }
+                                bool bVide = rd.IsEmptyElement;
                                 etoile[i] = new CFichierXml();
                                 etoile[i].Index = n;
                                 etoile[i].NomElem = rd.Name;
@@ -266,7 +270,9 @@ namespace FICHSUP.Fichiers
                                     etoile[i].Type = "Pz" + etoile[i].Index;
                                     etoile[i].Conteneur = "";
                                 }
-                                n++;
+                                // An empty element (<x/>) has no end tag, so it adds no depth.
+                                if (!bVide)
+                                    n++;
                                 i++;
                             }
                             break;
@@ -279,7 +285,8 @@ namespace FICHSUP.Fichiers
                             int m, mm;
                             m = 1;
                             mm = 1;
-                            boucle = true;
+                            // An element that already has its container (the root) needs no walk.
+                            boucle = (etoile[i - 1].Conteneur == null);
                             // Walks back from the element holding the text. The nearest earlier
                             // entry one level shallower is its container. Each entry reached this
                             // way gets a Conteneur, and "Ob" if it has no type yet. The walk stops
@@ -318,13 +325,15 @@ namespace FICHSUP.Fichiers
                         case XmlNodeType.EndElement://	Type d'un nud d'élément de fin : </item> par exemple.
                             if (rd.Name != "")
                             {
-                                // Reaching the end tag of the skipped repeat ends skipping.
-                                if (cpop == rd.Name)
-                                    iso = false;
+                                // Reaching the end tag of the skipped repeat ends skipping. The
+                                // skipped start tags were not counted, so neither are their end tags.
+                                if (iso)
+                                    iso = (cpop != rd.Name);
+                                else
+                                    n--;
                                 // The name of the last closed element is kept so the next start
                                 // tag can be compared with it.
                                 cpush = (rd.Name);
-                                n--;
                             }
                             break;
 
