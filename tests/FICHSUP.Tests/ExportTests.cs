@@ -3,8 +3,10 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml;
 using ePOP;
 using FICHSUP.BDD;
+using FICHSUP.Fichiers;
 using FICHSUP.metier;
 using FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP;
 using QUATEVIA.API.PP.UTILS.BD;
@@ -107,6 +109,44 @@ namespace FICHSUP.Tests
         public void StringToDate_DateSurSixChiffresEntoureeDeSeparateurs_EstLue()
         {
             Assert.Equal(new DateTime(2024, 12, 25), new CFonctions().StringToDate("/251224/"));
+        }
+
+        [Fact]
+        public void RemplirFichierSep_EcritLesLignesSepareesParLeSeparateur()
+        {
+            BaseDeTest.Creer("CREATE TABLE T (A TEXT, B TEXT); INSERT INTO T VALUES ('x', '1');");
+            string sFichier = Path.Combine(Path.GetTempPath(), "fichsup_" + Guid.NewGuid().ToString("N") + ".txt");
+
+            using (StreamWriter oEcrivain = new StreamWriter(sFichier))
+                new CFichierText().RemplirFichierSep("", oEcrivain, "T", "SELECT A, B FROM T", ";");
+
+            Assert.Equal("x;1" + Environment.NewLine, File.ReadAllText(sFichier));
+        }
+
+        [Fact]
+        public void FichierXml_ReaderRendLeLecteurOuvert()
+        {
+            string sRep = Path.Combine(Path.GetTempPath(), "fichsup_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(sRep);
+            File.WriteAllText(Path.Combine(sRep, "liste.xml"), "<Liste><Champ>a</Champ></Liste>");
+
+            Assert.Equal(ReadState.Interactive, new CFichierXml("liste.xml", sRep).Reader.ReadState);
+        }
+
+        [Theory]
+        [InlineData("<Liste><Champ>a</Champ><Champ>b</Champ><Fin>c</Fin></Liste>", "Liste:0:Pz0,Champ:1:Cr1,Fin:1:Cr1")]
+        [InlineData("<Liste><Vide/><Champ>a</Champ></Liste>", "Liste:0:Pz0,Vide:1:,Champ:1:Cr1")]
+        [InlineData("<Liste><Champ>a</Champ><Champ/><Fin>c</Fin></Liste>", "Liste:0:Pz0,Champ:1:Cr1,Fin:1:Cr1")]
+        [InlineData("<Liste>a</Liste>", "Liste:0:Cr0")]
+        public void DecrypteurXml_RendIndexEtTypeDeChaqueElement(string sXml, string sAttendu)
+        {
+            string sFichier = Path.Combine(Path.GetTempPath(), "fichsup_" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(sFichier, sXml);
+
+            CFichierXml[] tElements = new CFichierXml().DecrypteurXml(sFichier, 3);
+
+            Assert.NotNull(tElements);
+            Assert.Equal(sAttendu, string.Join(",", tElements.Where(o => o != null).Select(o => o.NomElem + ":" + o.Index + ":" + o.Type)));
         }
     }
 }
