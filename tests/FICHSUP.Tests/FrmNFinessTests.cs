@@ -109,5 +109,30 @@ namespace FICHSUP.Tests
             Assert.Equal("", oClinique.Mco);
             Assert.Empty(oSrv.RechListFinessParCol(NomColonne.Finess, "750000019"));
         }
+
+        [Fact]
+        public void QuitterLeChampFiness_AvecUneLettre_NeRetientPasLeFocus()
+        {
+            FrmNFiness frm = new FrmNFiness();
+            frm.Show();
+            Ctrl<TextBox>(frm, "quateviaTextboxFiness").Text = "2A0000001";
+            string sMessage = null;
+            Timer oMinuterie = new Timer { Interval = 100 };
+            oMinuterie.Tick += (s, e) =>
+            {
+                Form oBoite = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (oBoite == null) return;
+                sMessage = (string)oBoite.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oBoite);
+                oBoite.Close();
+            };
+            oMinuterie.Start();
+
+            bool bValide = frm.ValidateChildren();
+            oMinuterie.Dispose();
+
+            Assert.Null(sMessage);
+            Assert.True(bValide);
+            frm.Dispose();
+        }
     }
 }

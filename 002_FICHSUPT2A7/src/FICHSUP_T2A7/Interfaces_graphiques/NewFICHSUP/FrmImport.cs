@@ -430,10 +430,10 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					StreamReader streamReader = new StreamReader(text3, Encoding.Default);
 					string text9 = string.Empty;
 					text9 = streamReader.ReadLine();
-					// Only a first line of exactly 36 characters triggers the rewrite; any other
-					// first-line length leaves the file as chosen and the stream reader open for
-					// the rest of this method.
-					if (text9.Length == 36)
+					// Only a first line of exactly 36 characters triggers the rewrite; an empty
+					// file or any other first-line length leaves the file as chosen, and the
+					// stream reader is closed.
+					if (text9 != null && text9.Length == 36)
 					{
 						StreamWriter streamWriter = new StreamWriter(text3 + StringResources.StringTable.Get(48010), append: false, Encoding.Default);
 						try
@@ -459,6 +459,10 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 							// it sits beside the user's file rather than in the work directory.
 							text3 += StringResources.StringTable.Get(48010);
 						}
+					}
+					else
+					{
+						streamReader.Close();
 					}
 				}
 				if (NomParamRepDBA == StringResources.StringTable.Get(48030) || NomParamRepDBA == StringResources.StringTable.Get(48040) || NomParamRepDBA == StringResources.StringTable.Get(48050))
@@ -869,7 +873,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				// The chosen file's folder is saved here so the file browser opens there next
 				// time; Path.GetFullPath throws on an empty path, and the outer catch turns that
 				// into a message box.
-				iniFile.IniWriteValue(StringResources.StringTable.Get(58312), StringResources.StringTable.Get(58328), Path.GetFullPath(txtImport.Text));
+				iniFile.IniWriteValue(StringResources.StringTable.Get(58312), StringResources.StringTable.Get(58328), Path.GetDirectoryName(Path.GetFullPath(txtImport.Text)));
 				Cursor = Cursors.WaitCursor;
 				try
 				{
@@ -891,8 +895,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				string text3 = dataRow.ItemArray[3].ToString();
 				string text4 = CTrtBDFichSuppmi(text3);
 				// The log is opened with its associated program, and the dialog waits until the
-				// user closes it before asking for confirmation.
-				Process.Start(sPathFicSup).WaitForExit();
+				// user closes it before asking for confirmation; when that program reuses a
+				// running instance, no process is returned and nothing is awaited.
+				Process.Start(sPathFicSup)?.WaitForExit();
 				// When the format check failed, the user may still confirm only if the extra
 				// marker is also present; otherwise the import stops and the format log is merged
 				// and shown.
@@ -917,7 +922,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 							oMet.CopieFicInFic(sPathFicSup + StringResources.StringTable.Get(47748), sPathFicSup, bAppend: true);
 							oMet.DeleteFile(sPathFicSup + StringResources.StringTable.Get(47748));
 						}
-						Process.Start(sPathFicSup).WaitForExit();
+						Process.Start(sPathFicSup)?.WaitForExit();
 					}
 				}
 				else if (text4.IndexOf(StringResources.StringTable.Get(58788)) == -1)
@@ -1000,7 +1005,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					oMet.CopieFicInFic(text2, sPathFicSup, bAppend: true);
 					oMet.DeleteFile(text2);
 				}
-				Process.Start(sPathFicSup).WaitForExit();
+				Process.Start(sPathFicSup)?.WaitForExit();
 			}
 			catch
 			{

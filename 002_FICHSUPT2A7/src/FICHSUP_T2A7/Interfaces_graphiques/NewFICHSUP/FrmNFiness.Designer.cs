@@ -250,8 +250,10 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                     oFmt.VerifFmtFiness(_oUtil._PathApplication, quateviaTextboxFiness.Text,
                                         quateviaComboVersionSyntaxe.Text))
                 {
+                    // Lu avant toute écriture : sans format choisi, rien n'est enregistré
+                    String sVersionSyntaxe = quateviaComboFormat.SelectedValue.ToString();
                     _oTrtBD.CopieDataToBDD("NumFiness", quateviaTextboxFiness.Text);
-                    _oTrtBD.CopieDataToBDD("VersionSyntaxe", quateviaComboFormat.SelectedValue.ToString());
+                    _oTrtBD.CopieDataToBDD("VersionSyntaxe", sVersionSyntaxe);
                     _oTrtBD.CopieDataToBDD("Version", quateviaComboVersionSyntaxe.Text);
                     _oTrtBD.CopieDataToBDD("ChkOPError",
                                            System.Convert.ToByte(quateviaRadioButtonErrorF.Checked).ToString());
@@ -328,7 +330,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         private void quateviaTextboxFiness_Validating(object sender, CancelEventArgs e)
         {
             TextBox a_Text = (TextBox) sender;
-            System.Text.RegularExpressions.Regex a_regex = new System.Text.RegularExpressions.Regex(@"^\d+$");
+            System.Text.RegularExpressions.Regex a_regex = new System.Text.RegularExpressions.Regex(@"^[a-zA-Z0-9]+$");
             if (a_regex.IsMatch(quateviaTextboxFiness.Text))
             {
             }

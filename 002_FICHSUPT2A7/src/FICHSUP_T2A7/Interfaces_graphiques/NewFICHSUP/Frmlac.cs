@@ -123,7 +123,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				this.oTrtBD = this.oUtil._oTrtBD;
 				DataRow dataRow = this.oUtil.RechInfosFormat("LAC V3, SURP JMP RMN.7", this.oUtil._PathApplication + ConfigurationManager.AppSettings["cheminParamlac"], "paramLac", "FOR_FORMAT");
 				// This key is used twice: it selects the format file in the application settings
-				// and it is stored in TYPE_ENFANT. It takes the 3-character slot of the record.
+				// and it is stored in TYPE_ENFANT. Its first 3 characters take the 3-character slot
+				// of the record.
 				this.type_enfantStr = "nouveauné";
 				this.depassementRemuneration = this.oTrtBD.RechBDDParamByNom("depassementRemuneration");
 				this.depassementDotation = this.oTrtBD.RechBDDParamByNom("depassementDotation");
@@ -297,7 +298,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 			try
 			{
 				string text = string.Empty;
-				if (e.RowIndex != -1)
+				if (e.RowIndex != -1 && e.ColumnIndex != -1)
 				{
 					this.dataGridEx.Select();
 					// Image columns have no useful text value; their tooltip supplies the action
@@ -322,8 +323,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					// value back into the orientation field and refreshes the parameter label.
 					this.cmbPeriode.SelectedValue = this.orientation;
 				}
-				// A click on a header row leaves the text empty, which falls to the final branch
-				// and locks the edit panel.
+				// A click on a header row or a row header leaves the text empty, which falls to
+				// the final branch and locks the edit panel.
 				string text2 = text;
 				if (text2 == "Modifier")
 				{
@@ -945,8 +946,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 			string text = "";
 			// The record is fixed-width: 9 + 9 + 3 + 4 + 2 = 27 characters of header, then eight
 			// amounts of 7 each, 83 in total. PadRight and PadLeft only widen, so a value longer
-			// than its slot shifts every later field instead of being cut.
-			text = text + this.depassementRemuneration.PadRight(9) + this.numFiness.PadRight(9) + this.type_enfantStr.PadRight(3) + this.depassementDotation.PadRight(4) + this.orientation.PadRight(2);
+			// than its slot shifts every later field instead of being cut; the child-type key,
+			// longer than its slot, is cut to 3.
+			text = text + this.depassementRemuneration.PadRight(9) + this.numFiness.PadRight(9) + this.type_enfantStr.PadRight(3).Substring(0, 3) + this.depassementDotation.PadRight(4) + this.orientation.PadRight(2);
 			// Amounts are right-aligned in 7 characters; a formatted amount of "1250" becomes "
 			// 1250". The text boxes cap input at 7 characters, but the formatted value from
 			// Montant is what gets padded.
@@ -969,10 +971,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				// must read "NOUVEAU".
 				this.quateviaButtonNouveau_Click(this._toolBar1, new ToolBarButtonClickEventArgs(this.toolBarButtonNouveau));
 			}
-			if (e.Control && e.KeyCode == Keys.S)
+			if (e.Control && e.KeyCode == Keys.S && this.panel2.Enabled)
 			{
-				// Ctrl+S saves even while the edit panel is locked. With no row selected, the
-				// value in action decides between insert and update.
+				// Ctrl+S saves only while the edit panel is open, as the validate button does.
 				quateviaButtonValider_Click(this, EventArgs.Empty);
 			}
 			if (e.KeyCode == Keys.F5)

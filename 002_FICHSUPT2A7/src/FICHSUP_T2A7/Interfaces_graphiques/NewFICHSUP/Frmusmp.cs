@@ -16,7 +16,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		private System.ComponentModel.IContainer components = null;
 		Util _util;
 		string _path;
-        string[] _typeRecherche = new string[] { "Numero", "UF", "Etablissement" };
+        string[] _typeRecherche = new string[] { "A.USMP_ID_FTP", "A.USMP_ID_FTP_INST", "A.USMP_ID_PERIODE_INST" };
         string[] cartouche = new string[] { "id_etablissement", "id_etab_institution", "id_periode_inst" };
 
         private FICHSUP.BDD.DatabaseProcessor _oTrtBD;
@@ -83,7 +83,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 			{
 				this.Cursor = Cursors.WaitCursor;
 
-                _sql = @"SELECT A.USMP_NUM,A.USMP_TYPE_USMP ,A.USMP_ID_VALIDE,A.USMP_ID_FTP,A.USMP_ID_PERIODE,A.USMP_ID_FTP_INST,USMP_ID_PERIODE_INST,USMP_TYPE_PRELEV FROM USMP as A";
+                _sql = @"SELECT A.USMP_NUM,A.USMP_TYPE_USMP ,A.USMP_ID_VALIDE,A.USMP_ID_FTP,A.USMP_ID_PERIODE,A.USMP_ID_FTP_INST,USMP_ID_PERIODE_INST,USMP_TYPE_PRELEV,USMP_MONTANT FROM USMP as A";
 				dsQUATEVIA=AccesBD.do_REQ_SEL_DS(_sql,m_AccesBD);
                 // The filter list shows the cartouche labels, while the search uses _typeRecherche
                 // at the same index.
@@ -168,7 +168,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 			{
                 if ((textBoxRecherche.Text != string.Empty) && (quateviaComboBoxFiltre.SelectedItem.ToString() != string.Empty))
                 {
-                    _sql = @"SELECT A.USMP_NUM, A.USMP_TYPE_USMP ,A.USMP_ID_VALIDE, A.USMP_ID_FTP, A.USMP_ID_PERIODE, A.USMP_ID_FTP_INST, A.USMP_ID_PERIODE_INST,USMP_TYPE_PRELEV FROM USMP AS A ";
+                    _sql = @"SELECT A.USMP_NUM, A.USMP_TYPE_USMP ,A.USMP_ID_VALIDE, A.USMP_ID_FTP, A.USMP_ID_PERIODE, A.USMP_ID_FTP_INST, A.USMP_ID_PERIODE_INST,USMP_TYPE_PRELEV,USMP_MONTANT FROM USMP AS A WHERE ";
                     // The criterion column is picked by the filter's SelectedIndex, so
                     // _typeRecherche must stay aligned with the list bound to quateviaComboBoxFiltre.
                     _sql += _typeRecherche[quateviaComboBoxFiltre.SelectedIndex];
@@ -180,7 +180,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 {
                     // With no search text, the grid shows rows for the selected viewing period
                     // together with rows whose period is null or empty.
-                    _sql = @"SELECT A.USMP_NUM, A.USMP_TYPE_USMP ,A.USMP_ID_VALIDE, A.USMP_ID_FTP, A.USMP_ID_PERIODE, A.USMP_ID_FTP_INST, A.USMP_ID_PERIODE_INST,USMP_TYPE_PRELEV FROM USMP AS A where ISNULL(USMP_ID_PERIODE,'') = '" + _PERIODEVISU + "' OR ISNULL(USMP_ID_PERIODE,'')='' ";
+                    _sql = @"SELECT A.USMP_NUM, A.USMP_TYPE_USMP ,A.USMP_ID_VALIDE, A.USMP_ID_FTP, A.USMP_ID_PERIODE, A.USMP_ID_FTP_INST, A.USMP_ID_PERIODE_INST,USMP_TYPE_PRELEV,USMP_MONTANT FROM USMP AS A where ISNULL(USMP_ID_PERIODE,'') = '" + _PERIODEVISU + "' OR ISNULL(USMP_ID_PERIODE,'')='' ";
                 }
 
 				RefreshDG();
@@ -208,7 +208,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             try
             {
                 string Nom_colonne = string.Empty;
-                if (e.RowIndex != -1)
+                if (e.RowIndex != -1 && e.ColumnIndex != -1)
                 {
                     dataGridEx.Select();
                     // For a checkbox column the column tooltip is used instead of the cell value,
@@ -669,9 +669,10 @@ Exemples: 'B4p5' ou 'B111'", "Numéro PSMs", MessageBoxButtons.OK, MessageBoxIco
                 tool_bar1_ButtonClick(_toolBar1, new ToolBarButtonClickEventArgs(this.toolBarButtonNouveau));
             }
 
-            if (e.Control && e.KeyCode == Keys.S)
+            if (e.Control && e.KeyCode == Keys.S && panel2.Enabled)
             {
-                // Ctrl+S runs the same validation and save as the validate button.
+                // Ctrl+S runs the same validation and save as the validate button, only while
+                // the edit panel is open.
                 Valider(this, EventArgs.Empty);
             }
 
