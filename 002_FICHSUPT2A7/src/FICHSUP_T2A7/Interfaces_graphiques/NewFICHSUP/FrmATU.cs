@@ -628,9 +628,10 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             }
 
             // Fonction réalisée lors de la combinaison de touches "Ctrl" et "S"
-            if (e.Control && e.KeyCode == Keys.S)
+            if (e.Control && e.KeyCode == Keys.S && this.panel2.Enabled)
             {
-                // Ctrl+S takes the same validation and save path as the validate button.
+                // Ctrl+S takes the same validation and save path as the validate button, only
+                // while the edit panel is open.
                 quateviaButtonValider_Click(this, EventArgs.Empty);
             }
 

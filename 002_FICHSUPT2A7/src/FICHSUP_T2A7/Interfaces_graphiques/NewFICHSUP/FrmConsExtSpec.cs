@@ -1298,9 +1298,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 			    // its click arguments.
 			    quateviaToolStripNouveau_ButtonClick(_toolBar1, new ToolBarButtonClickEventArgs(toolBarButtonNouveau));
 		    }
-		    if (et_evenement.Control && et_evenement.KeyCode == System.Windows.Forms.Keys.S)
+		    if (et_evenement.Control && et_evenement.KeyCode == System.Windows.Forms.Keys.S && this.panel2.Enabled)
 		    {
-			    // Ctrl+S calls the same handler as the validate button.
+			    // Ctrl+S calls the same handler as the validate button, only while the edit panel is open.
 			    Valider_Click(this, EventArgs.Empty);
 		    }		
 		    // F5 re-runs the current query without changing the filter.

@@ -605,8 +605,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 			{
 				ToolBar_ButtonClick(_toolBar1, new System.Windows.Forms.ToolBarButtonClickEventArgs(toolBarButtonNouveau));
 			}
-			if (e.Control && e.KeyCode == System.Windows.Forms.Keys.S)
+			if (e.Control && e.KeyCode == System.Windows.Forms.Keys.S && panel2.Enabled)
 			{
+				// Ctrl+S saves only in entry mode, while the edit panel is open.
 				ValidateButton_Click(this, EventArgs.Empty);
 			}
 			if (e.KeyCode == System.Windows.Forms.Keys.F5)

@@ -739,8 +739,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             {
                 _toolBar1_ButtonClick(this._toolBar1, new ToolBarButtonClickEventArgs(this.toolBarButtonNouveau));
             }
-            if (e.Control && e.KeyCode == Keys.S)
+            if (e.Control && e.KeyCode == Keys.S && this.panel2.Enabled)
             {
+                // Ctrl+S saves only in entry mode, while the edit panel is open.
                 quateviaButtonValider_QUATEVIAClick(this, EventArgs.Empty);
             }
             if (e.KeyCode == Keys.F5)

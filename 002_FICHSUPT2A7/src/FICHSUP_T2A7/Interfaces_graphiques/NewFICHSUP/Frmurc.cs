@@ -575,8 +575,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 // the same add path as a click.
                 this._toolBar1_ButtonClick(this._toolBar1, new ToolBarButtonClickEventArgs(this.toolBarButtonNouveau));
             }
-            if (e.Control && (e.KeyCode == Keys.S))
+            if (e.Control && (e.KeyCode == Keys.S) && this.panel2.Enabled)
             {
+                // Ctrl+S saves only in entry mode, while the edit panel is open.
                 this.quateviaButtonValider_Click(this, EventArgs.Empty);
             }
             if (e.KeyCode == Keys.F5)
