@@ -198,7 +198,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 			try
 			{
 				string text = string.Empty;
-				if (e.RowIndex != -1)
+				if (e.RowIndex != -1 && e.ColumnIndex != -1)
 				{
 					((Control)dataGridEx).Select();
 					if (dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].ValueType.Name == StringResources.StringTable.GetString(19286))
