@@ -19,8 +19,8 @@ INSERT INTO VARSTRUCT (CODVAR, VALEUR) VALUES ('VersionSyntaxe', 'V01');
 INSERT INTO VARSTRUCT (CODVAR, VALEUR) VALUES ('Version', '2024');
 INSERT INTO VARSTRUCT (CODVAR, VALEUR) VALUES ('ChkOPError', '1');
 INSERT INTO VARSTRUCT (CODVAR, VALEUR) VALUES ('ChkOPErrorC', '0');
--- Export (FrmListExportFichier) : matricule (FINESS), période et année proposées,
--- mode d'export (1 = liste BHN, sinon liste STC), fichiers STC cochés
+-- Export (FrmListExportFichier) : matricule = NumFiness ci-dessus (PMSI_MODE_EXPORT : rien ne le lit),
+-- période et année proposées, mode d'export (1 = liste BHN, sinon liste STC), fichiers STC cochés
 INSERT INTO VARSTRUCT (CODVAR, VALEUR) VALUES ('PMSI_MODE_EXPORT', '750000001');
 INSERT INTO VARSTRUCT (CODVAR, VALEUR) VALUES ('CTBNMPERIODESELECT', '01');
 INSERT INTO VARSTRUCT (CODVAR, VALEUR) VALUES ('CTBNMANNEESELECT', '2024');

@@ -1,10 +1,13 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using ePOP;
+using FICHSUP.BDD;
 using FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP;
+using QUATEVIA.API.PP.UTILS.BD;
 using Quatevia.ePOP3;
 using Xunit;
 
@@ -69,6 +72,53 @@ namespace FICHSUP.Tests
         private static T Champ<T>(object oObjet, string sNom)
         {
             return (T)oObjet.GetType().GetField(sNom, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oObjet);
+        }
+
+        [Fact]
+        public void Ecran_MatriculeLuDansLeNumeroFinessEtNonDansLeModeDEnvoi()
+        {
+            BaseDeTest.CreerDepuisBaseLivree();
+            new DatabaseProcessor(new AccesBD()).CopieDataToBDD("PMSI_MODE_EXPORT", "2");
+
+            using (new BaseDeTest.ExecutableDuProgramme())
+            using (FrmListExportFichier oEcran = new FrmListExportFichier())
+            {
+                Assert.Equal("750000001", Champ<TextBox>(oEcran, "LGCnomSauv").Text);
+            }
+        }
+
+        [Fact]
+        public void Ecran_PeriodeParDefautAbsenteDeLaListe_LErreurArriveAuMenu()
+        {
+            BaseDeTest.CreerDepuisBaseLivree();
+            new DatabaseProcessor(new AccesBD()).CopieDataToBDD("CTBNMPERIODESELECT", "07");
+
+            using (new BaseDeTest.ExecutableDuProgramme())
+            {
+                Assert.Throws<NullReferenceException>(() => new FrmListExportFichier());
+            }
+        }
+
+        [Fact]
+        public void Export_ListeFiness_LitLeModeleDeHAD_S51()
+        {
+            string sTravail = BaseDeTest.CreerDepuisBaseLivree();
+            File.Copy(Path.Combine(BaseDeTest.DossierProgramme(), "Travail", "Reference", "ModeleExport.xml"), sTravail + "/Reference/ModeleExport.xml");
+            DataTable oInfos = new DataTable();
+            foreach (string sColonne in new[] { "MODE_EXPORT", "varFichSup", "TYPE_ARCHIVE", "MODELE" })
+                oInfos.Columns.Add(sColonne);
+            DataRow oLigne = oInfos.Rows.Add("STC", "LISTE_FINESS", "LISTE_FINESS", "");
+
+            using (new BaseDeTest.ExecutableDuProgramme())
+            using (FrmListExportFichier oEcran = new FrmListExportFichier())
+            {
+                MethodInfo oFormatage = typeof(FrmListExportFichier).GetMethod("FormatageExport", BindingFlags.Instance | BindingFlags.NonPublic);
+                Exception oErreur = Assert.Throws<TargetInvocationException>(() => oFormatage.Invoke(oEcran, new object[] { oLigne, sTravail + "/Temp/LISTE_FINESS.xml", "LISTE_FINESS - Liste des FINESS" })).InnerException;
+
+                // Le modèle est lu ; l'export s'arrête ensuite au nom de table caché
+                Assert.IsType<NullReferenceException>(oErreur);
+                Assert.Equal("Datatable is empty.", oErreur.Message);
+            }
         }
     }
 }

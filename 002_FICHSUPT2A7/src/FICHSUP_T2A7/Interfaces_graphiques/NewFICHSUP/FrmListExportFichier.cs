@@ -502,8 +502,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 sBaseCXLS = sPATH_TEMP + ConfigurationManager.AppSettings["CTNMBASECXLS"];
                 sProductName = Application.ProductName + "v" + MyClasseUtil._Version;
 
-                // récupération du paramètre de la base commune correspondant au mode d'envoie PMSI (1, 2 ou 3)
-                LGCnomSauv.Text = myTrtBD.RechBDDParamByNom(@"PMSI_MODE_EXPORT");
+                // récupération du matricule (numéro FINESS des Paramètres FINESS) qui nomme les fichiers et les archives
+                LGCnomSauv.Text = myTrtBD.RechBDDParamByNom(@"NumFiness");
 
                 // on teste si le fichier FSDM.INI existe, le cas échéant on récupère le chemin de retour
                 var fichIni = new FileInfo(sPATH_TEMP + @"\FSDM.INI");
@@ -538,8 +538,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 
                 CPMInserrer = LGCnomSauv.Text;
                 // Fails if the stored default period matches no item, since SelectedValue would
-                // then be null. The catch below swallows that failure and leaves the later setup
-                // undone.
+                // then be null. The catch below passes that failure on, so the form does not open.
                 sPERIODE = LGCperiode.SelectedValue.ToString();
                 sANNEE = LGCannee.SelectedValue.ToString();
 
@@ -576,9 +575,10 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             }
             catch (Exception Ex)
             {
-                // Errors are written only to the console, so the form can open partly initialised.
+                // The error is passed on to the caller, which shows it, so the form does not open
+                // partly initialised.
                 Console.Write(Ex.Message);
-                return;
+                throw;
             }
         }
 
@@ -921,8 +921,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                     if (epopConfig == null)
                     {
                         epopConfig = new Quatevia.ePOP3.EPOPClientConfiguration();
-                        epopConfig.LoadFromFile();
                     }
+                    // The configuration built by the constructor is empty until it is loaded.
+                    epopConfig.LoadFromFile();
                     // The basket is built only when ExpBNFichier added at least one archive path.
                     // TXT and grouped-only runs leave it empty.
                     if (MycheminEpop != "")
@@ -1082,9 +1083,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         {
             var symboleDate = new[] { '/', ':' };
             var condVideDebActuel = DateTime.Now;
-            string[] ValCreatClean = condVideDebActuel.Date.ToString("dd/MM/yyyy").Split(symboleDate);
-            // Builds ddMMyyyyHHmmss from the current time, for example "03052024143005". It splits
-            // on '/' and ':' so that culture date separators do not appear.
+            string[] ValCreatClean = condVideDebActuel.Date.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture).Split(symboleDate);
+            // Builds ddMMyyyyHHmmss from the current time, for example "03052024143005". The date
+            // is written with the invariant culture, whose separator is '/', and split on it.
             return ValCreatClean[0].PadLeft(2, '0') +
                    ValCreatClean[1].PadLeft(2, '0') +
                    ValCreatClean[2].PadLeft(4, '0') +
@@ -1325,14 +1326,15 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 #region Process Param
 
                 // The report is opened with its associated program, and WaitForExit blocks the
-                // form until that program closes.
+                // form until that program closes. A program already running returns no process,
+                // and there is nothing to wait for.
                 if (process_param == "")
                 {
                     if (
                         MessageBox.Show(
                             "Les fichiers sont validés, voulez-vous visualiser votre rapport ?", "ATTENTION",
                             MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
-                        Process.Start(sBaseCXLS).WaitForExit();
+                        Process.Start(sBaseCXLS)?.WaitForExit();
                 }
                 else
                 {
@@ -1352,7 +1354,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 
                     if (MessageBox.Show(mess, "ATTENTION", MessageBoxButtons.YesNo,
                                         MessageBoxIcon.Warning) == DialogResult.Yes)
-                        Process.Start(sBaseCXLS).WaitForExit();
+                        Process.Start(sBaseCXLS)?.WaitForExit();
                 }
                 #endregion
 
@@ -1384,6 +1386,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         {
             string retour = "";
             string sNomTable = "[illisible]";
+            StreamWriter writer = null;
             try
             {
                 string sCondition;
@@ -1393,6 +1396,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 // and the whole item is kept as the label for the report header.
                 string template_name = sLigneFichier.Substring(0, sLigneFichier.IndexOf(" - "));
                 string modele = myRow.ItemArray[3].ToString();
+                // Same rule as in ExpBNFichier: LISTE_FINESS borrows the HAD_S51 model path.
+                if (template_name == "LISTE_FINESS")
+                    modele = "HAD_S51";
                 string sPathModele = sPATH_TEMP + ConfigurationManager.AppSettings[modele];
                 string sMatricule = EchapperSql(CPMInserrer);
                 string sAnnee = EchapperSql(sANNEE);
@@ -1452,8 +1458,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 }
                 int iIndex = 0;
                 int[] lstTailles = myTrtBD.RecupListTailleChamps(dtModele, iIndex);
-                // Overwrites any previous output. The writer is closed only on the success path.
-                var writer = new StreamWriter(nameOutFic, false);
+                // Overwrites any previous output. The writer is closed in finally, on every path.
+                writer = new StreamWriter(nameOutFic, false);
                 string sEntete = "";
                 sEntete = sEntete + "[illisible]" + Environment.NewLine;
                 sEntete = sEntete + "[illisible]" + sLibelle + "[illisible]" + Environment.NewLine;
@@ -1479,11 +1485,15 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 {
                     MyMetier.EcritFichierLog(sPATH_APPLICATION, sProductName, sBaseCXLS, false, false, true, "[illisible]" + sPERIODE + "[illisible]" + MyFichiers.nblig.ToString());
                 }
-                writer.Close();
             }
             catch
             {
                 throw;
+            }
+            finally
+            {
+                if (writer != null)
+                    writer.Close();
             }
             return retour;
         }
