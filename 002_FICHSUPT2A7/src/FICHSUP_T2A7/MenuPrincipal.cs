@@ -911,10 +911,10 @@ namespace FICHSUP_T2A7
 
         private void OuvrirDocument(string sFichier)
         {
-            // The copy source is relative to the current directory, not the application folder. A
+            // The copy source is in the application folder, whatever the current directory. A
             // failure there throws before the try, so nothing is launched.
             File.Delete(Path.GetTempPath() + "Documentation.htm");
-            File.Copy(@"Documentation\" + sFichier, Path.GetTempPath() + "Documentation.tmp", true);
+            File.Copy(_oUtil._PathApplication + @"\Documentation\" + sFichier, Path.GetTempPath() + "Documentation.tmp", true);
             FileStream fs = new FileStream(Path.GetTempPath() + "Documentation.htm", FileMode.Create);
             StreamWriter sw = new StreamWriter(fs, Encoding.Default);
             StreamReader sr = new StreamReader(Path.GetTempPath() + "Documentation.tmp", Encoding.Default);
@@ -1109,8 +1109,9 @@ namespace FICHSUP_T2A7
                 frm.quateviaLabTitre.Text = "PPCO";
                 frm.Show();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
             finally
             {
