@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -147,6 +148,53 @@ namespace FICHSUP.Tests
 
             Assert.NotNull(tElements);
             Assert.Equal(sAttendu, string.Join(",", tElements.Where(o => o != null).Select(o => o.NomElem + ":" + o.Index + ":" + o.Type)));
+        }
+
+        [Fact]
+        public void Ecran_MatriculeLuDansLeNumeroFinessEtNonDansLeModeDEnvoi()
+        {
+            BaseDeTest.CreerDepuisBaseLivree();
+            new DatabaseProcessor(new AccesBD()).CopieDataToBDD("PMSI_MODE_EXPORT", "2");
+
+            using (new BaseDeTest.ExecutableDuProgramme())
+            using (FrmListExportFichier oEcran = new FrmListExportFichier())
+            {
+                Assert.Equal("750000001", Champ<TextBox>(oEcran, "LGCnomSauv").Text);
+            }
+        }
+
+        [Fact]
+        public void Ecran_PeriodeParDefautAbsenteDeLaListe_LErreurArriveAuMenu()
+        {
+            BaseDeTest.CreerDepuisBaseLivree();
+            new DatabaseProcessor(new AccesBD()).CopieDataToBDD("CTBNMPERIODESELECT", "07");
+
+            using (new BaseDeTest.ExecutableDuProgramme())
+            {
+                Assert.Throws<NullReferenceException>(() => new FrmListExportFichier());
+            }
+        }
+
+        [Fact]
+        public void Export_ListeFiness_LitLeModeleDeHAD_S51()
+        {
+            string sTravail = BaseDeTest.CreerDepuisBaseLivree();
+            File.Copy(Path.Combine(BaseDeTest.DossierProgramme(), "Travail", "Reference", "ModeleExport.xml"), sTravail + "/Reference/ModeleExport.xml");
+            DataTable oInfos = new DataTable();
+            foreach (string sColonne in new[] { "MODE_EXPORT", "varFichSup", "TYPE_ARCHIVE", "MODELE" })
+                oInfos.Columns.Add(sColonne);
+            DataRow oLigne = oInfos.Rows.Add("STC", "LISTE_FINESS", "LISTE_FINESS", "");
+
+            using (new BaseDeTest.ExecutableDuProgramme())
+            using (FrmListExportFichier oEcran = new FrmListExportFichier())
+            {
+                MethodInfo oFormatage = typeof(FrmListExportFichier).GetMethod("FormatageExport", BindingFlags.Instance | BindingFlags.NonPublic);
+                Exception oErreur = Assert.Throws<TargetInvocationException>(() => oFormatage.Invoke(oEcran, new object[] { oLigne, sTravail + "/Temp/LISTE_FINESS.xml", "LISTE_FINESS - Liste des FINESS" })).InnerException;
+
+                // Le modèle est lu ; l'export s'arrête ensuite au nom de table caché
+                Assert.IsType<NullReferenceException>(oErreur);
+                Assert.Equal("Datatable is empty.", oErreur.Message);
+            }
         }
     }
 }
