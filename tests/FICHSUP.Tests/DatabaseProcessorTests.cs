@@ -1,5 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using FICHSUP.BDD;
+using FICHSUP.metier;
 using QUATEVIA.API.PP.UTILS.BD;
 using Xunit;
 
@@ -26,6 +32,92 @@ namespace FICHSUP.Tests
 
             Exception ex = Assert.Throws<Exception>(() => oTrtBD.RechBDDParamByNom("TYPE_FICHIER"));
             Assert.Contains("TYPE_FICHIER", ex.Message);
+        }
+
+        // Import regroupé (CMetier.GroupTable) dans FICSUP_RESRSA : clés NUMFIC (lim-1) et NUMCLE
+        // (lim = 4), T1 tient les lignes regroupées de la FICHSUP, la destination une ligne de C1
+        private const string BaseImport =
+            "CREATE TABLE VARSTRUCT (CODVAR TEXT, VALEUR TEXT);"
+            + "INSERT INTO VARSTRUCT VALUES ('sFINESS', '750000001'), ('sPeriod', '03'), ('sAnnee', '2024');"
+            + "CREATE TABLE SRC (MLHONO INTEGER, MLHONOA6 INTEGER, sFINESS TEXT, NUMFIC TEXT, NUMCLE TEXT);"
+            + "INSERT INTO SRC VALUES (10, 2, '750000001', 'F1', 'C2');"
+            + "CREATE TABLE T1 (sFINESS TEXT, sPeriod TEXT, sAnnee TEXT, NUMFIC TEXT, NUMCLE TEXT, FLAGANO TEXT);"
+            + "INSERT INTO T1 VALUES ('750000001', '03', '2024', 'F1', 'C2', '0');"
+            + "CREATE TABLE T2 (CLE1 TEXT, CLE2 TEXT);"
+            + "CREATE TABLE FICSUP_RESRSA (sFINESS TEXT, sPeriod TEXT, sAnnee TEXT, NUMFIC TEXT, NUMCLE TEXT, MLHONO INTEGER, MLHONOA6 INTEGER, FLAGANO TEXT);"
+            + "INSERT INTO FICSUP_RESRSA VALUES ('750000001', '03', '2024', 'F1', 'C1', 5, 1, '0'), ('750000001', '02', '2024', 'F1', 'C1', 5, 1, '0');";
+
+        private static string FichierReference(string sRep)
+        {
+            string sRef = Path.Combine(sRep, "Reference", "regroupement.xml");
+            File.WriteAllText(sRef, "<REF>" + string.Concat(new[] { "MLHONO", "MLHONOA6", "sFINESS", "NUMFIC", "NUMCLE" }
+                .Select(s => "<CHAMP><NOM>" + s + "</NOM><TAILLE>9</TAILLE></CHAMP>")) + "</REF>");
+            return sRef;
+        }
+
+        /// <summary>
+        /// Lance l'import ; chaque boîte de message reçoit la réponse donnée et son texte est rendu
+        /// </summary>
+        private static List<string> Importer(Action aImport, DialogResult oReponse)
+        {
+            List<string> lMessages = new List<string>();
+            Timer oMinuterie = new Timer { Interval = 100 };
+            oMinuterie.Tick += (s, e) =>
+            {
+                Form oBoite = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (oBoite == null) return;
+                lMessages.Add((string)oBoite.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oBoite));
+                oBoite.DialogResult = oReponse;
+            };
+            oMinuterie.Start();
+            try
+            {
+                aImport();
+            }
+            finally
+            {
+                oMinuterie.Dispose();
+            }
+            return lMessages;
+        }
+
+        [Fact]
+        public void GroupTable_ImportHorsConcatEtAppend_SupprimeLaPeriodeAvantCopie()
+        {
+            string sRep = BaseDeTest.Creer(BaseImport);
+            CMetier oMetier = new CMetier(new AccesBD());
+
+            Importer(() => oMetier.GroupTable(sRep, "SRC", "FICSUP_RESRSA", "CHAMP", FichierReference(sRep), Path.Combine(sRep, "Temp", "import.log"), 0, 1, 0, 4,
+                "750000001", "03", "2024", "Remplacement", "sMois"), DialogResult.OK);
+
+            Assert.Equal(0L, BaseDeTest.Scalaire("SELECT COUNT(*) FROM FICSUP_RESRSA WHERE sPeriod = '03'"));
+            Assert.Equal(1L, BaseDeTest.Scalaire("SELECT COUNT(*) FROM FICSUP_RESRSA WHERE sPeriod = '02'"));
+        }
+
+        [Fact]
+        public void GroupTable_Interactif_CleAbsenteDeLaDestination_SansQuestion()
+        {
+            string sRep = BaseDeTest.Creer(BaseImport);
+            CMetier oMetier = new CMetier(new AccesBD());
+
+            List<string> lMessages = Importer(() => oMetier.GroupTable(sRep, "SRC", "FICSUP_RESRSA", "CHAMP", FichierReference(sRep), Path.Combine(sRep, "Temp", "import.log"), 0, 1, 0, 4),
+                DialogResult.Cancel);
+
+            Assert.StartsWith("0 valeurs déjà présentes en base", Assert.Single(lMessages));
+        }
+
+        [Fact]
+        public void GroupTable_Interactif_CleDejaPresente_NonGardeLaCleDansT2()
+        {
+            string sRep = BaseDeTest.Creer(BaseImport + "UPDATE T1 SET NUMCLE = 'C1';");
+            CMetier oMetier = new CMetier(new AccesBD());
+
+            List<string> lMessages = Importer(() => oMetier.GroupTable(sRep, "SRC", "FICSUP_RESRSA", "CHAMP", FichierReference(sRep), Path.Combine(sRep, "Temp", "import.log"), 0, 1, 0, 4),
+                DialogResult.No);
+
+            Assert.Equal(2, lMessages.Count);
+            Assert.StartsWith("1 valeurs déjà présentes en base. Ecrasement : Insert", lMessages[1]);
+            Assert.Equal("C1", BaseDeTest.Scalaire("SELECT CLE1 FROM T2"));
         }
     }
 }

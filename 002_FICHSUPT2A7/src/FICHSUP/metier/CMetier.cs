@@ -77,7 +77,7 @@ namespace FICHSUP.metier
                     }
                 }
             }
-            catch (Exception) { return null; }
+            catch (Exception) { reader.Close(); return null; }
             reader.Close();
             retVal = new string[iNbCfg];
             reader = new XmlTextReader(sPathFile);
@@ -98,7 +98,7 @@ namespace FICHSUP.metier
                     }
                 }
             }
-            catch (Exception) { return null; }
+            catch (Exception) { reader.Close(); return null; }
             reader.Close();
             return retVal;
         }
@@ -568,6 +568,7 @@ namespace FICHSUP.metier
         {
             // Ecrit un message dans le fichier spec.
             // l'instruction WriteLine rajoute un retour chariot a la fin
+            StreamWriter strWriter = null;
             try
             {
                 FileInfo fichierchk = new FileInfo(fichier);
@@ -577,7 +578,7 @@ namespace FICHSUP.metier
                 else
                     fs = new FileStream(fichier, FileMode.Create);
 
-                StreamWriter strWriter = new StreamWriter(fs, System.Text.Encoding.Default);
+                strWriter = new StreamWriter(fs, System.Text.Encoding.Default);
                 if (AffCart)
                 {
                     // The header reads FINESS, period and year from the settings database, so
@@ -586,11 +587,14 @@ namespace FICHSUP.metier
                 }
                 if (AffDate) strWriter.WriteLine("Date : " + DateTime.Now);
                 strWriter.WriteLine(Message);
-                strWriter.Close();
             }
             catch
             {
                 throw;
+            }
+            finally
+            {
+                if (strWriter != null) strWriter.Close();
             }
         }
         /// <summary>
@@ -635,11 +639,12 @@ namespace FICHSUP.metier
         /// </summary>
         public void Cartouche(string Nomfichier, string sProduit, string sFiness, string sPeriode, string sAnnee)
         {
+            StreamWriter fss = null;
             try
             {
                 CFonctions Util = new CFonctions();
                 FileStream fs = new FileStream(Nomfichier, FileMode.Create);
-                StreamWriter fss = new StreamWriter(fs, System.Text.Encoding.Default);
+                fss = new StreamWriter(fs, System.Text.Encoding.Default);
                 string[] TPsem = Util.TrPeriodeToDate(sPeriode, sAnnee, "sKH");
 
                 fss.WriteLine("");
@@ -655,13 +660,14 @@ namespace FICHSUP.metier
                 fss.WriteLine("*                                                        *");
                 fss.WriteLine("*                                                        *");
 
-
-                fss.Close();
-
             }
             catch
             {
                 throw;
+            }
+            finally
+            {
+                if (fss != null) fss.Close();
             }
 
         }
@@ -670,11 +676,12 @@ namespace FICHSUP.metier
         /// </summary>
         public void CartoucheTest(string Nomfichier, string sProduit, string sFiness, string sPeriode, string sAnnee)
         {
+            StreamWriter fss = null;
             try
             {
                 CFonctions Util = new CFonctions();
                 FileStream fs = new FileStream(Nomfichier, FileMode.Create);
-                StreamWriter fss = new StreamWriter(fs, System.Text.Encoding.Default);
+                fss = new StreamWriter(fs, System.Text.Encoding.Default);
                 string[] TPsem = Util.TrPeriodeToDate(sPeriode, sAnnee, "sKH");
 
                 fss.WriteLine("");
@@ -690,13 +697,14 @@ namespace FICHSUP.metier
                 fss.WriteLine("*                                                        *");
                 fss.WriteLine("*                                                        *");
 
-
-                fss.Close();
-
             }
             catch
             {
                 throw;
+            }
+            finally
+            {
+                if (fss != null) fss.Close();
             }
 
         }
@@ -868,10 +876,10 @@ namespace FICHSUP.metier
                     sqlSel1 = "Select * From T1 ";
                     dTableResult = m_oAccesBD.doREQ_SEL_DT(sqlSel1, "T1");
                     string[] arrayCondi = { "FICSUP_RESRET", "FICSUP_RESRSA" };
-                    // Rows of the destination are matched with themselves on year, period, FINESS
-                    // and the key column, plus lim-1 for the tables in arrayCondi. Any row found
-                    // means existing data and leads to the question.
-                    sqlSel1 = "Select T1.* FROM " + sNomTableDest + " T1 Left Join " + sNomTableDest + " ON T1." + strAnnee + "=" + sNomTableDest + "." + strAnnee
+                    // Rows of T1 are matched with the destination on year, period, FINESS and the
+                    // key column, plus lim-1 for the tables in arrayCondi. Any row found means a
+                    // key already in the destination and leads to the question.
+                    sqlSel1 = "Select T1.* FROM T1 Inner Join " + sNomTableDest + " ON T1." + strAnnee + "=" + sNomTableDest + "." + strAnnee
                         + " And T1." + strPeriode + "=" + sNomTableDest + "." + strPeriode
                         + " And T1." + strFiness + " = " + sNomTableDest + "." + strFiness
                         + " And T1." + ListColName[lim] + " = " + sNomTableDest + "." + ListColName[lim];
@@ -900,15 +908,15 @@ namespace FICHSUP.metier
                             System.Windows.Forms.MessageBoxButtons.YesNoCancel,
                             System.Windows.Forms.MessageBoxIcon.Exclamation);
 
-                        // Yes sets FLAGANO across two aliases of the destination, limited to the
-                        // FINESS, period and year from the settings and to equal keys.
+                        // Yes copies FLAGANO from T1 into the destination rows of the FINESS,
+                        // period and year from the settings whose keys are in T1.
                         if (dres == DialogResult.Yes)
                         {
                             strApend = "Ecras";
-                            sqlSel1 = "Update " + sNomTableDest + " T1, " + sNomTableDest + " T2 set T1.FLAGANO = T2.FLAGANO where "
+                            sqlSel1 = "Update " + sNomTableDest + ", T1 set " + sNomTableDest + ".FLAGANO = T1.FLAGANO where "
                                 + sNomTableDest + "." + strFiness + "='" + sFiness + "' and "
                                 + sNomTableDest + "." + strPeriode + "='" + sPeriode + "' and "
-                                + sNomTableDest + "." + strAnnee + "='" + sAnnee + "' and "
+                                + sNomTableDest + "." + strAnnee + "='" + sAnnee + "' and T1."
                                 + ListColName[lim] + " = " + sNomTableDest + "." + ListColName[lim];
                             if (UtilFonct.bCompListe(sNomTableDest, arrayCondi))
                             {
@@ -930,8 +938,8 @@ namespace FICHSUP.metier
                             strApend = "Insert";
                             strNbDifEnr = "Seulement les enregistrements en infos différentes confirmées par l'utilisateur";
                             sqlSel1 = "Insert into T2 select distinct T1." + ListColName[lim] + ", T1." + ListColName[lim]
-                            + " from T1 Inner Join " + sNomTableDest + " ON T1." + strFiness + "='" + sFiness + "' and "
-                            + strPeriode + "='" + sPeriode + "' and " + strAnnee + "='" + sAnnee + "' and "
+                            + " from T1 Inner Join " + sNomTableDest + " ON T1." + strFiness + "='" + sFiness + "' and T1."
+                            + strPeriode + "='" + sPeriode + "' and T1." + strAnnee + "='" + sAnnee + "' and T1."
                             + ListColName[lim] + " = " + sNomTableDest + "." + ListColName[lim];
                             if (UtilFonct.bCompListe(sNomTableDest, arrayCondi))
                             {
@@ -1269,7 +1277,7 @@ namespace FICHSUP.metier
                     sqlSel1 = "Select * From T1 ";
                     dTableResult = m_oAccesBD.doREQ_SEL_DT(sqlSel1, "T1");
                     string[] arrayCondi = { "FICSUP_RESRET", "FICSUP_RESRSA" };
-                    sqlSel1 = "Select T1.* FROM " + sNomTableDest + " T1 Left Join " + sNomTableDest + " ON T1." + strAnnee + "=" + sNomTableDest + "." + strAnnee
+                    sqlSel1 = "Select T1.* FROM T1 Inner Join " + sNomTableDest + " ON T1." + strAnnee + "=" + sNomTableDest + "." + strAnnee
                         + " And T1." + strPeriode + "=" + sNomTableDest + "." + strPeriode
                         + " And T1." + strFiness + " = " + sNomTableDest + "." + strFiness
                         + " And T1." + ListColName[lim] + " = " + sNomTableDest + "." + ListColName[lim];
@@ -1312,11 +1320,11 @@ namespace FICHSUP.metier
                             strNbDifEnr = "Seulement les enregistrements en infos différentes confirmées par l'utilisateur";
                             if (sTypePeriode == "sMois")
                                 sqlSel1 = "Delete From " + sNomTableDest + " Where " + ListColName[lim] + " is not null and '' <> " + ListColName[lim]
-                                + "and " + strFiness + "='" + sFiness + "' and "
+                                + " and " + strFiness + "='" + sFiness + "' and "
                                 + strPeriode + "='" + sPeriode + "' and " + strAnnee + "='" + sAnnee + "'";
                             else
                                 sqlSel1 = "Delete From " + sNomTableDest + "  Where " + ListColName[lim] + " is not null and '' <> " + ListColName[lim]
-                                + "and " + strFiness + "='" + sFiness + "' and "
+                                + " and " + strFiness + "='" + sFiness + "' and "
                                 + strPeriode + "<='" + sPeriode + "' and " + strAnnee + "='" + sAnnee + "'";
                             if (UtilFonct.bCompListe(sNomTableDest, arrayCondi))
                             {
