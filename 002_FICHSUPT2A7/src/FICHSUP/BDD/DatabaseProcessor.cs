@@ -429,14 +429,17 @@ namespace FICHSUP.BDD
             FileStream fIn = new System.IO.FileStream(sNomFic, System.IO.FileMode.Open);
             StreamReader sIn = new System.IO.StreamReader(fIn, System.Text.Encoding.Default);
 
-            FileStream fFmtIn = new System.IO.FileStream(sFicFmt, System.IO.FileMode.Open);
-            StreamReader sFmtIn = new System.IO.StreamReader(fFmtIn, System.Text.Encoding.Default);
-
-            //ouverture du fichier de sortie
-            StreamWriter sOut = new System.IO.StreamWriter(cNomIni, false, System.Text.Encoding.Default);
+            StreamReader sFmtIn = null;
+            StreamWriter sOut = null;
 
             try
             {
+                FileStream fFmtIn = new System.IO.FileStream(sFicFmt, System.IO.FileMode.Open);
+                sFmtIn = new System.IO.StreamReader(fFmtIn, System.Text.Encoding.Default);
+
+                //ouverture du fichier de sortie
+                sOut = new System.IO.StreamWriter(cNomIni, false, System.Text.Encoding.Default);
+
                 sOut.WriteLine("[" + sNomCsv + "]");
                 sOut.WriteLine("ColNameHeader = FALSE");
 
@@ -485,8 +488,8 @@ namespace FICHSUP.BDD
             finally
             {
                 sIn.Close();
-                sFmtIn.Close();
-                sOut.Close();
+                if (sFmtIn != null) sFmtIn.Close();
+                if (sOut != null) sOut.Close();
             }
         }
         
@@ -522,13 +525,15 @@ namespace FICHSUP.BDD
             StreamReader sIn = new System.IO.StreamReader(fIn, System.Text.Encoding.Default);
 
             FICHSUP.Format.FormatChecker oFmt = new FICHSUP.Format.FormatChecker();
-            DataTable dtChampsDef = oFmt.ReadXmlToDatatable(sFicFmtXml, sNomTable);
-
-            //ouverture du fichier de sortie
-            StreamWriter sOut = new System.IO.StreamWriter(cNomIni, false, System.Text.Encoding.Default);
+            StreamWriter sOut = null;
 
             try
             {
+                DataTable dtChampsDef = oFmt.ReadXmlToDatatable(sFicFmtXml, sNomTable);
+
+                //ouverture du fichier de sortie
+                sOut = new System.IO.StreamWriter(cNomIni, false, System.Text.Encoding.Default);
+
                 sOut.WriteLine("[" + sNomCsv + "]");
                 sOut.WriteLine("ColNameHeader = FALSE");
 
@@ -562,7 +567,7 @@ namespace FICHSUP.BDD
             finally
             {
                 sIn.Close();
-                sOut.Close();
+                if (sOut != null) sOut.Close();
             }
         }
         #endregion - INTERIEUR
@@ -644,9 +649,7 @@ namespace FICHSUP.BDD
             // below so that the SELECT stays valid.
             for (int i = posdepart; i < sNbEnr; i++)
             {
-                // The separator is added before each item after the first, but the branches after
-                // lim add their own leading ", ", so any column beyond lim is preceded by two
-                // commas.
+                // The separator is added before each item after the first, in both branches.
                 if(i > posdepart)
                     sReq += ", ";
                 
@@ -660,21 +663,21 @@ namespace FICHSUP.BDD
                     {
                         // AN is replaced by the constant '9999' rather than summed, so the
                         // aggregated rows carry a single year marker.
-                        sReq = sReq + ", '9999'" + " AS " + TableNames[i];
+                        sReq = sReq + "'9999'" + " AS " + TableNames[i];
                     }
                     else if ((TableNames[i] == "NBR" && sNbEnr > 7))
                     {
                         // With more than 7 fields, NBR is summed together with the column two
                         // places further on; with exactly 7, with the next column. The index i + 2
                         // or i + 1 must stay below TableNames.Length.
-                        sReq = sReq + ", SUM(" + TableNames[i] + ") AS " + TableNames[i] + " , SUM(" + TableNames[i + 2] + ") AS " + TableNames[i + 2] + " ";
+                        sReq = sReq + "SUM(" + TableNames[i] + ") AS " + TableNames[i] + " , SUM(" + TableNames[i + 2] + ") AS " + TableNames[i + 2] + " ";
                     }
                     else if ((TableNames[i] == "NBR" && sNbEnr == 7))
                     {
-                        sReq = sReq + ", SUM(" + TableNames[i] + ") AS " + TableNames[i] + " , SUM(" + TableNames[i + 1] + ") AS " + TableNames[i + 1] + " ";
+                        sReq = sReq + "SUM(" + TableNames[i] + ") AS " + TableNames[i] + " , SUM(" + TableNames[i + 1] + ") AS " + TableNames[i + 1] + " ";
                     }
                     else
-                        sReq = sReq + ", SUM(" + TableNames[i] + ") AS " + TableNames[i];
+                        sReq = sReq + "SUM(" + TableNames[i] + ") AS " + TableNames[i];
                 }
             }
             // MLHONO and MLHONOA6 are always summed, whatever TableNames holds, so sNomTable must
@@ -755,9 +758,8 @@ namespace FICHSUP.BDD
                         {
                             // Outside ADMIN, PHARMA and PHARMA_ID, each column from lim on is
                             // emitted twice: once as the constant 9 aliased to its name, then as
-                            // itself. Because of the separator added above, that produces a double
-                            // comma.
-                            sreq = sreq + ", 9 AS " + TableNames[iBcl]
+                            // itself, after the separator added above.
+                            sreq = sreq + "9 AS " + TableNames[iBcl]
                                             + ", " + TableNames[iBcl];
                         }
                     }
@@ -895,7 +897,7 @@ namespace FICHSUP.BDD
             iPosAgregRPAFiness = 3;
 
             string sMoisPrec = fonc.CalculMoisPrec(sPeriode, sAnnee);
-            string[] sListMoisPrec = sMoisPrec.Split(new char[] { ';' });
+            string[] sListMoisPrec = sMoisPrec.Split(new char[] { '-' });
 
             string sPeriodePrec = sListMoisPrec[0];
             string sAnneePrec = sListMoisPrec[1];
@@ -1037,7 +1039,7 @@ namespace FICHSUP.BDD
             FICHSUP.metier.CFonctions fonc = new FICHSUP.metier.CFonctions();
             string sReq;
             string sTrimPrec = fonc.CalculTrimPrec(sTrimestre, sAnnee);
-            string[] sListTrimImpPrec = sTrimPrec.Split(new char[] { ';' });
+            string[] sListTrimImpPrec = sTrimPrec.Split(new char[] { '-' });
 
             string sTrimestreImpPrec = sListTrimImpPrec[0];
             string sAnneeImpPrec = sListTrimImpPrec[1];
@@ -1079,15 +1081,16 @@ namespace FICHSUP.BDD
             // on teste si il y a des enregistrements à reporter 
             DataTable dTable = mAcBD.doREQ_SEL_DT("SELECT Count(*) AS NUM FROM TMP1", "NUM");
             if (dTable == null) throw new System.Exception("Erreur dans la recherche du nombre d'enregistrements de la table TMP1");
-            // A Yes answer deletes every row of sNomTable, not only those of the consulted period;
-            // a No answer keeps them and processing goes on.
+            // A Yes answer deletes the rows of the consulted period for this FG/FI pair; a No answer
+            // keeps them and processing goes on.
             if (Convert.ToInt64(dTable.Rows[0][0].ToString()) > 0)
                 if (System.Windows.Forms.MessageBox.Show("Des enregistrements sont déjà présents en table pour la période consultée. Les enregistrements suivant ont pas été mis à jour !! Voulez vous les réinitialiser pour recommencer le traitement corrigé?",
                         "Enregistrements déjà présents en table : " + sNomTable,
                         MessageBoxButtons.YesNo,
                         MessageBoxIcon.Question)
             == DialogResult.Yes)
-                    if (!mAcBD.doREQ_ACT("DELETE FROM " + sNomTable))
+                    if (!mAcBD.doREQ_ACT("DELETE FROM " + sNomTable + " WHERE FG = '" + EchapperValeur(sFinessG) + "' AND FI = '" + EchapperValeur(sFinessJ)
+                        + "' AND MOIS = '" + EchapperValeur(trimcal[0]) + "' AND AN = '" + EchapperValeur(trimcal[1]) + "'"))
                         throw new System.Exception("Erreur à la suppresion des enregistrements déjà présents en table !!");
 
             // on copie les anciens enregistrements
@@ -1096,9 +1099,11 @@ namespace FICHSUP.BDD
             if (!mAcBD.doREQ_ACT(sReq))
                 throw new System.Exception("Erreur dans la suppresion des enreg du trimestre jugés caducs dans la table d'origine");
 
+            // The copied rows are carried to the current period before going back into sNomTable.
             // INSERT ... SELECT * relies on TMP1 having the same column order and count as
             // sNomTable, since TMP1 was itself filled with SELECT * from that table.
-            if (!mAcBD.doREQ_ACT("INSERT INTO " + sNomTable + " SELECT * FROM TMP1"))
+            if (!mAcBD.doREQ_ACT("UPDATE TMP1 SET MOIS = '" + EchapperValeur(trimcal[0]) + "', AN = '" + EchapperValeur(trimcal[1]) + "'")
+                || !mAcBD.doREQ_ACT("INSERT INTO " + sNomTable + " SELECT * FROM TMP1"))
                 throw new System.Exception("Erreur dans la recopie des enreg récents en table d'origine");
             // TMP1 is emptied on success only; when a step above throws, its content stays for the
             // next call, which empties it first.
@@ -1161,9 +1166,10 @@ namespace FICHSUP.BDD
                 // which keeps the ID comparison numeric.
                 sReq = "SELECT * FROM " + sNomTable + " WHERE " + "ID" + " = " + NumEnr;
                 DataTable dTable = mAcBD.doREQ_SEL_DT(sReq, sNomTable);
-                // doREQ_SEL_DT is not checked for null here, unlike in the other readers of this
-                // class; exactly one row must match ID, otherwise the call fails even when several
-                // rows share the same ID.
+                if (dTable == null)
+                    throw new System.Exception("ChgtMAJ : Erreur dans la recherche de l'enregistrement sélectionné !");
+                // Exactly one row must match ID, otherwise the call fails even when several rows
+                // share the same ID.
                 if (!(dTable.Rows.Count == 1))
                 {
                     throw new System.Exception("ChgtMAJ : Aucun enregistrement ne correspond à l'enregistrement sélectionné!");
@@ -1185,9 +1191,11 @@ namespace FICHSUP.BDD
         public DataRow ChgtRow(string sRequete, string sNomTable)
         {
             // A new AccesBD instance is used here instead of mAcBD, so this query does not go
-            // through the connection given to the constructor; a null result is not checked.
+            // through the connection given to the constructor.
             QUATEVIA.API.PP.UTILS.BD.AccesBD accesBD = new QUATEVIA.API.PP.UTILS.BD.AccesBD();
             DataTable dTable = accesBD.doREQ_SEL_DT(sRequete, sNomTable);
+            if (dTable == null)
+                throw new System.Exception("ChgtMAJ : Erreur dans la recherche de l'enregistrement sélectionné !");
             if (!(dTable.Rows.Count == 1))
             {
                 throw new System.Exception("ChgtMAJ : Aucun enregistrement ne correspond à l'enregistrement sélectionné!");

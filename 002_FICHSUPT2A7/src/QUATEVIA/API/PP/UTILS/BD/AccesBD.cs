@@ -255,7 +255,7 @@ namespace QUATEVIA.API.PP.UTILS.BD
                     sRequete = "SELECT * INTO [" + sNomTable + "] FROM [Text;Database=" + ExeFile.DirectoryName + ";HDR=NO;FORMAT=Delimited(;)].[" + ExeFile.Name + "]";
                     break;
                 case 2://Excel
-                    sRequete = "SELECT * INTO [" + sNomTable + "] FROM [" + ExeFile.DirectoryName + "\\" + sNomFichier + "]";
+                    sRequete = "SELECT * INTO [" + sNomTable + "] FROM [" + ExeFile.DirectoryName + "\\" + ExeFile.Name + "]";
                     break;
                 default:
                     return false;
