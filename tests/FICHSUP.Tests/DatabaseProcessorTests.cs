@@ -62,9 +62,9 @@ namespace FICHSUP.Tests
         }
 
         /// <summary>
-        /// Lance l'import ; chaque boîte de message reçoit la réponse donnée et son texte est rendu
+        /// Lance l'action ; chaque boîte de message reçoit la réponse dReponse et son texte est rendu
         /// </summary>
-        private static List<string> Importer(Action aImport, DialogResult oReponse)
+        private static List<string> Repondre(DialogResult dReponse, Action oAction)
         {
             List<string> lMessages = new List<string>();
             Timer oMinuterie = new Timer { Interval = 100 };
@@ -73,12 +73,12 @@ namespace FICHSUP.Tests
                 Form oBoite = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
                 if (oBoite == null) return;
                 lMessages.Add((string)oBoite.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oBoite));
-                oBoite.DialogResult = oReponse;
+                oBoite.DialogResult = dReponse;
             };
             oMinuterie.Start();
             try
             {
-                aImport();
+                oAction();
             }
             finally
             {
@@ -93,8 +93,8 @@ namespace FICHSUP.Tests
             string sRep = BaseDeTest.Creer(BaseImport);
             CMetier oMetier = new CMetier(new AccesBD());
 
-            Importer(() => oMetier.GroupTable(sRep, "SRC", "FICSUP_RESRSA", "CHAMP", FichierReference(sRep), Path.Combine(sRep, "Temp", "import.log"), 0, 1, 0, 4,
-                "750000001", "03", "2024", "Remplacement", "sMois"), DialogResult.OK);
+            Repondre(DialogResult.OK, () => oMetier.GroupTable(sRep, "SRC", "FICSUP_RESRSA", "CHAMP", FichierReference(sRep), Path.Combine(sRep, "Temp", "import.log"), 0, 1, 0, 4,
+                "750000001", "03", "2024", "Remplacement", "sMois"));
 
             Assert.Equal(0L, BaseDeTest.Scalaire("SELECT COUNT(*) FROM FICSUP_RESRSA WHERE sPeriod = '03'"));
             Assert.Equal(1L, BaseDeTest.Scalaire("SELECT COUNT(*) FROM FICSUP_RESRSA WHERE sPeriod = '02'"));
@@ -106,8 +106,7 @@ namespace FICHSUP.Tests
             string sRep = BaseDeTest.Creer(BaseImport);
             CMetier oMetier = new CMetier(new AccesBD());
 
-            List<string> lMessages = Importer(() => oMetier.GroupTable(sRep, "SRC", "FICSUP_RESRSA", "CHAMP", FichierReference(sRep), Path.Combine(sRep, "Temp", "import.log"), 0, 1, 0, 4),
-                DialogResult.Cancel);
+            List<string> lMessages = Repondre(DialogResult.Cancel, () => oMetier.GroupTable(sRep, "SRC", "FICSUP_RESRSA", "CHAMP", FichierReference(sRep), Path.Combine(sRep, "Temp", "import.log"), 0, 1, 0, 4));
 
             Assert.StartsWith("0 valeurs déjà présentes en base", Assert.Single(lMessages));
         }
@@ -118,12 +117,66 @@ namespace FICHSUP.Tests
             string sRep = BaseDeTest.Creer(BaseImport + "UPDATE T1 SET NUMCLE = 'C1';");
             CMetier oMetier = new CMetier(new AccesBD());
 
-            List<string> lMessages = Importer(() => oMetier.GroupTable(sRep, "SRC", "FICSUP_RESRSA", "CHAMP", FichierReference(sRep), Path.Combine(sRep, "Temp", "import.log"), 0, 1, 0, 4),
-                DialogResult.No);
+            List<string> lMessages = Repondre(DialogResult.No, () => oMetier.GroupTable(sRep, "SRC", "FICSUP_RESRSA", "CHAMP", FichierReference(sRep), Path.Combine(sRep, "Temp", "import.log"), 0, 1, 0, 4));
 
             Assert.Equal(2, lMessages.Count);
             Assert.StartsWith("1 valeurs déjà présentes en base. Ecrasement : Insert", lMessages[1]);
             Assert.Equal("C1", BaseDeTest.Scalaire("SELECT CLE1 FROM T2"));
+        }
+
+        private const string TableTrimestre = "CREATE TABLE ACTIVITE (FG TEXT, FI TEXT, MOIS TEXT, AN TEXT, TRIM TEXT, CODE TEXT);"
+            + " CREATE TABLE TMP1 (FG TEXT, FI TEXT, MOIS TEXT, AN TEXT, TRIM TEXT, CODE TEXT);"
+            // trimestre précédent (2) de 2024 : MOIS/AN '01012024'/'29022024' ; trimestre 3 : '01012024'/'31032024'
+            + " INSERT INTO ACTIVITE VALUES ('750000019', '750000001', '01012024', '29022024', '2', 'A');";
+
+        [Fact]
+        public void AjoutTrimPrec1_Non_ReporteAuTrimestreCourantSansDoublon()
+        {
+            BaseDeTest.Creer(TableTrimestre);
+            DatabaseProcessor oTrtBD = new DatabaseProcessor(new AccesBD());
+
+            Repondre(DialogResult.No, () => oTrtBD.AjoutTrimPrec1("", "ACTIVITE", new[] { "CODE" }, new string[0], "750000019", "750000001", "3", "2024", "", ""));
+
+            Assert.Equal(1L, BaseDeTest.Scalaire("SELECT COUNT(*) FROM ACTIVITE WHERE CODE = 'A' AND AN = '29022024'"));
+            Assert.Equal(1L, BaseDeTest.Scalaire("SELECT COUNT(*) FROM ACTIVITE WHERE CODE = 'A' AND MOIS = '01012024' AND AN = '31032024'"));
+        }
+
+        [Fact]
+        public void AjoutTrimPrec1_Oui_SupprimeSeulementLaPeriodeConsultee()
+        {
+            BaseDeTest.Creer(TableTrimestre
+                + " INSERT INTO ACTIVITE VALUES ('750000019', '750000001', '01012024', '31032024', '3', 'C');"
+                + " INSERT INTO ACTIVITE VALUES ('750000027', '750000001', '01012024', '31032024', '3', 'B');");
+            DatabaseProcessor oTrtBD = new DatabaseProcessor(new AccesBD());
+
+            Repondre(DialogResult.Yes, () => oTrtBD.AjoutTrimPrec1("", "ACTIVITE", new[] { "CODE" }, new string[0], "750000019", "750000001", "3", "2024", "", ""));
+
+            Assert.Equal(0L, BaseDeTest.Scalaire("SELECT COUNT(*) FROM ACTIVITE WHERE CODE = 'C'"));
+            Assert.Equal(1L, BaseDeTest.Scalaire("SELECT COUNT(*) FROM ACTIVITE WHERE CODE = 'A' AND AN = '29022024'"));
+            Assert.Equal(1L, BaseDeTest.Scalaire("SELECT COUNT(*) FROM ACTIVITE WHERE CODE = 'B'"));
+        }
+
+        [Fact]
+        public void ReqRegrpt_ColonnesApresLim_RequeteValide()
+        {
+            BaseDeTest.Creer("CREATE TABLE RES (FI TEXT, MOIS TEXT, AN TEXT, MONTANT NUMERIC, MLHONO NUMERIC, MLHONOA6 NUMERIC);"
+                + " INSERT INTO RES VALUES ('750000019', '03', '2024', 10, 1, 2);");
+            DatabaseProcessor oTrtBD = new DatabaseProcessor(new AccesBD());
+
+            string sReq = oTrtBD.ReqRegrpt(new[] { "FI", "MOIS", "AN", "MONTANT" }, 4, "RES", 0, 1);
+
+            Assert.Equal("750000019", BaseDeTest.Scalaire(sReq));
+        }
+
+        [Fact]
+        public void ReqCopieNouvEnr_ColonnesApresLim_RequeteValide()
+        {
+            BaseDeTest.Creer("CREATE TABLE RES (FI TEXT, MOIS TEXT, NBR NUMERIC); INSERT INTO RES VALUES ('750000019', '03', 4);");
+            DatabaseProcessor oTrtBD = new DatabaseProcessor(new AccesBD());
+
+            string sReq = oTrtBD.ReqCopieNouvEnr("RES", 3, new[] { "FI", "MOIS", "NBR" }, 2, 0);
+
+            Assert.Equal("750000019", BaseDeTest.Scalaire(sReq));
         }
     }
 }
