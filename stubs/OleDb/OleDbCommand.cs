@@ -1,5 +1,5 @@
 // Stand-in (stubs/): remplace le moteur Jet/OLE DB absent sous Mono ; transmet le SQL à SQLite (Mono.Data.Sqlite).
-// OleDbCommand : exécute le SQL tel quel sur SQLite, sauf l'import texte de Jet et SELECT ... INTO.
+// OleDbCommand : exécute le SQL tel quel sur SQLite, avec ses paramètres ?, sauf l'import texte de Jet et SELECT ... INTO.
 using System;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
@@ -21,6 +21,9 @@ namespace System.Data.OleDb
 
         public string CommandText { get; set; }
 
+        // Paramètres positionnels (?) de la requête
+        public OleDbParameterCollection Parameters { get; } = new OleDbParameterCollection();
+
         public OleDbConnection Connection { get; set; }
 
         // Sans effet avec SQLite, gardé pour les appelants
@@ -35,6 +38,8 @@ namespace System.Data.OleDb
             }
             using (SqliteCommand cmd = new SqliteCommand(Traduire(CommandText), cnx))
             {
+                foreach (object oValeur in Parameters.Valeurs)
+                    cmd.Parameters.Add(new SqliteParameter { Value = oValeur });
                 return cmd.ExecuteNonQuery();
             }
         }

@@ -1089,8 +1089,7 @@ namespace FICHSUP.BDD
                         MessageBoxButtons.YesNo,
                         MessageBoxIcon.Question)
             == DialogResult.Yes)
-                    if (!mAcBD.doREQ_ACT("DELETE FROM " + sNomTable + " WHERE FG = '" + EchapperValeur(sFinessG) + "' AND FI = '" + EchapperValeur(sFinessJ)
-                        + "' AND MOIS = '" + EchapperValeur(trimcal[0]) + "' AND AN = '" + EchapperValeur(trimcal[1]) + "'"))
+                    if (!mAcBD.doREQ_ACT("DELETE FROM " + sNomTable + " WHERE FG = ? AND FI = ? AND MOIS = ? AND AN = ?", sFinessG, sFinessJ, trimcal[0], trimcal[1]))
                         throw new System.Exception("Erreur à la suppresion des enregistrements déjà présents en table !!");
 
             // on copie les anciens enregistrements
@@ -1102,7 +1101,7 @@ namespace FICHSUP.BDD
             // The copied rows are carried to the current period before going back into sNomTable.
             // INSERT ... SELECT * relies on TMP1 having the same column order and count as
             // sNomTable, since TMP1 was itself filled with SELECT * from that table.
-            if (!mAcBD.doREQ_ACT("UPDATE TMP1 SET MOIS = '" + EchapperValeur(trimcal[0]) + "', AN = '" + EchapperValeur(trimcal[1]) + "'")
+            if (!mAcBD.doREQ_ACT("UPDATE TMP1 SET MOIS = ?, AN = ?", trimcal[0], trimcal[1])
                 || !mAcBD.doREQ_ACT("INSERT INTO " + sNomTable + " SELECT * FROM TMP1"))
                 throw new System.Exception("Erreur dans la recopie des enreg récents en table d'origine");
             // TMP1 is emptied on success only; when a step above throws, its content stays for the

@@ -150,12 +150,15 @@ namespace QUATEVIA.API.PP.UTILS.BD
         //---------------------------------------------
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool doREQ_ACT(string sRequete)
+        public bool doREQ_ACT(string sRequete, params object[] tValeurs)
         {
 
 
             OleDbConnection connect = new OleDbConnection(s_sNomBase);
             OleDbCommand objCmd = new OleDbCommand(sRequete, connect);
+            // Valeurs des paramètres ? de la requête, dans leur ordre
+            foreach (object oValeur in tValeurs)
+                objCmd.Parameters.AddWithValue("?", oValeur);
             try
             {
                 objCmd.CommandTimeout = 0;
