@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using Mono.Data.Sqlite;
 using Xunit;
 
@@ -74,6 +78,32 @@ namespace FICHSUP.Tests
             {
                 mono_runtime_set_main_args(_tArgs.Length, _tArgs);
             }
+        }
+
+        /// <summary>
+        /// Lance l'action ; chaque boîte de message reçoit la réponse dReponse et son texte est rendu
+        /// </summary>
+        public static List<string> Repondre(DialogResult dReponse, Action oAction)
+        {
+            List<string> lMessages = new List<string>();
+            Timer oMinuterie = new Timer { Interval = 100 };
+            oMinuterie.Tick += (s, e) =>
+            {
+                Form oBoite = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (oBoite == null) return;
+                lMessages.Add((string)oBoite.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oBoite));
+                oBoite.DialogResult = dReponse;
+            };
+            oMinuterie.Start();
+            try
+            {
+                oAction();
+            }
+            finally
+            {
+                oMinuterie.Dispose();
+            }
+            return lMessages;
         }
 
         public static object Scalaire(string sRequete)

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using FICHSUP.BDD;
 using FICHSUP.metier;
@@ -61,39 +60,13 @@ namespace FICHSUP.Tests
             return sRef;
         }
 
-        /// <summary>
-        /// Lance l'action ; chaque boîte de message reçoit la réponse dReponse et son texte est rendu
-        /// </summary>
-        private static List<string> Repondre(DialogResult dReponse, Action oAction)
-        {
-            List<string> lMessages = new List<string>();
-            Timer oMinuterie = new Timer { Interval = 100 };
-            oMinuterie.Tick += (s, e) =>
-            {
-                Form oBoite = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                if (oBoite == null) return;
-                lMessages.Add((string)oBoite.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oBoite));
-                oBoite.DialogResult = dReponse;
-            };
-            oMinuterie.Start();
-            try
-            {
-                oAction();
-            }
-            finally
-            {
-                oMinuterie.Dispose();
-            }
-            return lMessages;
-        }
-
         [Fact]
         public void GroupTable_ImportHorsConcatEtAppend_SupprimeLaPeriodeAvantCopie()
         {
             string sRep = BaseDeTest.Creer(BaseImport);
             CMetier oMetier = new CMetier(new AccesBD());
 
-            Repondre(DialogResult.OK, () => oMetier.GroupTable(sRep, "SRC", "FICSUP_RESRSA", "CHAMP", FichierReference(sRep), Path.Combine(sRep, "Temp", "import.log"), 0, 1, 0, 4,
+            BaseDeTest.Repondre(DialogResult.OK, () => oMetier.GroupTable(sRep, "SRC", "FICSUP_RESRSA", "CHAMP", FichierReference(sRep), Path.Combine(sRep, "Temp", "import.log"), 0, 1, 0, 4,
                 "750000001", "03", "2024", "Remplacement", "sMois"));
 
             Assert.Equal(0L, BaseDeTest.Scalaire("SELECT COUNT(*) FROM FICSUP_RESRSA WHERE sPeriod = '03'"));
@@ -106,7 +79,7 @@ namespace FICHSUP.Tests
             string sRep = BaseDeTest.Creer(BaseImport);
             CMetier oMetier = new CMetier(new AccesBD());
 
-            List<string> lMessages = Repondre(DialogResult.Cancel, () => oMetier.GroupTable(sRep, "SRC", "FICSUP_RESRSA", "CHAMP", FichierReference(sRep), Path.Combine(sRep, "Temp", "import.log"), 0, 1, 0, 4));
+            List<string> lMessages = BaseDeTest.Repondre(DialogResult.Cancel, () => oMetier.GroupTable(sRep, "SRC", "FICSUP_RESRSA", "CHAMP", FichierReference(sRep), Path.Combine(sRep, "Temp", "import.log"), 0, 1, 0, 4));
 
             Assert.StartsWith("0 valeurs déjà présentes en base", Assert.Single(lMessages));
         }
@@ -117,7 +90,7 @@ namespace FICHSUP.Tests
             string sRep = BaseDeTest.Creer(BaseImport + "UPDATE T1 SET NUMCLE = 'C1';");
             CMetier oMetier = new CMetier(new AccesBD());
 
-            List<string> lMessages = Repondre(DialogResult.No, () => oMetier.GroupTable(sRep, "SRC", "FICSUP_RESRSA", "CHAMP", FichierReference(sRep), Path.Combine(sRep, "Temp", "import.log"), 0, 1, 0, 4));
+            List<string> lMessages = BaseDeTest.Repondre(DialogResult.No, () => oMetier.GroupTable(sRep, "SRC", "FICSUP_RESRSA", "CHAMP", FichierReference(sRep), Path.Combine(sRep, "Temp", "import.log"), 0, 1, 0, 4));
 
             Assert.Equal(2, lMessages.Count);
             Assert.StartsWith("1 valeurs déjà présentes en base. Ecrasement : Insert", lMessages[1]);
@@ -135,7 +108,7 @@ namespace FICHSUP.Tests
             BaseDeTest.Creer(TableTrimestre);
             DatabaseProcessor oTrtBD = new DatabaseProcessor(new AccesBD());
 
-            Repondre(DialogResult.No, () => oTrtBD.AjoutTrimPrec1("", "ACTIVITE", new[] { "CODE" }, new string[0], "750000019", "750000001", "3", "2024", "", ""));
+            BaseDeTest.Repondre(DialogResult.No, () => oTrtBD.AjoutTrimPrec1("", "ACTIVITE", new[] { "CODE" }, new string[0], "750000019", "750000001", "3", "2024", "", ""));
 
             Assert.Equal(1L, BaseDeTest.Scalaire("SELECT COUNT(*) FROM ACTIVITE WHERE CODE = 'A' AND AN = '29022024'"));
             Assert.Equal(1L, BaseDeTest.Scalaire("SELECT COUNT(*) FROM ACTIVITE WHERE CODE = 'A' AND MOIS = '01012024' AND AN = '31032024'"));
@@ -149,7 +122,7 @@ namespace FICHSUP.Tests
                 + " INSERT INTO ACTIVITE VALUES ('750000027', '750000001', '01012024', '31032024', '3', 'B');");
             DatabaseProcessor oTrtBD = new DatabaseProcessor(new AccesBD());
 
-            Repondre(DialogResult.Yes, () => oTrtBD.AjoutTrimPrec1("", "ACTIVITE", new[] { "CODE" }, new string[0], "750000019", "750000001", "3", "2024", "", ""));
+            BaseDeTest.Repondre(DialogResult.Yes, () => oTrtBD.AjoutTrimPrec1("", "ACTIVITE", new[] { "CODE" }, new string[0], "750000019", "750000001", "3", "2024", "", ""));
 
             Assert.Equal(0L, BaseDeTest.Scalaire("SELECT COUNT(*) FROM ACTIVITE WHERE CODE = 'C'"));
             Assert.Equal(1L, BaseDeTest.Scalaire("SELECT COUNT(*) FROM ACTIVITE WHERE CODE = 'A' AND AN = '29022024'"));

@@ -34,24 +34,12 @@ namespace FICHSUP.Tests
         }
 
         /// <summary>
-        /// Clique Valider ; la boîte de message affichée est fermée par une minuterie et son texte rendu
+        /// Clique Valider ; la boîte de message affichée est fermée et son texte rendu
         /// </summary>
         private static string Valider(FrmNFiness frm)
         {
-            string sMessage = null;
-            Timer oMinuterie = new Timer { Interval = 100 };
-            oMinuterie.Tick += (s, e) =>
-            {
-                Form oBoite = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                if (oBoite == null) return;
-                sMessage = (string)oBoite.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oBoite);
-                oBoite.Close();
-            };
-            oMinuterie.Start();
-            typeof(FrmNFiness).GetMethod("quateviaButtonValider_Click", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(frm, new object[] { frm.quateviaButtonValider, EventArgs.Empty });
-            oMinuterie.Dispose();
-            return sMessage;
+            return BaseDeTest.Repondre(DialogResult.OK, () => typeof(FrmNFiness).GetMethod("quateviaButtonValider_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(frm, new object[] { frm.quateviaButtonValider, EventArgs.Empty })).LastOrDefault();
         }
 
         [Fact]
@@ -116,21 +104,9 @@ namespace FICHSUP.Tests
             FrmNFiness frm = new FrmNFiness();
             frm.Show();
             Ctrl<TextBox>(frm, "quateviaTextboxFiness").Text = "2A0000001";
-            string sMessage = null;
-            Timer oMinuterie = new Timer { Interval = 100 };
-            oMinuterie.Tick += (s, e) =>
-            {
-                Form oBoite = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                if (oBoite == null) return;
-                sMessage = (string)oBoite.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oBoite);
-                oBoite.Close();
-            };
-            oMinuterie.Start();
+            bool bValide = false;
 
-            bool bValide = frm.ValidateChildren();
-            oMinuterie.Dispose();
-
-            Assert.Null(sMessage);
+            Assert.Empty(BaseDeTest.Repondre(DialogResult.OK, () => bValide = frm.ValidateChildren()));
             Assert.True(bValide);
             frm.Dispose();
         }
