@@ -40,7 +40,7 @@ namespace FICHSUP.Tests
         }
 
         /// <summary>
-        /// La base livrée avec le programme (002_FICHSUPT2A7/Base/FICHSUP.sql)
+        /// La base livrée avec le programme (FICHSUP/Base/FICHSUP.sql)
         /// </summary>
         public static string CreerDepuisBaseLivree()
         {
@@ -50,9 +50,9 @@ namespace FICHSUP.Tests
         public static string DossierProgramme()
         {
             DirectoryInfo oDossier = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(oDossier.FullName, "002_FICHSUPT2A7")))
+            while (!File.Exists(Path.Combine(oDossier.FullName, "FICHSUP", "FICHSUP.csproj")))
                 oDossier = oDossier.Parent;
-            return Path.Combine(oDossier.FullName, "002_FICHSUPT2A7");
+            return Path.Combine(oDossier.FullName, "FICHSUP");
         }
 
         /// <summary>
