@@ -98,21 +98,21 @@ namespace FICHSUP.Format
         /// <summary>
         /// Lecture d'un DataSet venant d'un fichier (Mise a plat ou Selon structure métier MS) 
         /// </summary>
-        /// <param name="e"></param>
-        /// <param name="f"></param>
+        /// <param name="lTypFic"></param>
+        /// <param name="sChFic"></param>
         /// <remarks></remarks>
-        private void LectFmt_FichierMS(CFichier.LstTypeFic e, string f)
+        private void LectFmt_FichierMS(CFichier.LstTypeFic lTypFic, string sChFic)
         {
-            switch (e)
+            switch (lTypFic)
             {
                 case CFichier.LstTypeFic.Indef:
                     LectFmt_FichierMS_Indef();
                     return;
                 case CFichier.LstTypeFic.Texte:
-                    LectFmt_FichierMS_Text(f);
+                    LectFmt_FichierMS_Text(sChFic);
                     return;
                 case CFichier.LstTypeFic.Xml:
-                    LectFmt_FichierMS_Xml(f);
+                    LectFmt_FichierMS_Xml(sChFic);
                     return;
                 default:
                     throw new System.FormatException("Le type du fichier à lire est incorrect.");
@@ -147,7 +147,7 @@ namespace FICHSUP.Format
         /// Lecture d'un DataSet venant d'un fichier Text
         /// </summary>
         /// <remarks></remarks>
-        private void LectFmt_FichierMS_Text(string e)
+        private void LectFmt_FichierMS_Text(string sChFic)
         {
         }
 
@@ -155,9 +155,9 @@ namespace FICHSUP.Format
         /// Lecture d'un DataSet venant d'un fichier Xml
         /// </summary>
         /// <remarks></remarks>
-        private void LectFmt_FichierMS_Xml(string e)
+        private void LectFmt_FichierMS_Xml(string sChFic)
         {
-            m_dtSet = ReadXmlToDataset(e);
+            m_dtSet = ReadXmlToDataset(sChFic);
 
 
             // A null return is impossible here; ReadXmlToDataset either returns a DataSet or
@@ -178,11 +178,11 @@ namespace FICHSUP.Format
         /// <remarks></remarks>
         public void SchemaIni(string sPathApplication, string sNomFic, string sep, string sFicFmt)
         {
-            string str;
-            string str2 = (sPathApplication + ConfigurationManager.AppSettings["QUIDEST"]);
+            string sLigneFmt;
+            string sFicSchemaIni = (sPathApplication + ConfigurationManager.AppSettings["QUIDEST"]);
             // This runs before the null check, so a null sNomFic throws NullReferenceException
             // here rather than the ArgumentException below.
-            string str3 = sNomFic.Substring((sNomFic.LastIndexOf(@"\") + 1), ((sNomFic.Length - sNomFic.LastIndexOf(@"\")) - 1));
+            string sNomFicCourt = sNomFic.Substring((sNomFic.LastIndexOf(@"\") + 1), ((sNomFic.Length - sNomFic.LastIndexOf(@"\")) - 1));
            
             if ((sNomFic == "") || (sNomFic == null))
             {
@@ -194,46 +194,46 @@ namespace FICHSUP.Format
                 throw new System.ArgumentException("Le programme est renseigné mais inexistant.", sNomFic);
             }
 
-            StreamReader reader = null;
-            StreamReader reader2 = null;
-            StreamWriter writer = null;
+            StreamReader oLecteurFic = null;
+            StreamReader oLecteurFmt = null;
+            StreamWriter oEcrivainIni = null;
             try
             {
                 // The program file is opened only to check it can be opened; it is never read.
-                FileStream stream = new FileStream(sNomFic, FileMode.Open, FileAccess.Read);
-                reader = new StreamReader(stream, Encoding.Default);
-                FileStream stream2 = new FileStream(sFicFmt, FileMode.Open);
-                reader2 = new StreamReader(stream2, Encoding.Default);
-                writer = new StreamWriter(str2, false, Encoding.Default);
+                FileStream oFluxFic = new FileStream(sNomFic, FileMode.Open, FileAccess.Read);
+                oLecteurFic = new StreamReader(oFluxFic, Encoding.Default);
+                FileStream oFluxFmt = new FileStream(sFicFmt, FileMode.Open);
+                oLecteurFmt = new StreamReader(oFluxFmt, Encoding.Default);
+                oEcrivainIni = new StreamWriter(sFicSchemaIni, false, Encoding.Default);
                 // The section name is the program file's name after its last backslash with ".txt"
                 // appended, so a program "C:\x\ABC" gives "[ABC.txt]"; the text driver matches the
                 // data file by this name.
-                writer.WriteLine((("[" + str3) + ".txt]"));
-                writer.WriteLine("ColNameHeader = False");
-                writer.WriteLine(("Format = Delimited(" + sep) + ")");
+                oEcrivainIni.WriteLine((("[" + sNomFicCourt) + ".txt]"));
+                oEcrivainIni.WriteLine("ColNameHeader = False");
+                oEcrivainIni.WriteLine(("Format = Delimited(" + sep) + ")");
                 // MaxScanRows=0 together with the explicit ColN entries makes the driver take
                 // column types from this file rather than guessing them from the data.
-                writer.WriteLine("MaxScanRows=0");
-                writer.WriteLine("CharacterSet=ANSI");
-                int num = 0;
+                oEcrivainIni.WriteLine("MaxScanRows=0");
+                oEcrivainIni.WriteLine("CharacterSet=ANSI");
+                int iNumCol = 0;
                 do
                 {
-                    str = reader2.ReadLine();
-                    if (str != null)
+                    sLigneFmt = oLecteurFmt.ReadLine();
+                    if (sLigneFmt != null)
                     {
                         // Each format line must hold at least four ';'-separated fields
                         // (name;start;length;type): field 0 becomes the column name and field 3
                         // its type, giving "ColN=name type"; a shorter line throws and is
                         // reported as a schema.ini creation failure.
-                        string[] strArray2 = str.Split(new char[] { ';' });
+                        string[] tChampsFmt = sLigneFmt.Split(new char[] { ';' });
                         // Columns are numbered from 1 in the order the format file lists them, so
                         // that order must match the field order of the delimited data.
-                        num++;
-                        writer.WriteLine(((("Col" + num) + "=") + strArray2[0] + " ") + strArray2[3]);
+                        iNumCol++;
+                        oEcrivainIni.WriteLine(((("Col" + iNumCol) + "=") + tChampsFmt[0] + " ") + tChampsFmt[3]);
                     }
                 }
-                while (str != null);
-                if ((!File.Exists(str2)))
+                while (sLigneFmt != null);
+                if ((!File.Exists(sFicSchemaIni)))
                 {
                     throw new System.Exception("Le schema.ini n'a pas été crée");
                 }
@@ -246,9 +246,9 @@ namespace FICHSUP.Format
             }
             finally
             {
-                if (reader != null) reader.Close();
-                if (reader2 != null) reader2.Close();
-                if (writer != null) writer.Close();
+                if (oLecteurFic != null) oLecteurFic.Close();
+                if (oLecteurFmt != null) oLecteurFmt.Close();
+                if (oEcrivainIni != null) oEcrivainIni.Close();
             }
         }
 
@@ -259,21 +259,21 @@ namespace FICHSUP.Format
         /// <remarks></remarks>
         public void CreationFmtBdd(string sPathApplication, string[] sExtension, string[] sFicXml, string[] sNomTable)
         {
-            string str2 = null;
-            System.IO.StreamWriter writer = null;
+            string sFicFmt = null;
+            System.IO.StreamWriter oEcrivain = null;
 
-            string str = sPathApplication + ConfigurationManager.AppSettings["CHEMINPMSITXT"];
+            string sRepBdd = sPathApplication + ConfigurationManager.AppSettings["CHEMINPMSITXT"];
             CFonctions fonc = new CFonctions();
 
-            if ((str == "") || (str == null))
+            if ((sRepBdd == "") || (sRepBdd == null))
             {
-                throw new System.ArgumentException("Le chemin de la BDD n'est pas renseigné dans App.config", str);
+                throw new System.ArgumentException("Le chemin de la BDD n'est pas renseigné dans App.config", sRepBdd);
             }
 
-            if (!Directory.Exists(str))
+            if (!Directory.Exists(sRepBdd))
             {
-                if (!(fonc.CreateFolder(str)))
-                    throw new System.ArgumentException("Le chemin de la BDD n'existe pas.", str);
+                if (!(fonc.CreateFolder(sRepBdd)))
+                    throw new System.ArgumentException("Le chemin de la BDD n'existe pas.", sRepBdd);
             }
 
 
@@ -294,15 +294,15 @@ namespace FICHSUP.Format
 
             // Every XML path is checked before any file is written, so one missing description
             // stops generation for all extensions.
-            foreach (string str3 in sFicXml)
+            foreach (string sFichierXml in sFicXml)
             {
-                if ((str3 == "") || (str3 == null))
+                if ((sFichierXml == "") || (sFichierXml == null))
                 {
-                    throw new System.ArgumentException("Le fichier xml est non renseigné.", str3);
+                    throw new System.ArgumentException("Le fichier xml est non renseigné.", sFichierXml);
                 }
-                if ((!File.Exists(str3)))
+                if ((!File.Exists(sFichierXml)))
                 {
-                    throw new System.ArgumentException("Le programme est renseigné mais inexistant.", str3);
+                    throw new System.ArgumentException("Le programme est renseigné mais inexistant.", sFichierXml);
                 }
             }
 
@@ -322,43 +322,43 @@ namespace FICHSUP.Format
             {
                 DataTable buffTable;
                 int i;
-                int j;
+                int iPos;
                 for (i = 0; i < sExtension.Length; i++)
                 {
                     // An existing "_wc.txt" file is kept as it is and never regenerated, so a
                     // changed XML description takes effect only once that file is deleted.
-                    str2 = str + @"\" + sExtension[i] + "_wc.txt";
-                    if (File.Exists(str2))
+                    sFicFmt = sRepBdd + @"\" + sExtension[i] + "_wc.txt";
+                    if (File.Exists(sFicFmt))
                     {
                         continue;
                     }
 
                     buffTable = ReadXmlToDatatable(sFicXml[i], sNomTable[i]);
 
-                    writer = new StreamWriter(str2, false, Encoding.Default);
-                    j = 0;
-                    foreach (DataRow dataRow in buffTable.Rows)
+                    oEcrivain = new StreamWriter(sFicFmt, false, Encoding.Default);
+                    iPos = 0;
+                    foreach (DataRow drChamp in buffTable.Rows)
                     {
                         // Each output line is "name;start;length;type", where start is the 0-based
                         // offset of the field in a fixed record; this layout is what SchemaIni
                         // later reads as fields 0 and 3.
-                        writer.WriteLine(dataRow["MCO"].ToString() + ";" + j.ToString() + ";" + dataRow["L02_MCO_FILLER2_LONG"].ToString() + ";" + dataRow["L02_MCO_FILLER2"].ToString());
+                        oEcrivain.WriteLine(drChamp["MCO"].ToString() + ";" + iPos.ToString() + ";" + drChamp["L02_MCO_FILLER2_LONG"].ToString() + ";" + drChamp["L02_MCO_FILLER2"].ToString());
                         // The offset accumulates field lengths: lengths 9, 2 and 5 give starts 0,
                         // 9 and 11. A non-numeric length aborts the whole loop through the catch
                         // below.
-                        j += System.Convert.ToInt32(dataRow["L02_MCO_FILLER2_LONG"]);
+                        iPos += System.Convert.ToInt32(drChamp["L02_MCO_FILLER2_LONG"]);
                     }
-                    writer.Close();
+                    oEcrivain.Close();
                 }
             }
             catch (System.Exception exception)
             {
                 // The file being written is closed and removed: since existing files are skipped,
                 // a partial file would otherwise be reused.
-                if (writer != null)
+                if (oEcrivain != null)
                 {
-                    writer.Close();
-                    File.Delete(str2);
+                    oEcrivain.Close();
+                    File.Delete(sFicFmt);
                 }
                 throw new System.Exception("Problème lors de la création des fichiers de format MCO" + exception.Message);
             }
@@ -444,9 +444,9 @@ namespace FICHSUP.Format
                     // The SMUR number must be one of the distinct establishment numbers attached
                     // to the PMSI number for that year, compared case-sensitively.
                     var resEtaSmur = serverCtrlFiness.RechListFinessParCol(NomColonne.noFiness, sNumFinesspmsi).Where(el => el.Mco == @"MCO" && el.Annee == sAnne).Select(f=>f.NoFinessEta).Distinct();
-                    foreach (var i in resEtaSmur)
+                    foreach (var sNoFinessEta in resEtaSmur)
                     {
-                        if (i == sNumFinesssmur)
+                        if (sNoFinessEta == sNumFinesssmur)
                         {
                             List<CtrlFiness> results = serverCtrlFiness.RechListFinessParCol(NomColonne.noFinessEtablissement, sNumFinesssmur).Where(el => el.Mco == @"MCO" && el.Mco_Smur == @"MCO" && el.Annee == sAnne).ToList();
                             // This exception is caught below, so from this overload every failure,
