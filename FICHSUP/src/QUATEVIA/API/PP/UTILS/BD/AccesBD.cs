@@ -129,8 +129,7 @@ namespace QUATEVIA.API.PP.UTILS.BD
             try
             {
                 objAdapter.Fill(objSet, sNomTable);
-                DataTable dt = objSet.Tables[sNomTable];
-                return dt;
+                return objSet.Tables[sNomTable];
             }
             catch (Exception Err)
             {
@@ -251,14 +250,14 @@ namespace QUATEVIA.API.PP.UTILS.BD
            
 
             string sRequete = "";
-            FileInfo ExeFile = new FileInfo(sNomFichier);
+            FileInfo oFichier = new FileInfo(sNomFichier);
             switch (iTypBD)
             {
                 case 1 ://Jet 4.0
-                    sRequete = "SELECT * INTO [" + sNomTable + "] FROM [Text;Database=" + ExeFile.DirectoryName + ";HDR=NO;FORMAT=Delimited(;)].[" + ExeFile.Name + "]";
+                    sRequete = "SELECT * INTO [" + sNomTable + "] FROM [Text;Database=" + oFichier.DirectoryName + ";HDR=NO;FORMAT=Delimited(;)].[" + oFichier.Name + "]";
                     break;
                 case 2://Excel
-                    sRequete = "SELECT * INTO [" + sNomTable + "] FROM [" + ExeFile.DirectoryName + "\\" + ExeFile.Name + "]";
+                    sRequete = "SELECT * INTO [" + sNomTable + "] FROM [" + oFichier.DirectoryName + "\\" + oFichier.Name + "]";
                     break;
                 default:
                     return false;
