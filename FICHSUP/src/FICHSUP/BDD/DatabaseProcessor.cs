@@ -266,7 +266,7 @@ namespace FICHSUP.BDD
         private void IntegFic(string sPathApp, string sFicImp,
                                 string[] tChamps, string[] tFic, string[] tFicFmt, string[] tNomTables, string sRepTravail, string sep, bool AddIdent)
         {
-            string sNomFicFmt; string sChamps; string sNomFic; string sNomFicImport; string sRepFmt; string sNomFicCourt;
+            string sNomFicFmt; string sNomTable; string sNomFic; string sNomFicImport; string sNomTableFmt; string sNomFicCourt;
             FICHSUP.Fichiers.CFichierXml oConvertXml = new FICHSUP.Fichiers.CFichierXml();
             
             if (sRepTravail == "" || sRepTravail == null)
@@ -338,15 +338,15 @@ namespace FICHSUP.BDD
                 //import des fichiers
                 for (int iBcl = 0; iBcl < tChamps.Length; iBcl++)
                 {
-                    sChamps = tChamps[iBcl];
+                    sNomTable = tChamps[iBcl];
                     sNomFic = tFic[iBcl];
                     sNomFicFmt = tFicFmt[iBcl];
-                    sRepFmt = tNomTables[iBcl];
+                    sNomTableFmt = tNomTables[iBcl];
 
                     // The format file is chosen by its kind: an XML format uses the table named in
                     // tNomTables, while the ';' text format uses only the file.
                     if (oConvertXml.PathFicIsXml(sNomFicFmt))
-                        XmlToSchemaIni(sPathApp, sNomFic, sep, sNomFicFmt, sRepFmt);
+                        XmlToSchemaIni(sPathApp, sNomFic, sep, sNomFicFmt, sNomTableFmt);
                     else
                         SchemaIni(sPathApp, sNomFic, sep, sNomFicFmt);
 
@@ -366,25 +366,25 @@ namespace FICHSUP.BDD
                         File.Copy(sNomFic, sNomFicImport);
                     }
 
-                    if (!mAcBD.ImporterFichier(sNomFicImport, sChamps, 1))
+                    if (!mAcBD.ImporterFichier(sNomFicImport, sNomTable, 1))
                     {
                         throw new System.Exception(" Erreur dans l'import du fichier" + sNomFic);
                     }
 
                     // Ajouter identificatuers
-                    if (sChamps == "REF_PMSI")
+                    if (sNomTable == "REF_PMSI")
                     {
                         //DelIdentREF
-                        mAcBD.doREQ_ACT("  TRUNCATE TABLE " + sChamps + "_ID");
+                        mAcBD.doREQ_ACT("  TRUNCATE TABLE " + sNomTable + "_ID");
 
                         //Remplacer FG = 0
-                        mAcBD.doREQ_ACT("UPDATE " + sChamps + " SET FG = '0'");
+                        mAcBD.doREQ_ACT("UPDATE " + sNomTable + " SET FG = '0'");
                     }
 
                     
                     if (AddIdent)
                     {
-                        mAcBD.doREQ_ACT(" UPDATE " + sChamps  +  " SET DTE_MOIS = '0000'");
+                        mAcBD.doREQ_ACT(" UPDATE " + sNomTable  +  " SET DTE_MOIS = '0000'");
                     }
                 }
             }
@@ -408,7 +408,7 @@ namespace FICHSUP.BDD
         /// </param>
         public void SchemaIni(string sPathApplication, string sNomFic, string sep, string sFicFmt)
         {
-            string ct1; string ct2; string ct3; string ct4;
+            string sLigneFmt; string sNomCol; string sTypeCol; string sLargeurCol;
 
             string cNomIni = sPathApplication + ConfigurationManager.AppSettings["cNomIni"];
             // The file name is derived before the null checks below; a null sNomFic throws
@@ -456,25 +456,25 @@ namespace FICHSUP.BDD
                 int iBcl = 0;
                 do
                 {
-                    ct1 = sFmtIn.ReadLine();
-                    if (ct1 != null)
+                    sLigneFmt = sFmtIn.ReadLine();
+                    if (sLigneFmt != null)
                     {
-                        ct2 = ct1.Split(new char[] { ';' })[0];
+                        sNomCol = sLigneFmt.Split(new char[] { ';' })[0];
                         // A format line with exactly 4 fields takes its type from field 3; any
                         // other count defaults to Numeric. Field 2 gives the width, so a line with
                         // fewer than 3 fields fails.
-                        if (ct1.Split(new char[] { ';' }).Length == 4)
-                            ct3 = ct1.Split(new char[] { ';' })[3];
+                        if (sLigneFmt.Split(new char[] { ';' }).Length == 4)
+                            sTypeCol = sLigneFmt.Split(new char[] { ';' })[3];
                         else
-                            ct3 = "Numeric";
-                        ct4 = ct1.Split(new char[] { ';' })[2];
+                            sTypeCol = "Numeric";
+                        sLargeurCol = sLigneFmt.Split(new char[] { ';' })[2];
 
                         iBcl = iBcl + 1;
-                        sOut.WriteLine("Col" + iBcl + "=" + ct2 + "     " + ct3
-                            + " " + "Width" + "  " + ct4);
+                        sOut.WriteLine("Col" + iBcl + "=" + sNomCol + "     " + sTypeCol
+                            + " " + "Width" + "  " + sLargeurCol);
                     }
                 }
-                while (ct1 != null);
+                while (sLigneFmt != null);
 
                 if (!File.Exists(cNomIni))
                 {
@@ -591,7 +591,7 @@ namespace FICHSUP.BDD
         public void ImportFicBDD(string sPathApplication,
                                     string[] tChamps, string[] tFic, string[] tFicFmt, string[] tNomTables, string sep)
         {
-            string tFicImp = sPathApplication + ConfigurationManager.AppSettings["cNomFicImp"];
+            string sFicImp = sPathApplication + ConfigurationManager.AppSettings["cNomFicImp"];
             string sRepertoireTempo = sReptmp + ConfigurationManager.AppSettings["sNomFicIn"];
             FICHSUP.metier.CFonctions Fonctions = new FICHSUP.metier.CFonctions();
             foreach (string sFichier in tFic)
@@ -619,7 +619,7 @@ namespace FICHSUP.BDD
             Fonctions.ReinitDir(sRepertoireTempo);
 
             //remplissage
-            IntegFic(sPathApplication, tFicImp, tChamps, tFic, tFicFmt, tNomTables, sRepertoireTempo, sep, false);
+            IntegFic(sPathApplication, sFicImp, tChamps, tFic, tFicFmt, tNomTables, sRepertoireTempo, sep, false);
 
             //suppresion du répertoire temporaire
             if (!Fonctions.DeleteFolder(sRepertoireTempo))
@@ -637,17 +637,17 @@ namespace FICHSUP.BDD
         /// ReqRegrpt
         /// </summary>
         /// <param name="TableNames">tableau de chaine de caractères</param>
-        /// <param name="sNbEnr">boucle pour recupérer les champs</param>
+        /// <param name="iNbEnr">boucle pour recupérer les champs</param>
         /// <param name="sNomTable">Nom de la table à creer ou à insérer les valeurs</param>
         /// <returns></returns>
-        public string ReqRegrpt(string[] TableNames, int sNbEnr, string sNomTable, int posdepart, int lim)
+        public string ReqRegrpt(string[] TableNames, int iNbEnr, string sNomTable, int posdepart, int lim)
         {
             string sReq = "SELECT ";
 
             // Columns from posdepart to lim are emitted as plain grouping columns; every column
             // after lim becomes an aggregate or a constant. The same range is repeated in GROUP BY
             // below so that the SELECT stays valid.
-            for (int i = posdepart; i < sNbEnr; i++)
+            for (int i = posdepart; i < iNbEnr; i++)
             {
                 // The separator is added before each item after the first, in both branches.
                 if(i > posdepart)
@@ -665,14 +665,14 @@ namespace FICHSUP.BDD
                         // aggregated rows carry a single year marker.
                         sReq = sReq + "'9999'" + " AS " + TableNames[i];
                     }
-                    else if ((TableNames[i] == "NBR" && sNbEnr > 7))
+                    else if ((TableNames[i] == "NBR" && iNbEnr > 7))
                     {
                         // With more than 7 fields, NBR is summed together with the column two
                         // places further on; with exactly 7, with the next column. The index i + 2
                         // or i + 1 must stay below TableNames.Length.
                         sReq = sReq + "SUM(" + TableNames[i] + ") AS " + TableNames[i] + " , SUM(" + TableNames[i + 2] + ") AS " + TableNames[i + 2] + " ";
                     }
-                    else if ((TableNames[i] == "NBR" && sNbEnr == 7))
+                    else if ((TableNames[i] == "NBR" && iNbEnr == 7))
                     {
                         sReq = sReq + "SUM(" + TableNames[i] + ") AS " + TableNames[i] + " , SUM(" + TableNames[i + 1] + ") AS " + TableNames[i + 1] + " ";
                     }
@@ -1175,8 +1175,7 @@ namespace FICHSUP.BDD
                 }
                 else
                 {
-                    DataRow oDtRow = SelectedRow(dTable, 0);
-                    return oDtRow;
+                    return SelectedRow(dTable, 0);
                 }
             }
         }
@@ -1201,8 +1200,7 @@ namespace FICHSUP.BDD
             }
             else
             {
-                DataRow oDtRow = SelectedRow(dTable, 0);
-                return oDtRow;
+                return SelectedRow(dTable, 0);
             }
         }
 
@@ -1322,9 +1320,7 @@ namespace FICHSUP.BDD
         public void DeleteEnrInBDD(string connectString, string sNomTable, 
                                         string sNomKey, string sValKey)
         {
-            string sReq = "";
-
-            sReq = "DELETE FROM " + sNomTable;
+            string sReq = "DELETE FROM " + sNomTable;
             // As in UpdateEnrInBDD, sValKey is inserted unquoted and must be numeric.
             sReq = sReq + " WHERE " + sNomKey + " = " + sValKey;
 
@@ -1344,11 +1340,11 @@ namespace FICHSUP.BDD
         public DataRow Remplissage(DataRow r, string[] Champs)
         {
             if (r == null || Champs == null) throw new System.NullReferenceException("Erreur dans le renvoi de l'alimentation de la table grâce au datagrid");
-            int ch = Champs.Length;
+            int iNbChamps = Champs.Length;
             // The row must have one more column than Champs; column 0 is not fillable, and field i
             // goes into column i + 1.
-            if (!(r.ItemArray.Length - 1 == ch)) throw new System.ArgumentException("Il y a plus de chmaps demandés que de champs disponibles en alimentant DataTable depuis table avec datagrid");
-            for (int i = 0; i < ch; i++)
+            if (!(r.ItemArray.Length - 1 == iNbChamps)) throw new System.ArgumentException("Il y a plus de chmaps demandés que de champs disponibles en alimentant DataTable depuis table avec datagrid");
+            for (int i = 0; i < iNbChamps; i++)
             {
                 // Each field is trimmed in the caller's array as well; an empty field leaves the
                 // row's value unchanged.
