@@ -115,8 +115,7 @@ namespace FICHSUP.metier
             FormatChecker utilFmt = new FormatChecker();
             DataTable dTable;
 
-            DataSet dSet = new DataSet();
-            dSet = utilFmt.ReadXmlToDataset(sChRef);
+            DataSet dSet = utilFmt.ReadXmlToDataset(sChRef);
             if (dSet == null)
             {
                 throw new NullReferenceException("LoadRef :Fichier xml non trouvé ");
@@ -158,15 +157,15 @@ namespace FICHSUP.metier
                     return combo;
                 case "QUATEVIA.API.PP.UTILS.DESIGN.QUATEVIAComboBox":
                     QUATEVIAComboBox atoCombo = ((QUATEVIAComboBox)obj);
-                    ((ComboBox)atoCombo).DataSource = dTable;
-                    ((ListControl)atoCombo).ValueMember = DfltVwVal;
+                    atoCombo.DataSource = dTable;
+                    atoCombo.ValueMember = DfltVwVal;
                     if (bConcat)
                     {
-                        ((ListControl)atoCombo).DisplayMember = DfltVwVal + DfltVwDisp;
+                        atoCombo.DisplayMember = DfltVwVal + DfltVwDisp;
                     }
                     else
                     {
-                        ((ListControl)atoCombo).DisplayMember = DfltVwDisp;
+                        atoCombo.DisplayMember = DfltVwDisp;
                     }
                     if (atoCombo == null)
                     {
