@@ -111,7 +111,7 @@ namespace FICHSUP.metier
         /// </summary>
         public Object LoadRef(Object obj, string sChRef, string sNomTable, string DfltVwVal, string DfltVwDisp, string DfltVw, bool bConcat)
         {
-            DataColumn CODEGDCLGT;
+            DataColumn dcConcat;
             FormatChecker utilFmt = new FormatChecker();
             DataTable dTable;
 
@@ -129,8 +129,8 @@ namespace FICHSUP.metier
                 dTable.DefaultView.Sort = DfltVw;
             if (bConcat)
             {
-                CODEGDCLGT = new DataColumn(DfltVwVal + DfltVwDisp, Type.GetType("System.String"));
-                dTable.Columns.Add(CODEGDCLGT);
+                dcConcat = new DataColumn(DfltVwVal + DfltVwDisp, Type.GetType("System.String"));
+                dTable.Columns.Add(dcConcat);
                 foreach (DataRow row in dTable.Rows)
                 {
                     row[DfltVwVal + DfltVwDisp] = row[DfltVwVal].ToString() + "-" + row[DfltVwDisp].ToString();
@@ -443,8 +443,8 @@ namespace FICHSUP.metier
         {
             float egalsize;
             egalsize = dataGrid1.Width / nbcol;
-            int i = ((DataTable)dataGrid1.DataSource).Rows.Count;
-            if (i < 1)
+            int iNbLignes = ((DataTable)dataGrid1.DataSource).Rows.Count;
+            if (iNbLignes < 1)
             {
 
                 return dataGrid1;
@@ -457,7 +457,7 @@ namespace FICHSUP.metier
             Grap = Graphics.FromHwnd(dataGrid1.Handle);
             StringFormat Str = new StringFormat(StringFormat.GenericTypographic);
             SizeF sizeItem = new SizeF(0, 0);
-            for (int j = 0; j < i; j++)
+            for (int j = 0; j < iNbLignes; j++)
             {
                 SizeF sizeCell = Grap.MeasureString(dataGrid1[j, col].ToString(), dataGrid1.Font, 500, Str);
                 if (sizeCell.Width > sizeItem.Width)
@@ -763,9 +763,9 @@ namespace FICHSUP.metier
             m_oTrtBD.CopieDataToBDD(sPathApp, col, strList);
 
         }
-        public void SauvInfoSTC(string sPathApp, string bSTC)
+        public void SauvInfoSTC(string sPathApp, string sSignSTC)
         {
-            m_oTrtBD.CopieDataToBDD(sPathApp, "SignSTC", bSTC);
+            m_oTrtBD.CopieDataToBDD(sPathApp, "SignSTC", sSignSTC);
         }
 
         /// <summary>
@@ -804,21 +804,21 @@ namespace FICHSUP.metier
                 string sAnnee = EchapSql(m_oTrtBD.RechBDDParamByNom(sPathApp, strAnnee));
                 // check Tsrc /Tdest existing 
                 string sqlSel1 = "Select * From " + sNomTableSrc;
-                DataTable dt1 = m_oAccesBD.doREQ_SEL_DT(sqlSel1, sNomTableSrc);
-                if (dt1 == null) { throw new NullReferenceException("GroupTable : la table source n'a pas été trouvée "); }
-                DataTable dt3 = Util.ReadXmlToDatatable(sNomRef, sNomTableRef);
-                if (dt3 == null) { throw new NullReferenceException("GroupTable : n'a pas été trouvé, table " + sNomTableRef); }
+                DataTable dtSrc = m_oAccesBD.doREQ_SEL_DT(sqlSel1, sNomTableSrc);
+                if (dtSrc == null) { throw new NullReferenceException("GroupTable : la table source n'a pas été trouvée "); }
+                DataTable dtRef = Util.ReadXmlToDatatable(sNomRef, sNomTableRef);
+                if (dtRef == null) { throw new NullReferenceException("GroupTable : n'a pas été trouvé, table " + sNomTableRef); }
                 // limref is the number of rows in the reference table, which means one row per
                 // field. It is passed on as the column position of the anomaly flag when the
                 // report is written.
-                int limref = dt3.Rows.Count;
+                int limref = dtRef.Rows.Count;
                 // ColNames only those in the RefTable.
                 //      in any case colNames will have the right number of names and in the right order
-                string[] ListColName = m_oTrtBD.RecupListNomChamps(dt3, iPosNomRef);
+                string[] ListColName = m_oTrtBD.RecupListNomChamps(dtRef, iPosNomRef);
                 // ListColName and ListTaille are indexed in step with the source columns. Later
-                // code reads them at lim-1, lim and up to dt1.Columns.Count-1, so the reference
+                // code reads them at lim-1, lim and up to dtSrc.Columns.Count-1, so the reference
                 // must have at least that many entries.
-                int[] ListTaille = m_oTrtBD.RecupListTailleChamps(dt3, iPosTaillRef);
+                int[] ListTaille = m_oTrtBD.RecupListTailleChamps(dtRef, iPosTaillRef);
 
                 // Every statement after this one goes out on the same connection, after this
                 // begin.
@@ -849,7 +849,7 @@ namespace FICHSUP.metier
 
                         // In this branch the copy runs only when unmatched rows were found.
                         // Copying starts at column lim+1 of the reference names.
-                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dt1.Columns.Count, ListColName, lim + 1, posdepart);
+                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dtSrc.Columns.Count, ListColName, lim + 1, posdepart);
                         if (!m_oAccesBD.doREQ_ACT(sqlSel1)) throw new Exception("Problème base de données - voir fichier log");
                     }
                 }
@@ -956,7 +956,7 @@ namespace FICHSUP.metier
                     // cas ou la colonne de clé Ch(lim) n'a pas la même taille pour les 2 fichiers
                     // on recale la taille au plus petit => c'est la taille du ref.
                     int j = lim + 1;
-                    while (j < dt1.Columns.Count)
+                    while (j < dtSrc.Columns.Count)
                     {
                         if (ListColName[j] != "")
                         {
@@ -967,7 +967,7 @@ namespace FICHSUP.metier
                     }
                     // The copy runs on every answer except Cancel, after trimming, so the trimmed
                     // values are the ones copied.
-                    sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dt1.Columns.Count, ListColName, lim + 1, posdepart);
+                    sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dtSrc.Columns.Count, ListColName, lim + 1, posdepart);
                     if (!m_oAccesBD.doREQ_ACT(sqlSel1)) throw new Exception("Problème base de données - voir fichier log");
                     sqlSel1 = "Select * From " + sNomTableSrc;
                     // nbinit counts the rows in the source table and nbfin the rows now in T1.
@@ -1009,15 +1009,15 @@ namespace FICHSUP.metier
 
                 // check Tsrc /Tdest existing 
                 string sqlSel1 = "Select * From " + sNomTableSrc;
-                DataTable dt1 = m_oAccesBD.doREQ_SEL_DT(sqlSel1, sNomTableSrc);
-                if (dt1 == null) { throw new NullReferenceException("GroupTable : la table source n'a pas été trouvée "); }
-                DataTable dt3 = Util.ReadXmlToDatatable(sNomRef, sNomTableRef);
-                if (dt3 == null) { throw new NullReferenceException("GroupTable : n'a pas été trouvé, table " + sNomTableRef); }
-                int limref = dt3.Rows.Count;
+                DataTable dtSrc = m_oAccesBD.doREQ_SEL_DT(sqlSel1, sNomTableSrc);
+                if (dtSrc == null) { throw new NullReferenceException("GroupTable : la table source n'a pas été trouvée "); }
+                DataTable dtRef = Util.ReadXmlToDatatable(sNomRef, sNomTableRef);
+                if (dtRef == null) { throw new NullReferenceException("GroupTable : n'a pas été trouvé, table " + sNomTableRef); }
+                int limref = dtRef.Rows.Count;
                 // ColNames only those in the RefTable.
                 //      in any case colNames will have the right number of names and in the right order
-                string[] ListColName = m_oTrtBD.RecupListNomChamps(dt3, iPosNomRef);
-                int[] ListTaille = m_oTrtBD.RecupListTailleChamps(dt3, iPosTaillRef);
+                string[] ListColName = m_oTrtBD.RecupListNomChamps(dtRef, iPosNomRef);
+                int[] ListTaille = m_oTrtBD.RecupListTailleChamps(dtRef, iPosTaillRef);
 
                 m_oAccesBD.doREQ_ACT("begin transaction");
                 // FICSUP_RESRET: the delete scope is FINESS + period + year.
@@ -1072,12 +1072,12 @@ namespace FICHSUP.metier
                         for (int i = 0; i < dTableResult.Rows.Count; i++)
                             EcritFichierLog(sNomLog, false, true, "nb," + dTableResult.Rows[i][0] + ",						" + dTableResult.Rows[i][1]);
 
-                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dt1.Columns.Count, ListColName, lim + 1, posdepart);
+                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dtSrc.Columns.Count, ListColName, lim + 1, posdepart);
                         if (!m_oAccesBD.doREQ_ACT(sqlSel1)) throw new Exception("Problème base de données - voir fichier log");
                     }
                     else
                     {
-                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dt1.Columns.Count, ListColName, lim + 1, posdepart);
+                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dtSrc.Columns.Count, ListColName, lim + 1, posdepart);
                         if (!m_oAccesBD.doREQ_ACT(sqlSel1)) throw new Exception("Problème base de données - voir fichier log");
                     }
                     EcritFichierLog(sNomLog, false, true, "Nb. record : "
@@ -1127,12 +1127,12 @@ namespace FICHSUP.metier
                         for (int i = 0; i < dTableResult.Rows.Count; i++)
                             EcritFichierLog(sNomLog, false, true, "nb," + dTableResult.Rows[i][0] + ",						" + dTableResult.Rows[i][1]);
 
-                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dt1.Columns.Count, ListColName, lim + 1, posdepart);
+                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dtSrc.Columns.Count, ListColName, lim + 1, posdepart);
                         if (!m_oAccesBD.doREQ_ACT(sqlSel1)) throw new Exception("Problème base de données - voir fichier log");
                     }
                     else
                     {
-                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dt1.Columns.Count, ListColName, lim + 1, posdepart);
+                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dtSrc.Columns.Count, ListColName, lim + 1, posdepart);
                         if (!m_oAccesBD.doREQ_ACT(sqlSel1)) throw new Exception("Problème base de données - voir fichier log");
                     }
                     EcritFichierLog(sNomLog, false, true, "Nb. record : "
@@ -1181,12 +1181,12 @@ namespace FICHSUP.metier
                         for (int i = 0; i < dTableResult.Rows.Count; i++)
                             EcritFichierLog(sNomLog, false, true, "nb," + dTableResult.Rows[i][0] + ",						" + dTableResult.Rows[i][1]);
 
-                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dt1.Columns.Count, ListColName, lim + 1, posdepart);
+                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dtSrc.Columns.Count, ListColName, lim + 1, posdepart);
                         if (!m_oAccesBD.doREQ_ACT(sqlSel1)) throw new Exception("Problème base de données - voir fichier log");
                     }
                     else
                     {
-                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dt1.Columns.Count, ListColName, lim + 1, posdepart);
+                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dtSrc.Columns.Count, ListColName, lim + 1, posdepart);
                         if (!m_oAccesBD.doREQ_ACT(sqlSel1)) throw new Exception("Problème base de données - voir fichier log");
                     }
                     EcritFichierLog(sNomLog, false, true, "Nb. record : "
@@ -1239,12 +1239,12 @@ namespace FICHSUP.metier
                         for (int i = 0; i < dTableResult.Rows.Count; i++)
                             EcritFichierLog(sNomLog, false, true, "Bilan long," + dTableResult.Rows[i][0] + ",						" + dTableResult.Rows[i][1]);
 
-                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dt1.Columns.Count, ListColName, lim + 1, posdepart);
+                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dtSrc.Columns.Count, ListColName, lim + 1, posdepart);
                         if (!m_oAccesBD.doREQ_ACT(sqlSel1)) throw new Exception("Problème base de données - voir fichier log");
                     }
                     else
                     {
-                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dt1.Columns.Count, ListColName, lim + 1, posdepart);
+                        sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dtSrc.Columns.Count, ListColName, lim + 1, posdepart);
                         if (!m_oAccesBD.doREQ_ACT(sqlSel1)) throw new Exception("Problème base de données - voir fichier log");
                     }
                     EcritFichierLog(sNomLog, false, true, "Nb. record : "
@@ -1337,7 +1337,7 @@ namespace FICHSUP.metier
                     // cas ou la colonne de clé Ch(lim) n'a pas la même taille pour les 2 fichiers
                     // on recale la taille au plus petit => c'est la taille du ref.
                     int j = lim + 1;
-                    while (j < dt1.Columns.Count)
+                    while (j < dtSrc.Columns.Count)
                     {
                         // FICREJMONTANTREJET is left out of size trimming.
                         if (ListColName[j] != "" && ListColName[j] != "FICREJMONTANTREJET")
@@ -1354,7 +1354,7 @@ namespace FICHSUP.metier
                     {
                         EcritFichierLogResRes(sNomLog, sNomTableDest, dTableResult, lim, limref);
                     }
-                    sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dt1.Columns.Count, ListColName, lim + 1, posdepart);
+                    sqlSel1 = m_oTrtBD.ReqCopieNouvEnr(sNomTableDest, dtSrc.Columns.Count, ListColName, lim + 1, posdepart);
                     if (!m_oAccesBD.doREQ_ACT(sqlSel1)) throw new Exception("Problème base de données - voir fichier log");
                     sqlSel1 = "Select * From " + sNomTableSrc;
                     nbinit = m_oAccesBD.doREQ_SEL_DT(sqlSel1, sNomTableSrc).Rows.Count;
@@ -1507,7 +1507,7 @@ namespace FICHSUP.metier
             iNbOK = 0;
             iNbKO = 0;
             string[] arraySemTest = { "BIL", "000" };
-            FormatChecker tUtilFrm = new FormatChecker();
+            FormatChecker utilFmt = new FormatChecker();
 
             StreamReader g_objStreamReader = new StreamReader(sFicIn, System.Text.Encoding.Default);
 
@@ -1524,7 +1524,7 @@ namespace FICHSUP.metier
                         // both tests is reported for SMUR only.
                         if (sTypeFic == "ACE")
                         {
-                            if (!tUtilFrm.VerifFmtFinessSMUR(sPathApp, sFiness, strLigne.Substring(18, 9), sAnnee))
+                            if (!utilFmt.VerifFmtFinessSMUR(sPathApp, sFiness, strLigne.Substring(18, 9), sAnnee))
                             {
                                 iNbKO++;
                                 sEnrFicError += "Enr " + iNbLu + " : " + strLigne + System.Environment.NewLine + System.Environment.NewLine;
