@@ -49,7 +49,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         private string sBaseCXLS;
         private string sProductName;
         public QUATEVIA.API.PP.UTILS.DESIGN.QUATEVIAButton quateviaButtonPOP;
-        private string CPMInserrer;
+        private string sMATRICULE;
         private Label label1;
         private CheckedListBox CheckFichiers;
         private Label LGClabelSelFic;
@@ -536,7 +536,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 
                 // sauvegarde des paramètres initiaux
 
-                CPMInserrer = LGCnomSauv.Text;
+                sMATRICULE = LGCnomSauv.Text;
                 // Fails if the stored default period matches no item, since SelectedValue would
                 // then be null. The catch below passes that failure on, so the form does not open.
                 sPERIODE = LGCperiode.SelectedValue.ToString();
@@ -624,9 +624,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 // The TEST period leaves the period out of the name. Example: "ABC123456.2024.A01"
                 // instead of "ABC123456.2024.03.A01".
                 if (LGCperiode.Text == "TEST")
-                    sExt = CPMInserrer + "." + sANNEE + "." + sTYPE_EXPORT_PMSI;
+                    sExt = sMATRICULE + "." + sANNEE + "." + sTYPE_EXPORT_PMSI;
                 else
-                    sExt = CPMInserrer + "." + sANNEE + "." + sPERIODE + "." + sTYPE_EXPORT_PMSI;
+                    sExt = sMATRICULE + "." + sANNEE + "." + sPERIODE + "." + sTYPE_EXPORT_PMSI;
                 return sExt;
             }
             catch
@@ -673,9 +673,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             // The same TEST rule applies to the return-file name, but the code comes before the
             // year.
             if (LGCperiode.Text == "TEST")
-                sExt = CPMInserrer + "." + sTYPE_EXPORT_PMSI + "." + sANNEE + "[illisible]";
+                sExt = sMATRICULE + "." + sTYPE_EXPORT_PMSI + "." + sANNEE + "[illisible]";
             else
-                sExt = CPMInserrer + "." + sTYPE_EXPORT_PMSI + "." + sANNEE + "." + sPERIODE + "[illisible]";
+                sExt = sMATRICULE + "." + sTYPE_EXPORT_PMSI + "." + sANNEE + "." + sPERIODE + "[illisible]";
             return sExt;
         }
 
@@ -904,7 +904,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         private void LGCnomSauv_TextChanged(object sender,
                                             EventArgs e)
         {
-            CPMInserrer = LGCnomSauv.Text;
+            sMATRICULE = LGCnomSauv.Text;
         }
 
         // ---------------------------------------------------
@@ -1065,9 +1065,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             {
                 string sPathIni = sPATH_TEMP +
                                   ConfigurationManager.AppSettings["CTNMFICHIERINISUP"];
-                DataRow drRes = MyMetier.RechInfosFormat(sNomFichier, sPathIni,
-                                                         @"LST_INFOS_FIC", @"varFichSup");
-                return drRes;
+                return MyMetier.RechInfosFormat(sNomFichier, sPathIni,
+                                                @"LST_INFOS_FIC", @"varFichSup");
             }
             catch
             {
@@ -1082,16 +1081,16 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         private string CalculHorodatage()
         {
             var symboleDate = new[] { '/', ':' };
-            var condVideDebActuel = DateTime.Now;
-            string[] ValCreatClean = condVideDebActuel.Date.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture).Split(symboleDate);
+            var dMaintenant = DateTime.Now;
+            string[] tPartiesDate = dMaintenant.Date.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture).Split(symboleDate);
             // Builds ddMMyyyyHHmmss from the current time, for example "03052024143005". The date
             // is written with the invariant culture, whose separator is '/', and split on it.
-            return ValCreatClean[0].PadLeft(2, '0') +
-                   ValCreatClean[1].PadLeft(2, '0') +
-                   ValCreatClean[2].PadLeft(4, '0') +
-                   condVideDebActuel.Hour.ToString().PadLeft(2, '0') +
-                   condVideDebActuel.Minute.ToString().PadLeft(2, '0') +
-                   condVideDebActuel.Second.ToString().PadLeft(2, '0');
+            return tPartiesDate[0].PadLeft(2, '0') +
+                   tPartiesDate[1].PadLeft(2, '0') +
+                   tPartiesDate[2].PadLeft(4, '0') +
+                   dMaintenant.Hour.ToString().PadLeft(2, '0') +
+                   dMaintenant.Minute.ToString().PadLeft(2, '0') +
+                   dMaintenant.Second.ToString().PadLeft(2, '0');
         }
 
         // ---------------------------------------------------
@@ -1137,7 +1136,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 {
                     // A FormatException from the FINESS format check stops the export before any
                     // directory is reset.
-                    MyFormatage.VerifFmtFiness(MyClasseUtil._PathApplication, CPMInserrer, sANNEE);
+                    MyFormatage.VerifFmtFiness(MyClasseUtil._PathApplication, sMATRICULE, sANNEE);
                 }
                 catch (FormatException Ex)
                 {
@@ -1158,9 +1157,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 
                 // The TEST period uses a cartouche without a period.
                 if (LGCperiode.Text == "TEST")
-                    MyMetier.CartoucheTest(sBaseCXLS, sProductName, CPMInserrer, sPERIODE, sANNEE);
+                    MyMetier.CartoucheTest(sBaseCXLS, sProductName, sMATRICULE, sPERIODE, sANNEE);
                 else
-                    MyMetier.Cartouche(sBaseCXLS, sProductName, CPMInserrer, sPERIODE, sANNEE);
+                    MyMetier.Cartouche(sBaseCXLS, sProductName, sMATRICULE, sPERIODE, sANNEE);
 
                 #endregion
 
@@ -1400,7 +1399,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 if (template_name == "LISTE_FINESS")
                     modele = "HAD_S51";
                 string sPathModele = sPATH_TEMP + ConfigurationManager.AppSettings[modele];
-                string sMatricule = EchapperSql(CPMInserrer);
+                string sMatricule = EchapperSql(sMATRICULE);
                 string sAnnee = EchapperSql(sANNEE);
                 string sPeriode = EchapperSql(sPERIODE);
                 string[] lstTypesControles = new[]
@@ -1515,7 +1514,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 string sRequeteNum;
                 string sActionNum;
                 string sResultat;
-                string sMatricule = EchapperSql(CPMInserrer);
+                string sMatricule = EchapperSql(sMATRICULE);
                 string sAnnee = EchapperSql(sANNEE);
 
                 switch (sType)
@@ -1542,14 +1541,14 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 sResultat = "";
 
                 // Convert.ToUInt16 needs a numeric period code. A non-numeric or negative value
-                // throws, and the export stops. Example: "3" gives num 3, and "12" gives 12.
-                int num = Convert.ToUInt16(sPeriodeFin);
+                // throws, and the export stops. Example: "3" gives iNumPeriode 3, and "12" gives 12.
+                int iNumPeriode = Convert.ToUInt16(sPeriodeFin);
                 // Periods up to 9 get a "B" prefix and larger ones keep their plain number.
                 // Example: 3 becomes "B3" and 12 becomes "12".
-                if (!(num > 9)) sNumero = "B" + num; else sNumero = num.ToString();
-                sRequeteNum = sRequeteSel.Replace("[illisible]", num.ToString());
+                if (!(iNumPeriode > 9)) sNumero = "B" + iNumPeriode; else sNumero = iNumPeriode.ToString();
+                sRequeteNum = sRequeteSel.Replace("[illisible]", iNumPeriode.ToString());
                 sRequeteNum = sRequeteNum.Replace("[illisible]", sNumero);
-                sActionNum = sRequeteAct.Replace("[illisible]", num.ToString());
+                sActionNum = sRequeteAct.Replace("[illisible]", iNumPeriode.ToString());
                 sActionNum = sActionNum.Replace("[illisible]", sNumero);
                 DataTable dtRes = acces.doREQ_SEL_DT(sRequeteNum, "[illisible]");
                 if (dtRes.Rows.Count != 0)
@@ -1602,7 +1601,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 DataTable dtRes;
                 string sTrace;
                 string sResultat;
-                string sMatricule = EchapperSql(CPMInserrer);
+                string sMatricule = EchapperSql(sMATRICULE);
                 string sAnnee = EchapperSql(sANNEE);
                 string sPeriode = EchapperSql(sPERIODE);
 
@@ -1666,7 +1665,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         private void RAE_GenFich(string lsNmTpChamp,
                                  string InFicOri,
                                  string OutFic,
-                                 string Version)
+                                 string sCommentaire)
         {
             string[] tabfic = InFicOri.Split(';');
 
@@ -1704,7 +1703,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 var cntrl = new Quatevia.ControlIntegrite.ControlIntegrite();
                 // on calcule la signature des fichiers de l'application
                 string Cal_SigApli = Quatevia.ControlIntegrite.ControlIntegrite.CalculVersion(ltabFichCpt);
-                string sFiness = CPMInserrer;
+                string sFiness = sMATRICULE;
                 string sPeriode = sPERIODE;
                 string sAnnee = sANNEE;
 
@@ -1745,7 +1744,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 // type.
                 epop.ArchiveID = Quatevia.ControlIntegrite.ControlIntegrite.CalculVersion(tabfic) + lsNmTpChamp;
                 epop.DatafileName = "datafile";
-                epop.Commentaire = Version;
+                epop.Commentaire = sCommentaire;
                 epop.ArchiveFilePath = OutFic;
 
                 // Chemin d'export de ePOP
@@ -1773,7 +1772,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         private void GenFichArchive(string lsNmTpChamp,
                                     string InFicOri,
                                     string OutFic,
-                                    string Version)
+                                    string sCommentaire)
         {
             // This is the single-file version of RAE_GenFich. The archive ID is computed on this
             // one file.
@@ -1811,7 +1810,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 var cntrl = new Quatevia.ControlIntegrite.ControlIntegrite();
                 // on calcule la signature des fichiers de l'application
                 string Cal_SigApli = Quatevia.ControlIntegrite.ControlIntegrite.CalculVersion(ltabFichCpt);
-                string sFiness = CPMInserrer;
+                string sFiness = sMATRICULE;
                 string sPeriode = sPERIODE;
                 string sAnnee = sANNEE;
 
@@ -1846,7 +1845,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 epop.TypeArchive = lsNmTpChamp;
                 epop.ArchiveID = Quatevia.ControlIntegrite.ControlIntegrite.CalculVersion(tabfic) + lsNmTpChamp;
                 epop.DatafileName = "datafile";
-                epop.Commentaire = Version;
+                epop.Commentaire = sCommentaire;
 
                 epop.ArchiveFilePath = OutFic;
 
