@@ -244,9 +244,8 @@ namespace FICHSUP.Fichiers
                 // Nine letters or digits, rejecting the all-zero value "000000000". Lower case is
                 // accepted both before and after ToUpper.
                 Regex _FinessRegEx = new Regex(@"^(?![0]{9})[a-zA-Z0-9]{9}$");
-                Regex regexa = _FinessRegEx;
 
-                if (regexa.IsMatch(sNumFiness.ToUpper()))
+                if (_FinessRegEx.IsMatch(sNumFiness.ToUpper()))
                 {
                     // The reference file path is the application path followed by the
                     // sPathFinessDat setting, joined without a separator.
@@ -288,9 +287,8 @@ namespace FICHSUP.Fichiers
             try
             {
                 Regex _FinessRegEx = new Regex(@"^(?![0]{9})[a-zA-Z0-9]{9}$");
-                Regex regexa = _FinessRegEx;
 
-                if (regexa.IsMatch(sNumFinesssmur.ToUpper()))
+                if (_FinessRegEx.IsMatch(sNumFinesssmur.ToUpper()))
                 {
                     string _PathControlFiness = sPathApplication + ConfigurationManager.AppSettings["sPathFinessDat"];
 
