@@ -149,8 +149,7 @@ namespace FICHSUP.Fichiers
             }
             catch (Exception er)
             {
-                Exception i = new Exception("&1009", er);
-                throw i;
+                throw new Exception("&1009", er);
             }
             finally
             {
@@ -184,8 +183,7 @@ namespace FICHSUP.Fichiers
             }  
             catch (Exception er)
             {
-                Exception i = new Exception("&1009", er);
-                throw i;
+                throw new Exception("&1009", er);
             }  
             finally
             {
@@ -209,20 +207,19 @@ namespace FICHSUP.Fichiers
             if (nblg < 1)
                 return null;
 
-            StreamReader m_reader = new StreamReader(sNomRef, Encoding.Default);
-            XmlTextReader rd = new XmlTextReader(m_reader);
+            XmlTextReader rd = new XmlTextReader(new StreamReader(sNomRef, Encoding.Default));
             rd.XmlResolver = null;
             // The array holds at most nblg entries; recording one more element throws, and the
             // catch below then returns null. Unused slots stay null.
-            CFichierXml[] etoile = new CFichierXml[nblg];
+            CFichierXml[] tElements = new CFichierXml[nblg];
             // n is the current depth (incremented on a start tag, decremented on an end tag, except
             // for skipped and empty elements) and becomes each entry's Index; i counts entries stored.
             int n = 0;
             int i = 0;
             bool boucle=true;
-            bool iso = false;
-            string cpush = "";
-            string cpop = "";
+            bool bIgnorer = false;
+            string sDernierFerme = "";
+            string sNomIgnore = "";
 
             try
             {
@@ -234,32 +231,32 @@ namespace FICHSUP.Fichiers
                         case XmlNodeType.Element:
                             if (rd.Name != "")
                             {
-                                // While iso is set, everything is skipped until the end tag named
-                                // in cpop.
-                                if (iso)
+                                // While bIgnorer is set, everything is skipped until the end tag named
+                                // in sNomIgnore.
+                                if (bIgnorer)
                                     break;
                                 // A start tag with the same name as the element that just closed
                                 // is a repeated sibling; it and its content are skipped, so only
                                 // the first of a run is recorded.
-                                if (rd.Name == cpush)
+                                if (rd.Name == sDernierFerme)
                                 {
                                     // An empty repeat (<x/>) has no end tag: nothing to skip.
-                                    iso = !rd.IsEmptyElement;
-                                    cpop = cpush;
+                                    bIgnorer = !rd.IsEmptyElement;
+                                    sNomIgnore = sDernierFerme;
                                     break;
                                 }
                                 bool bVide = rd.IsEmptyElement;
-                                etoile[i] = new CFichierXml();
-                                etoile[i].Index = n;
-                                etoile[i].NomElem = rd.Name;
+                                tElements[i] = new CFichierXml();
+                                tElements[i].Index = n;
+                                tElements[i].NomElem = rd.Name;
                                 // on recupere les attributs dans la chaine Attributs (separateur ",")
                                 int k = 0;
-                                etoile[i].Attributs = "";
+                                tElements[i].Attributs = "";
                                 while (rd.MoveToNextAttribute())
                                 {
                                     if (k != 0)
-                                        etoile[i].Attributs += ",";
-                                    etoile[i].Attributs += rd.Name;
+                                        tElements[i].Attributs += ",";
+                                    tElements[i].Attributs += rd.Name;
                                     k++;
                                 }
                                 // The root, at depth 0, is typed "Pz0" and gets an empty
@@ -267,8 +264,8 @@ namespace FICHSUP.Fichiers
                                 if (n == 0)
                                 {  // c'est le premier noeud
                                     // on a un Xml , le 1er element est le container
-                                    etoile[i].Type = "Pz" + etoile[i].Index;
-                                    etoile[i].Conteneur = "";
+                                    tElements[i].Type = "Pz" + tElements[i].Index;
+                                    tElements[i].Conteneur = "";
                                 }
                                 // An empty element (<x/>) has no end tag, so it adds no depth.
                                 if (!bVide)
@@ -277,21 +274,21 @@ namespace FICHSUP.Fichiers
                             }
                             break;
                         case XmlNodeType.Text:
-                            if (iso)
+                            if (bIgnorer)
                                 break;
 
                             // Affectation
-                            etoile[i - 1].Type = "Cr" + etoile[i - 1].Index;
+                            tElements[i - 1].Type = "Cr" + tElements[i - 1].Index;
                             int m, mm;
                             m = 1;
                             mm = 1;
                             // An element that already has its container (the root) needs no walk.
-                            boucle = (etoile[i - 1].Conteneur == null);
+                            boucle = (tElements[i - 1].Conteneur == null);
                             // Walks back from the element holding the text. The nearest earlier
                             // entry one level shallower is its container. Each entry reached this
                             // way gets a Conteneur, and "Ob" if it has no type yet. The walk stops
                             // at a container that already has one. Example: for root(0) > a(1)
-                            // with text, i=2: etoile[0].Index 0 equals 1-1, so a.Conteneur is the
+                            // with text, i=2: tElements[0].Index 0 equals 1-1, so a.Conteneur is the
                             // root's FileName, and the root's "" ends the loop.
                             while (boucle)
                             {
@@ -299,16 +296,16 @@ namespace FICHSUP.Fichiers
                                 // tant que l'on a detecte element suivant (element est un container , si 
                                 // il est a 0 alors erreur...)    
                                 // on regarde l'index precedent
-                                if (System.Convert.ToInt32(etoile[i - mm - m].Index) == (System.Convert.ToInt32(etoile[i - mm].Index) -1))
+                                if (System.Convert.ToInt32(tElements[i - mm - m].Index) == (System.Convert.ToInt32(tElements[i - mm].Index) -1))
                                 {
                                     // on tombe sur un container , 
-                                    etoile[i - mm].Conteneur = etoile[i - mm - m].FileName;
+                                    tElements[i - mm].Conteneur = tElements[i - mm - m].FileName;
                                     // on test si le conteneur a le type renseigné pour le prendre  ou non en tant que element simple
-                                    if (etoile[i - mm].Type==null)
+                                    if (tElements[i - mm].Type==null)
                                     {
-                                        etoile[i - mm].Type = "Ob" + etoile[i - mm].Index;
+                                        tElements[i - mm].Type = "Ob" + tElements[i - mm].Index;
                                     }
-                                    if ((etoile[i - mm - m].Conteneur) != null)
+                                    if ((tElements[i - mm - m].Conteneur) != null)
                                         // on s'arrête là...
                                         boucle = false;  // on quite la boucle     
                                     else
@@ -327,20 +324,20 @@ namespace FICHSUP.Fichiers
                             {
                                 // Reaching the end tag of the skipped repeat ends skipping. The
                                 // skipped start tags were not counted, so neither are their end tags.
-                                if (iso)
-                                    iso = (cpop != rd.Name);
+                                if (bIgnorer)
+                                    bIgnorer = (sNomIgnore != rd.Name);
                                 else
                                     n--;
                                 // The name of the last closed element is kept so the next start
                                 // tag can be compared with it.
-                                cpush = (rd.Name);
+                                sDernierFerme = (rd.Name);
                             }
                             break;
 
                     }// fin switch  
                 }
                 rd.Close();
-                return etoile;
+                return tElements;
             }
             catch (Exception e)
             {
