@@ -68,10 +68,10 @@ namespace FICHSUP_T2A7.Classe
             _oTrtBD = new DatabaseProcessor(_oAccesBD);
             _oMet = new CMetier(_oAccesBD);           
 
-            string ss;
+            string sSignature;
             // Only the version is kept from the second output. The info file is always read from
             // the executable's folder, even when a working folder is set.
-            _oMet.InfoCfg(_PathApplication, out _Version, out ss, (_PathApplication + ConfigurationManager.AppSettings["PmsiInfo"]));
+            _oMet.InfoCfg(_PathApplication, out _Version, out sSignature, (_PathApplication + ConfigurationManager.AppSettings["PmsiInfo"]));
         }
 
         /// <summary>
@@ -880,16 +880,16 @@ namespace FICHSUP_T2A7.Classe
             {
                 string sReqPathSTC = _PathApplication + ConfigurationManager.AppSettings["RefFicSTC"];
                 string sReqPathBase = _PathApplication + ConfigurationManager.AppSettings["RefFic"];
-                string DfltVw = "DIS_FIC";
+                string sNomTable = "DIS_FIC";
                 string DfltVwVal = "VAL_FIC";
                 string DfltVwDisp = "DIS_FIC";
               
 
                 //attention NomCheckedListBox est passe par reference
                 if (!bSTC)
-                    NomCheckedListBox = (CheckedListBox)LoadRefNewVersionFichSup(NomCheckedListBox, sReqPathBase, DfltVw, DfltVwVal,DfltVwDisp, null, false);
+                    NomCheckedListBox = (CheckedListBox)LoadRefNewVersionFichSup(NomCheckedListBox, sReqPathBase, sNomTable, DfltVwVal,DfltVwDisp, null, false);
                 else
-                    NomCheckedListBox = (CheckedListBox)LoadRefNewVersionFichSup(NomCheckedListBox, sReqPathSTC, DfltVw, DfltVwVal,DfltVwDisp, null, false);
+                    NomCheckedListBox = (CheckedListBox)LoadRefNewVersionFichSup(NomCheckedListBox, sReqPathSTC, sNomTable, DfltVwVal,DfltVwDisp, null, false);
 
                 // Checks are applied only after the items are loaded, because FindString searches
                 // the current items.
@@ -916,12 +916,12 @@ namespace FICHSUP_T2A7.Classe
             {
                 string sReqPathBHN = _PathApplication + ConfigurationManager.AppSettings["RefFicBHN"];
 
-                string DfltVw = "DIS_FIC";
+                string sNomTable = "DIS_FIC";
                 string DfltVwVal = "VAL_FIC";
                 string DfltVwDisp = "DIS_FIC";
 
                 //attention NomCheckedListBox est passe par reference
-                NomCheckedListBox = (CheckedListBox)LoadRefNewVersionFichSup(NomCheckedListBox, sReqPathBHN, DfltVw, DfltVwVal, DfltVwDisp, null, false);
+                NomCheckedListBox = (CheckedListBox)LoadRefNewVersionFichSup(NomCheckedListBox, sReqPathBHN, sNomTable, DfltVwVal, DfltVwDisp, null, false);
 
                 ChargementValListeBHN(ref NomCheckedListBox);
 
@@ -1325,11 +1325,11 @@ namespace FICHSUP_T2A7.Classe
                     e.Handled = true;
 
                 // Only digits, backspace (8) and point get through.
-                if (!char.IsDigit(e.KeyChar) && e.KeyChar != (char)(8) && e.KeyChar != '.')
+                if (!char.IsDigit(e.KeyChar) && e.KeyChar != (char)Keys.Back && e.KeyChar != '.')
                     e.Handled = true;
 
                 // Enter (13) moves to the next control as if Tab had been pressed.
-                if (e.KeyChar == (char)13)
+                if (e.KeyChar == (char)Keys.Enter)
                 {
                     System.Windows.Forms.SendKeys.Send("{TAB}");
                 }
@@ -1404,11 +1404,11 @@ namespace FICHSUP_T2A7.Classe
             try
             {
                 // Only numeric characters and backspace (8) are accepted.
-                if (!char.IsNumber(e.KeyChar) && e.KeyChar != (char)(8))
+                if (!char.IsNumber(e.KeyChar) && e.KeyChar != (char)Keys.Back)
                     e.Handled = true;
 
                 // Enter (13) moves to the next control as if Tab had been pressed.
-                if (e.KeyChar == (char)13)
+                if (e.KeyChar == (char)Keys.Enter)
                 {
                     System.Windows.Forms.SendKeys.Send("{TAB}");
                 }
