@@ -130,10 +130,10 @@ namespace FICHSUP_T2A7
                 _oUtil.CopierRefVersNouveauRepertoire(_oUtil._PathApplication, _oUtil._PathWorkApp);
 
                 //V2
-                QUATEVIA.API.FICHSUP.RefFichSup objtoto = new QUATEVIA.API.FICHSUP.RefFichSup();
-                objtoto.ConnectionString = _oUtil._ConnectionString;
-                objtoto.ReferencesDir = _oUtil._PathWorkApp + System.Configuration.ConfigurationManager.AppSettings["repReference"];
-                objtoto.LoadRefs();
+                QUATEVIA.API.FICHSUP.RefFichSup oRefFichSup = new QUATEVIA.API.FICHSUP.RefFichSup();
+                oRefFichSup.ConnectionString = _oUtil._ConnectionString;
+                oRefFichSup.ReferencesDir = _oUtil._PathWorkApp + System.Configuration.ConfigurationManager.AppSettings["repReference"];
+                oRefFichSup.LoadRefs();
                 
 
                 // This imports BM.ref.csv into T2A_BM after writing the ddlmetier.sql script
@@ -221,35 +221,35 @@ namespace FICHSUP_T2A7
         }
 
         /// <summary>
-        /// Writes a temporary ddlmetier.sql in the folder of p, imports p into T2A_BM, and always
-        /// deletes the script in finally, even when the import fails.
+        /// Writes a temporary ddlmetier.sql in the folder of sNomFichier, imports sNomFichier into
+        /// T2A_BM, and always deletes the script in finally, even when the import fails.
         /// </summary>
-        private void sSvgTable(string p)
+        private void sSvgTable(string sNomFichier)
         {
-            FileInfo _FileInfoExe = new FileInfo(p); string path = _FileInfoExe.DirectoryName;
+            FileInfo oInfoFichier = new FileInfo(sNomFichier); string path = oInfoFichier.DirectoryName;
             File.Delete(path + @"\ddlmetier.sql");
-            StreamWriter _FileRef = new StreamWriter(path + @"\ddlmetier.sql", false, Encoding.Default);
+            StreamWriter oEcrivain = new StreamWriter(path + @"\ddlmetier.sql", false, Encoding.Default);
             try
             {
                 try
                 {
-                    _FileRef.WriteLine();
+                    oEcrivain.WriteLine();
                     // FichierRef is used as a format string, and the file name is substituted into
                     // it.
-                    _FileRef.WriteLine(Properties.Settings.Default.FichierRef, _FileInfoExe.Name);
-                    _FileRef.WriteLine("");
-                    _FileRef.WriteLine("ALTER TABLE T2A_BM ALTER COLUMN LIBELLE NVARCHAR(255) NULL");
-                    _FileRef.WriteLine("DELETE FROM T2A_BM WHERE CODE='44' AND LIBELLE ='Prmatur pour le groupage'");
-                    _FileRef.WriteLine("UPDATE T2A_BM SET LIBELLE ='Dure de sjour' WHERE CODE='11' AND LIBELLE ='Dure de sjouur'");
-                    _FileRef.WriteLine("UPDATE T2A_BM SET pos=196 WHERE code = '43' and nomvar='PROGENETIQUE' ");
-                    _FileRef.WriteLine("UPDATE T2A_BM SET nomvar='END WHERETRIEE' WHERE code = '43' and nomvar='GHPRUDENTIELLE' ");
-                    _FileRef.WriteLine("UPDATE T2A_BM SET nomvar='END WHERETRIEE' WHERE code = '44' and nomvar='Ghpsupexb' ");
-                    _FileRef.WriteLine("UPDATE T2A_BM SET dp =\'99\' WHERE code = '53' and nomvar='CH81_7' ");
-                    _FileRef.WriteLine("UPDATE T2A_BM SET testcohref ='C402000201201201 or C2A000201201201 or C2B000202201201' WHERE code = '53' and nomvar='CH81_7' and nomvar='CH81_7' ");
+                    oEcrivain.WriteLine(Properties.Settings.Default.FichierRef, oInfoFichier.Name);
+                    oEcrivain.WriteLine("");
+                    oEcrivain.WriteLine("ALTER TABLE T2A_BM ALTER COLUMN LIBELLE NVARCHAR(255) NULL");
+                    oEcrivain.WriteLine("DELETE FROM T2A_BM WHERE CODE='44' AND LIBELLE ='Prmatur pour le groupage'");
+                    oEcrivain.WriteLine("UPDATE T2A_BM SET LIBELLE ='Dure de sjour' WHERE CODE='11' AND LIBELLE ='Dure de sjouur'");
+                    oEcrivain.WriteLine("UPDATE T2A_BM SET pos=196 WHERE code = '43' and nomvar='PROGENETIQUE' ");
+                    oEcrivain.WriteLine("UPDATE T2A_BM SET nomvar='END WHERETRIEE' WHERE code = '43' and nomvar='GHPRUDENTIELLE' ");
+                    oEcrivain.WriteLine("UPDATE T2A_BM SET nomvar='END WHERETRIEE' WHERE code = '44' and nomvar='Ghpsupexb' ");
+                    oEcrivain.WriteLine("UPDATE T2A_BM SET dp =\'99\' WHERE code = '53' and nomvar='CH81_7' ");
+                    oEcrivain.WriteLine("UPDATE T2A_BM SET testcohref ='C402000201201201 or C2A000201201201 or C2B000202201201' WHERE code = '53' and nomvar='CH81_7' and nomvar='CH81_7' ");
                     // The writer is closed before the import so the script is complete on disk.
                     // Closing it again in finally has no effect.
-                    _FileRef.Close();
-                    _oAccesBD.ImporterFichier(p, "T2A_BM", 1);
+                    oEcrivain.Close();
+                    _oAccesBD.ImporterFichier(sNomFichier, "T2A_BM", 1);
                 }
                 catch (Exception ex)
                 {
@@ -258,8 +258,8 @@ namespace FICHSUP_T2A7
             }
             finally
             {
-                if (_FileRef != null)
-                    _FileRef.Close();
+                if (oEcrivain != null)
+                    oEcrivain.Close();
                 File.Delete(path + @"\ddlmetier.sql");
             }
         }
@@ -778,8 +778,7 @@ namespace FICHSUP_T2A7
             }
             catch (Exception ex)
             {
-                string sMessage = ex.Message;
-                MessageBox.Show(sMessage, "Erreur", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(ex.Message, "Erreur", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
 
