@@ -371,8 +371,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		{
 			try
 			{
-				string text = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(47720)];
-				oMet.ReinitDir(text);
+				oMet.ReinitDir(sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(47720)]);
 				oMet.ReinitDir(sPathFicSup.Substring(0, sPathFicSup.LastIndexOf(StringResources.StringTable.Get(47730))));
 			}
 			catch
@@ -386,10 +385,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		{
 			try
 			{
-				string text = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(16568)];
+				string sFicRefSTC = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(16568)];
 				string formatFile = cboSelFicListe.SelectedValue.ToString();
-				DataRow dataRow = _oUtil._oMet.RechInfosFormat(formatFile, text, StringResources.StringTable.Get(16596), StringResources.StringTable.Get(16614));
-				return dataRow;
+				return _oUtil._oMet.RechInfosFormat(formatFile, sFicRefSTC, StringResources.StringTable.Get(16596), StringResources.StringTable.Get(16614));
 			}
 			catch
 			{
@@ -410,41 +408,40 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				{
 					_oUtil._oMet.Cartouche(sPathFicSup, sPathTestApp, sTmpFiness, sTmpPeriodicite, sTmpAnnee);
 				}
-				string text = sPathFicSup + StringResources.StringTable.Get(47748);
-				string text2 = sPathFicSup + StringResources.StringTable.Get(47760);
-				string text3 = txtImport.Text;
-				string text4 = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(47772)];
-				string text5 = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(47788)];
-				string text6 = sPathWorkApp + ConfigurationManager.AppSettings[NomParamRepDBA];
-				string text7 = "";
-				text7 = text7 + StringResources.StringTable.Get(47806) + Environment.NewLine;
-				text7 = text7 + StringResources.StringTable.Get(47942) + cboSelFicListe.Text + StringResources.StringTable.Get(47990) + Environment.NewLine;
-				text7 = text7 + StringResources.StringTable.Get(47806) + Environment.NewLine;
-				_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, AffCart: false, AffDate: false, Append: true, text7);
-				int num = 0;
-				int num2 = 0;
-				int num3 = 0;
-				string text8 = "";
+				string sFicLog = sPathFicSup + StringResources.StringTable.Get(47748);
+				string sFicLogControle = sPathFicSup + StringResources.StringTable.Get(47760);
+				string sFichierImport = txtImport.Text;
+				string sFicSortieControle = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(47772)];
+				string sFicAImporter = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(47788)];
+				string sFicFormat = sPathWorkApp + ConfigurationManager.AppSettings[NomParamRepDBA];
+				string sMessage = "";
+				sMessage = sMessage + StringResources.StringTable.Get(47806) + Environment.NewLine;
+				sMessage = sMessage + StringResources.StringTable.Get(47942) + cboSelFicListe.Text + StringResources.StringTable.Get(47990) + Environment.NewLine;
+				sMessage = sMessage + StringResources.StringTable.Get(47806) + Environment.NewLine;
+				_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, AffCart: false, AffDate: false, Append: true, sMessage);
+				int iNbLu = 0;
+				int iNbOK = 0;
+				int iNbKO = 0;
+				string sResultat = "";
 				if (NomParamRepDBA == StringResources.StringTable.Get(48000))
 				{
-					StreamReader streamReader = new StreamReader(text3, Encoding.Default);
-					string text9 = string.Empty;
-					text9 = streamReader.ReadLine();
+					StreamReader oLecteur = new StreamReader(sFichierImport, Encoding.Default);
+					string sLigne = oLecteur.ReadLine();
 					// Only a first line of exactly 36 characters triggers the rewrite; an empty
 					// file or any other first-line length leaves the file as chosen, and the
 					// stream reader is closed.
-					if (text9 != null && text9.Length == 36)
+					if (sLigne != null && sLigne.Length == 36)
 					{
-						StreamWriter streamWriter = new StreamWriter(text3 + StringResources.StringTable.Get(48010), append: false, Encoding.Default);
+						StreamWriter oEcrivain = new StreamWriter(sFichierImport + StringResources.StringTable.Get(48010), append: false, Encoding.Default);
 						try
 						{
 							// The first line has already been consumed by the length check, so it
 							// is padded to 42 and written here before the loop picks up the
 							// remaining lines.
-							streamWriter.WriteLine(text9.PadRight(42, Convert.ToChar(StringResources.StringTable.Get(18038))).Replace(StringResources.StringTable.Get(48020), StringResources.StringTable.Get(48000)));
-							while ((text9 = streamReader.ReadLine()) != null)
+							oEcrivain.WriteLine(sLigne.PadRight(42, Convert.ToChar(StringResources.StringTable.Get(18038))).Replace(StringResources.StringTable.Get(48020), StringResources.StringTable.Get(48000)));
+							while ((sLigne = oLecteur.ReadLine()) != null)
 							{
-								streamWriter.WriteLine(text9.PadRight(42, Convert.ToChar(StringResources.StringTable.Get(18038))).Replace(StringResources.StringTable.Get(48020), StringResources.StringTable.Get(48000)));
+								oEcrivain.WriteLine(sLigne.PadRight(42, Convert.ToChar(StringResources.StringTable.Get(18038))).Replace(StringResources.StringTable.Get(48020), StringResources.StringTable.Get(48000)));
 							}
 						}
 						catch (Exception ex)
@@ -453,140 +450,140 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 						}
 						finally
 						{
-							streamWriter.Close();
-							streamReader.Close();
-							// Runs in finally, so text3 points at the rewritten copy even though
+							oEcrivain.Close();
+							oLecteur.Close();
+							// Runs in finally, so sFichierImport points at the rewritten copy even though
 							// it sits beside the user's file rather than in the work directory.
-							text3 += StringResources.StringTable.Get(48010);
+							sFichierImport += StringResources.StringTable.Get(48010);
 						}
 					}
 					else
 					{
-						streamReader.Close();
+						oLecteur.Close();
 					}
 				}
 				if (NomParamRepDBA == StringResources.StringTable.Get(48030) || NomParamRepDBA == StringResources.StringTable.Get(48040) || NomParamRepDBA == StringResources.StringTable.Get(48050))
 				{
-					StreamReader streamReader2 = new StreamReader(text3, Encoding.Default);
-					string text10 = string.Empty;
-					string text11 = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(47720)];
-					StreamWriter streamWriter2 = new StreamWriter(text11 + StringResources.StringTable.Get(48060), append: false, Encoding.Default);
+					StreamReader oLecteur = new StreamReader(sFichierImport, Encoding.Default);
+					string sLigne = string.Empty;
+					string sRepertoire = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(47720)];
+					StreamWriter oEcrivain = new StreamWriter(sRepertoire + StringResources.StringTable.Get(48060), append: false, Encoding.Default);
 					try
 					{
-						while ((text10 = streamReader2.ReadLine()) != null)
+						while ((sLigne = oLecteur.ReadLine()) != null)
 						{
 							// Lines of 32 characters are split at position 22: the first 22
 							// characters are padded to 62 with the substitution applied, then the
 							// next 10 are padded to 80, giving 142 characters per line.
-							if (text10.Length == 32)
+							if (sLigne.Length == 32)
 							{
-								streamWriter2.WriteLine(text10.Substring(0, 22).PadRight(62, Convert.ToChar(StringResources.StringTable.Get(18038))).Replace(StringResources.StringTable.Get(48030), StringResources.StringTable.Get(48040)) + text10.Substring(22, 10).PadRight(80, Convert.ToChar(StringResources.StringTable.Get(18038))));
+								oEcrivain.WriteLine(sLigne.Substring(0, 22).PadRight(62, Convert.ToChar(StringResources.StringTable.Get(18038))).Replace(StringResources.StringTable.Get(48030), StringResources.StringTable.Get(48040)) + sLigne.Substring(22, 10).PadRight(80, Convert.ToChar(StringResources.StringTable.Get(18038))));
 							}
-							else if (text10.Length == 122)
+							else if (sLigne.Length == 122)
 							{
-								streamWriter2.WriteLine(text10.PadRight(142, Convert.ToChar(StringResources.StringTable.Get(18038))));
+								oEcrivain.WriteLine(sLigne.PadRight(142, Convert.ToChar(StringResources.StringTable.Get(18038))));
 							}
-							else if (text10.Length == 142)
+							else if (sLigne.Length == 142)
 							{
-								streamWriter2.WriteLine(text10.Replace(StringResources.StringTable.Get(48050), StringResources.StringTable.Get(48040)));
+								oEcrivain.WriteLine(sLigne.Replace(StringResources.StringTable.Get(48050), StringResources.StringTable.Get(48040)));
 							}
 						}
 					}
-					catch (Exception ex3)
+					catch (Exception ex)
 					{
-						throw new Exception(ex3.Message);
+						throw new Exception(ex.Message);
 					}
 					finally
 					{
-						streamWriter2.Close();
-						streamReader2.Close();
+						oEcrivain.Close();
+						oLecteur.Close();
 						// From here on every check and import reads the rewritten copy in the work
 						// directory, not the file the user chose.
-						text3 = text11 + StringResources.StringTable.Get(48060);
+						sFichierImport = sRepertoire + StringResources.StringTable.Get(48060);
 					}
 				}
 				if (NomParamRepDBA == StringResources.StringTable.Get(48094) || NomParamRepDBA == StringResources.StringTable.Get(48104))
 				{
-					StreamReader streamReader3 = new StreamReader(text3, Encoding.Default);
-					string text12 = string.Empty;
-					string text13 = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(47720)];
-					StreamWriter streamWriter3 = new StreamWriter(text13 + StringResources.StringTable.Get(48114), append: false, Encoding.Default);
+					StreamReader oLecteur = new StreamReader(sFichierImport, Encoding.Default);
+					string sLigne = string.Empty;
+					string sRepertoire = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(47720)];
+					StreamWriter oEcrivain = new StreamWriter(sRepertoire + StringResources.StringTable.Get(48114), append: false, Encoding.Default);
 					try
 					{
 						// Plain line-by-line copy with no change; it puts the file in the work
 						// directory under a fixed name and normalises line endings.
-						while ((text12 = streamReader3.ReadLine()) != null)
+						while ((sLigne = oLecteur.ReadLine()) != null)
 						{
-							streamWriter3.WriteLine(text12);
+							oEcrivain.WriteLine(sLigne);
 						}
 					}
-					catch (Exception ex5)
+					catch (Exception ex)
 					{
-						throw new Exception(ex5.Message);
+						throw new Exception(ex.Message);
 					}
 					finally
 					{
-						streamWriter3.Close();
-						streamReader3.Close();
-						text3 = text13 + StringResources.StringTable.Get(48114);
+						oEcrivain.Close();
+						oLecteur.Close();
+						sFichierImport = sRepertoire + StringResources.StringTable.Get(48114);
 					}
 				}
-				// num, num2 and num3 are output counts filled here and reused by the period check
+				// iNbLu, iNbOK and iNbKO are output counts filled here and reused by the period check
 				// below; the values from this call are logged before they are overwritten.
-				oFmtFichSup.ControlValidFic(sPathWorkApp, text3, text2, text4, text6, out num, out num2, out num3);
-				text7 = _oUtil._oMet.EcritTitreLog(StringResources.StringTable.Get(48148));
-				text7 += _oUtil._oMet.EcritResultLog(num, num2, num3);
-				_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, AffCart: false, AffDate: false, Append: true, text7);
-				// A positive num3 marks the format check as failed: its detail file is merged into
+				oFmtFichSup.ControlValidFic(sPathWorkApp, sFichierImport, sFicLogControle, sFicSortieControle, sFicFormat, out iNbLu, out iNbOK, out iNbKO);
+				sMessage = _oUtil._oMet.EcritTitreLog(StringResources.StringTable.Get(48148));
+				sMessage += _oUtil._oMet.EcritResultLog(iNbLu, iNbOK, iNbKO);
+				_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, AffCart: false, AffDate: false, Append: true, sMessage);
+				// A positive iNbKO marks the format check as failed: its detail file is merged into
 				// the main log and the returned text gets the marker that btnValider looks for.
-				if (num3 > 0)
+				if (iNbKO > 0)
 				{
-					oMet.CopieFicInFic(text2, text, bAppend: true);
+					oMet.CopieFicInFic(sFicLogControle, sFicLog, bAppend: true);
 					_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, AffCart: false, AffDate: false, Append: true, Environment.NewLine);
-					oMet.DeleteFile(text2);
-					text8 = StringResources.StringTable.Get(48266);
-					if (num2 > 0)
+					oMet.DeleteFile(sFicLogControle);
+					sResultat = StringResources.StringTable.Get(48266);
+					if (iNbOK > 0)
 					{
-						text8 += StringResources.StringTable.Get(48296);
+						sResultat += StringResources.StringTable.Get(48296);
 					}
 				}
 				// One file type uses its own period comparison; every other type uses the
 				// comparison of the selected parameters against the file.
 				if (NomParamRepDBA == StringResources.StringTable.Get(48104))
 				{
-					_oUtil._oMet.CompPeriodeLac(sPathWorkApp, text4, text5, sPathFicSup, sPathTestApp, bAffCart: false, NomParamRepDBA, bAppendFicOut: true, out num, out num2, out num3, sTmpFiness, sTmpPeriodicite, sTmpAnnee, sprSelFmt);
+					_oUtil._oMet.CompPeriodeLac(sPathWorkApp, sFicSortieControle, sFicAImporter, sPathFicSup, sPathTestApp, bAffCart: false, NomParamRepDBA, bAppendFicOut: true, out iNbLu, out iNbOK, out iNbKO, sTmpFiness, sTmpPeriodicite, sTmpAnnee, sprSelFmt);
 				}
 				else
 				{
-					_oUtil._oMet.CompPeriodeParamVsFic(sPathWorkApp, text4, text5, sPathFicSup, sPathTestApp, bAffCart: false, NomParamRepDBA, bAppendFicOut: true, out num, out num2, out num3, sTmpFiness, sTmpPeriodicite, sTmpAnnee, sprSelFmt);
+					_oUtil._oMet.CompPeriodeParamVsFic(sPathWorkApp, sFicSortieControle, sFicAImporter, sPathFicSup, sPathTestApp, bAffCart: false, NomParamRepDBA, bAppendFicOut: true, out iNbLu, out iNbOK, out iNbKO, sTmpFiness, sTmpPeriodicite, sTmpAnnee, sprSelFmt);
 				}
-				// num3 now holds the result of the period check, not the format check.
-				if (num3 > 0)
+				// iNbKO now holds the result of the period check, not the format check.
+				if (iNbKO > 0)
 				{
-					text8 += StringResources.StringTable.Get(48310);
+					sResultat += StringResources.StringTable.Get(48310);
 				}
 				// The database import runs whatever the checks found; the user confirmation in
 				// btnValider only controls the later ValidationBDD step.
-				string text14 = cboSelFicListe.SelectedValue.ToString();
-				text14 = StringResources.StringTable.Get(48342) + text14;
+				string sChamps = cboSelFicListe.SelectedValue.ToString();
+				sChamps = StringResources.StringTable.Get(48342) + sChamps;
 				string[] andWhere = new string[1]
 				{
-					text14
+					sChamps
 				};
 				string[] repertoire = new string[1]
 				{
-					text5
+					sFicAImporter
 				};
 				string[] nomFichier = new string[1]
 				{
-					text6
+					sFicFormat
 				};
 				string[] typeTraitement = new string[1]
 				{
 					StringResources.StringTable.Get(48352)
 				};
 				oTrtBD.ImportFicBDD(sPathWorkApp, andWhere, repertoire, nomFichier, typeTraitement, null);
-				string[] array = new string[12]
+				string[] tListeTypesFic = new string[12]
 				{
 					StringResources.StringTable.Get(48366),
 					StringResources.StringTable.Get(48376),
@@ -602,13 +599,13 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					StringResources.StringTable.Get(3786)
 				};
 				// Earlier flat-rate amounts and reference rows are removed only for the listed
-				// file types, and only when the period check set num2 above zero.
-				if (oMet.bCompListe(cboSelFicListe.SelectedValue.ToString(), array) && num2 > 0)
+				// file types, and only when the period check set iNbOK above zero.
+				if (oMet.bCompListe(cboSelFicListe.SelectedValue.ToString(), tListeTypesFic) && iNbOK > 0)
 				{
 					SupprimeMontantForfait();
 					SupprimeRefOd();
 				}
-				return text8;
+				return sResultat;
 			}
 			catch
 			{
@@ -634,130 +631,130 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		{
 			try
 			{
-				string text = "";
-				string text2 = "";
-				string text3 = cboSelFicListe.SelectedValue.ToString();
-				if (text3 == StringResources.StringTable.Get(48366))
+				string sReqSelect = "";
+				string sReqSuppr = "";
+				string sTypeFic = cboSelFicListe.SelectedValue.ToString();
+				if (sTypeFic == StringResources.StringTable.Get(48366))
 				{
-					text = StringResources.StringTable.Get(49300);
-					text2 = StringResources.StringTable.Get(49514);
+					sReqSelect = StringResources.StringTable.Get(49300);
+					sReqSuppr = StringResources.StringTable.Get(49514);
 				}
-				else if (text3 == StringResources.StringTable.Get(48376))
+				else if (sTypeFic == StringResources.StringTable.Get(48376))
 				{
-					text = StringResources.StringTable.Get(49718);
-					text2 = StringResources.StringTable.Get(49934);
+					sReqSelect = StringResources.StringTable.Get(49718);
+					sReqSuppr = StringResources.StringTable.Get(49934);
 				}
-				else if (text3 == StringResources.StringTable.Get(48386))
+				else if (sTypeFic == StringResources.StringTable.Get(48386))
 				{
-					text = StringResources.StringTable.Get(50142);
-					text2 = StringResources.StringTable.Get(50360);
+					sReqSelect = StringResources.StringTable.Get(50142);
+					sReqSuppr = StringResources.StringTable.Get(50360);
 				}
-				else if (text3 == StringResources.StringTable.Get(27082))
+				else if (sTypeFic == StringResources.StringTable.Get(27082))
 				{
-					text = StringResources.StringTable.Get(50570);
-					text2 = StringResources.StringTable.Get(50784);
+					sReqSelect = StringResources.StringTable.Get(50570);
+					sReqSuppr = StringResources.StringTable.Get(50784);
 				}
-				else if (text3 == StringResources.StringTable.Get(48396))
+				else if (sTypeFic == StringResources.StringTable.Get(48396))
 				{
-					text = StringResources.StringTable.Get(50990);
-					text2 = StringResources.StringTable.Get(51204);
+					sReqSelect = StringResources.StringTable.Get(50990);
+					sReqSuppr = StringResources.StringTable.Get(51204);
 				}
-				else if (text3 == StringResources.StringTable.Get(48406))
+				else if (sTypeFic == StringResources.StringTable.Get(48406))
 				{
-					text = StringResources.StringTable.Get(51410);
-					text2 = StringResources.StringTable.Get(51622);
+					sReqSelect = StringResources.StringTable.Get(51410);
+					sReqSuppr = StringResources.StringTable.Get(51622);
 				}
-				else if (text3 == StringResources.StringTable.Get(48416))
+				else if (sTypeFic == StringResources.StringTable.Get(48416))
 				{
-					text = StringResources.StringTable.Get(51826);
-					text2 = StringResources.StringTable.Get(52046);
+					sReqSelect = StringResources.StringTable.Get(51826);
+					sReqSuppr = StringResources.StringTable.Get(52046);
 				}
-				else if (text3 == StringResources.StringTable.Get(48426))
+				else if (sTypeFic == StringResources.StringTable.Get(48426))
 				{
-					text = StringResources.StringTable.Get(52258);
-					text2 = StringResources.StringTable.Get(52478);
+					sReqSelect = StringResources.StringTable.Get(52258);
+					sReqSuppr = StringResources.StringTable.Get(52478);
 				}
-				else if (text3 == StringResources.StringTable.Get(48436))
+				else if (sTypeFic == StringResources.StringTable.Get(48436))
 				{
-					text = StringResources.StringTable.Get(52690);
-					text2 = StringResources.StringTable.Get(52924);
+					sReqSelect = StringResources.StringTable.Get(52690);
+					sReqSuppr = StringResources.StringTable.Get(52924);
 				}
-				else if (text3 == StringResources.StringTable.Get(48446))
+				else if (sTypeFic == StringResources.StringTable.Get(48446))
 				{
-					text = StringResources.StringTable.Get(53150);
-					text2 = StringResources.StringTable.Get(53384);
+					sReqSelect = StringResources.StringTable.Get(53150);
+					sReqSuppr = StringResources.StringTable.Get(53384);
 				}
-				else if (text3 == StringResources.StringTable.Get(2732))
+				else if (sTypeFic == StringResources.StringTable.Get(2732))
 				{
-					text = StringResources.StringTable.Get(48890);
-					text2 = StringResources.StringTable.Get(49100);
+					sReqSelect = StringResources.StringTable.Get(48890);
+					sReqSuppr = StringResources.StringTable.Get(49100);
 				}
-				else if (text3 == StringResources.StringTable.Get(3786))
+				else if (sTypeFic == StringResources.StringTable.Get(3786))
 				{
-					text = StringResources.StringTable.Get(48456);
-					text2 = StringResources.StringTable.Get(48678);
+					sReqSelect = StringResources.StringTable.Get(48456);
+					sReqSuppr = StringResources.StringTable.Get(48678);
 				}
-				text = text + StringResources.StringTable.Get(53610) + EchapperSql(sTmpFiness) + StringResources.StringTable.Get(53646) + EchapperSql(sTmpAnnee) + StringResources.StringTable.Get(20568);
-				text2 = text2 + StringResources.StringTable.Get(53610) + EchapperSql(sTmpFiness) + StringResources.StringTable.Get(53646) + EchapperSql(sTmpAnnee) + StringResources.StringTable.Get(20568);
-				string text4 = Environment.NewLine + StringResources.StringTable.Get(53680) + Environment.NewLine;
-				text4 = text4 + StringResources.StringTable.Get(53802) + Environment.NewLine;
-				_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, text4);
-				string text5 = "";
-				text4 = "";
-				string text6 = "";
-				string text7 = "";
-				int num = 0;
+				sReqSelect = sReqSelect + StringResources.StringTable.Get(53610) + EchapperSql(sTmpFiness) + StringResources.StringTable.Get(53646) + EchapperSql(sTmpAnnee) + StringResources.StringTable.Get(20568);
+				sReqSuppr = sReqSuppr + StringResources.StringTable.Get(53610) + EchapperSql(sTmpFiness) + StringResources.StringTable.Get(53646) + EchapperSql(sTmpAnnee) + StringResources.StringTable.Get(20568);
+				string sMessage = Environment.NewLine + StringResources.StringTable.Get(53680) + Environment.NewLine;
+				sMessage = sMessage + StringResources.StringTable.Get(53802) + Environment.NewLine;
+				_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, sMessage);
+				string sPeriode = "";
+				sMessage = "";
+				string sReqSelectPeriode = "";
+				string sReqSupprPeriode = "";
+				int iPeriodeDebut = 0;
 				// With this format flag set, only the selected period is processed; otherwise
 				// every period from 0 up to the selected one is handled in turn.
 				if (sprSelFmt == StringResources.StringTable.Get(16804))
 				{
-					num = Convert.ToUInt16(sTmpPeriodicite);
+					iPeriodeDebut = Convert.ToUInt16(sTmpPeriodicite);
 				}
-				string text8 = "";
-				for (int i = num; i <= Convert.ToUInt16(sTmpPeriodicite); i++)
+				string sLignes = "";
+				for (int i = iPeriodeDebut; i <= Convert.ToUInt16(sTmpPeriodicite); i++)
 				{
 					// The period is written with two digits, so 7 becomes "07" and 12 stays "12";
 					// the raw number and the padded form fill two separate placeholders.
 					if (i > 9)
 					{
-						text5 = i.ToString();
+						sPeriode = i.ToString();
 					}
 					else
 					{
-						text5 = StringResources.StringTable.Get(18038) + i;
+						sPeriode = StringResources.StringTable.Get(18038) + i;
 					}
-					text6 = text.Replace(StringResources.StringTable.Get(12340), i.ToString());
-					text6 = text6.Replace(StringResources.StringTable.Get(53938), text5);
-					text7 = text2.Replace(StringResources.StringTable.Get(12340), i.ToString());
-					text7 = text7.Replace(StringResources.StringTable.Get(53938), text5);
-					DataTable dataTable = _oUtil._oAccesBD.doREQ_SEL_DT(text6, StringResources.StringTable.Get(48342));
-					if (dataTable.Rows.Count != 0)
+					sReqSelectPeriode = sReqSelect.Replace(StringResources.StringTable.Get(12340), i.ToString());
+					sReqSelectPeriode = sReqSelectPeriode.Replace(StringResources.StringTable.Get(53938), sPeriode);
+					sReqSupprPeriode = sReqSuppr.Replace(StringResources.StringTable.Get(12340), i.ToString());
+					sReqSupprPeriode = sReqSupprPeriode.Replace(StringResources.StringTable.Get(53938), sPeriode);
+					DataTable dtResultat = _oUtil._oAccesBD.doREQ_SEL_DT(sReqSelectPeriode, StringResources.StringTable.Get(48342));
+					if (dtResultat.Rows.Count != 0)
 					{
-						_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, Environment.NewLine + StringResources.StringTable.Get(53944) + text5 + StringResources.StringTable.Get(54064) + Environment.NewLine);
-						for (int num2 = 0; num2 < dataTable.Rows.Count; num2++)
+						_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, Environment.NewLine + StringResources.StringTable.Get(53944) + sPeriode + StringResources.StringTable.Get(54064) + Environment.NewLine);
+						for (int iLigne = 0; iLigne < dtResultat.Rows.Count; iLigne++)
 						{
-							text4 = "";
-							for (int j = 0; j < dataTable.Rows[num2].ItemArray.Length; j++)
+							sMessage = "";
+							for (int j = 0; j < dtResultat.Rows[iLigne].ItemArray.Length; j++)
 							{
-								text4 += dataTable.Rows[num2].ItemArray[j].ToString();
+								sMessage += dtResultat.Rows[iLigne].ItemArray[j].ToString();
 							}
-							_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, text4 + Environment.NewLine);
+							_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, sMessage + Environment.NewLine);
 						}
 						// The delete runs only after the rows it will remove have been written to
 						// the log.
-						_oUtil._oAccesBD.doREQ_ACT(text7);
+						_oUtil._oAccesBD.doREQ_ACT(sReqSupprPeriode);
 						// Only the last logged row is kept; the value is used solely to tell
 						// whether any period had rows at all.
-						text8 += text4;
+						sLignes += sMessage;
 					}
 					else
 					{
-						_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, StringResources.StringTable.Get(54122) + text5 + StringResources.StringTable.Get(54190) + Environment.NewLine);
+						_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, StringResources.StringTable.Get(54122) + sPeriode + StringResources.StringTable.Get(54190) + Environment.NewLine);
 					}
 				}
-				if (text8 == "")
+				if (sLignes == "")
 				{
-					_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, text4 + StringResources.StringTable.Get(54234) + Environment.NewLine + Environment.NewLine);
+					_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, sMessage + StringResources.StringTable.Get(54234) + Environment.NewLine + Environment.NewLine);
 				}
 			}
 			catch
@@ -771,91 +768,91 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		{
 			try
 			{
-				string text = "";
-				string text2 = "";
-				string text3 = cboSelFicListe.SelectedValue.ToString();
-				if (text3 == StringResources.StringTable.Get(48366))
+				string sReqSelect = "";
+				string sReqSuppr = "";
+				string sTypeFic = cboSelFicListe.SelectedValue.ToString();
+				if (sTypeFic == StringResources.StringTable.Get(48366))
 				{
-					text = StringResources.StringTable.Get(54904);
-					text2 = StringResources.StringTable.Get(55056);
+					sReqSelect = StringResources.StringTable.Get(54904);
+					sReqSuppr = StringResources.StringTable.Get(55056);
 				}
-				else if (text3 == StringResources.StringTable.Get(48376))
+				else if (sTypeFic == StringResources.StringTable.Get(48376))
 				{
-					text = StringResources.StringTable.Get(55200);
-					text2 = StringResources.StringTable.Get(55354);
+					sReqSelect = StringResources.StringTable.Get(55200);
+					sReqSuppr = StringResources.StringTable.Get(55354);
 				}
-				else if (text3 == StringResources.StringTable.Get(48386))
+				else if (sTypeFic == StringResources.StringTable.Get(48386))
 				{
-					text = StringResources.StringTable.Get(55500);
-					text2 = StringResources.StringTable.Get(55656);
+					sReqSelect = StringResources.StringTable.Get(55500);
+					sReqSuppr = StringResources.StringTable.Get(55656);
 				}
-				else if (text3 == StringResources.StringTable.Get(27082))
+				else if (sTypeFic == StringResources.StringTable.Get(27082))
 				{
-					text = StringResources.StringTable.Get(55804);
-					text2 = StringResources.StringTable.Get(55956);
+					sReqSelect = StringResources.StringTable.Get(55804);
+					sReqSuppr = StringResources.StringTable.Get(55956);
 				}
-				else if (text3 == StringResources.StringTable.Get(48396))
+				else if (sTypeFic == StringResources.StringTable.Get(48396))
 				{
-					text = StringResources.StringTable.Get(56100);
-					text2 = StringResources.StringTable.Get(56252);
+					sReqSelect = StringResources.StringTable.Get(56100);
+					sReqSuppr = StringResources.StringTable.Get(56252);
 				}
-				else if (text3 == StringResources.StringTable.Get(48406))
+				else if (sTypeFic == StringResources.StringTable.Get(48406))
 				{
-					text = StringResources.StringTable.Get(56396);
-					text2 = StringResources.StringTable.Get(56546);
+					sReqSelect = StringResources.StringTable.Get(56396);
+					sReqSuppr = StringResources.StringTable.Get(56546);
 				}
-				else if (text3 == StringResources.StringTable.Get(48416))
+				else if (sTypeFic == StringResources.StringTable.Get(48416))
 				{
-					text = StringResources.StringTable.Get(56688);
-					text2 = StringResources.StringTable.Get(56846);
+					sReqSelect = StringResources.StringTable.Get(56688);
+					sReqSuppr = StringResources.StringTable.Get(56846);
 				}
-				else if (text3 == StringResources.StringTable.Get(48426))
+				else if (sTypeFic == StringResources.StringTable.Get(48426))
 				{
-					text = StringResources.StringTable.Get(56996);
-					text2 = StringResources.StringTable.Get(57154);
+					sReqSelect = StringResources.StringTable.Get(56996);
+					sReqSuppr = StringResources.StringTable.Get(57154);
 				}
-				else if (text3 == StringResources.StringTable.Get(48436))
+				else if (sTypeFic == StringResources.StringTable.Get(48436))
 				{
-					text = StringResources.StringTable.Get(57304);
-					text2 = StringResources.StringTable.Get(57476);
+					sReqSelect = StringResources.StringTable.Get(57304);
+					sReqSuppr = StringResources.StringTable.Get(57476);
 				}
-				else if (text3 == StringResources.StringTable.Get(48446))
+				else if (sTypeFic == StringResources.StringTable.Get(48446))
 				{
-					text = StringResources.StringTable.Get(57640);
-					text2 = StringResources.StringTable.Get(57812);
+					sReqSelect = StringResources.StringTable.Get(57640);
+					sReqSuppr = StringResources.StringTable.Get(57812);
 				}
-				else if (text3 == StringResources.StringTable.Get(2732))
+				else if (sTypeFic == StringResources.StringTable.Get(2732))
 				{
-					text = StringResources.StringTable.Get(54616);
-					text2 = StringResources.StringTable.Get(54764);
+					sReqSelect = StringResources.StringTable.Get(54616);
+					sReqSuppr = StringResources.StringTable.Get(54764);
 				}
-				else if (text3 == StringResources.StringTable.Get(3786))
+				else if (sTypeFic == StringResources.StringTable.Get(3786))
 				{
-					text = StringResources.StringTable.Get(54304);
-					text2 = StringResources.StringTable.Get(54464);
+					sReqSelect = StringResources.StringTable.Get(54304);
+					sReqSuppr = StringResources.StringTable.Get(54464);
 				}
-				text = text + StringResources.StringTable.Get(53610) + EchapperSql(sTmpFiness) + StringResources.StringTable.Get(53646) + EchapperSql(sTmpAnnee) + StringResources.StringTable.Get(57976) + EchapperSql(sTmpPeriodicite) + StringResources.StringTable.Get(20568);
-				text2 = text2 + StringResources.StringTable.Get(53610) + EchapperSql(sTmpFiness) + StringResources.StringTable.Get(53646) + EchapperSql(sTmpAnnee) + StringResources.StringTable.Get(57976) + EchapperSql(sTmpPeriodicite) + StringResources.StringTable.Get(20568);
-				DataTable dataTable = _oUtil._oAccesBD.doREQ_SEL_DT(text, StringResources.StringTable.Get(48342));
-				string text4 = Environment.NewLine + StringResources.StringTable.Get(58018) + Environment.NewLine;
-				text4 = text4 + StringResources.StringTable.Get(53802) + Environment.NewLine;
-				if (dataTable.Rows.Count == 0)
+				sReqSelect = sReqSelect + StringResources.StringTable.Get(53610) + EchapperSql(sTmpFiness) + StringResources.StringTable.Get(53646) + EchapperSql(sTmpAnnee) + StringResources.StringTable.Get(57976) + EchapperSql(sTmpPeriodicite) + StringResources.StringTable.Get(20568);
+				sReqSuppr = sReqSuppr + StringResources.StringTable.Get(53610) + EchapperSql(sTmpFiness) + StringResources.StringTable.Get(53646) + EchapperSql(sTmpAnnee) + StringResources.StringTable.Get(57976) + EchapperSql(sTmpPeriodicite) + StringResources.StringTable.Get(20568);
+				DataTable dtResultat = _oUtil._oAccesBD.doREQ_SEL_DT(sReqSelect, StringResources.StringTable.Get(48342));
+				string sMessage = Environment.NewLine + StringResources.StringTable.Get(58018) + Environment.NewLine;
+				sMessage = sMessage + StringResources.StringTable.Get(53802) + Environment.NewLine;
+				if (dtResultat.Rows.Count == 0)
 				{
-					_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, text4 + StringResources.StringTable.Get(54234) + Environment.NewLine);
+					_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, sMessage + StringResources.StringTable.Get(54234) + Environment.NewLine);
 				}
 				else
 				{
-					text4 = text4 + StringResources.StringTable.Get(58150) + Environment.NewLine;
-					for (int i = 0; i < dataTable.Rows.Count; i++)
+					sMessage = sMessage + StringResources.StringTable.Get(58150) + Environment.NewLine;
+					for (int i = 0; i < dtResultat.Rows.Count; i++)
 					{
-						for (int j = 0; j < dataTable.Rows[i].ItemArray.Length; j++)
+						for (int j = 0; j < dtResultat.Rows[i].ItemArray.Length; j++)
 						{
-							text4 += dataTable.Rows[i].ItemArray[j].ToString();
+							sMessage += dtResultat.Rows[i].ItemArray[j].ToString();
 						}
-						text4 += Environment.NewLine;
+						sMessage += Environment.NewLine;
 					}
-					_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, text4);
-					_oUtil._oAccesBD.doREQ_ACT(text2);
+					_oUtil._oMet.EcritFichierLog(sPathFicSup, AffDate: false, Append: true, sMessage);
+					_oUtil._oAccesBD.doREQ_ACT(sReqSuppr);
 				}
 			}
 			catch
@@ -887,13 +884,13 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					return;
 				}
 				ReinitRepertoire();
-				DataRow dataRow = SelectForSTC();
-				string text = cboSelFicListe.Text;
-				string text2 = cboSelFicListe.SelectedValue.ToString();
+				DataRow drFormat = SelectForSTC();
+				string sLibelleFic = cboSelFicListe.Text;
+				string sTypeFic = cboSelFicListe.SelectedValue.ToString();
 				// Column 3 of the format row names the config key of the processing directory, and
 				// that key chooses the conversion branch in CTrtBDFichSuppmi.
-				string text3 = dataRow.ItemArray[3].ToString();
-				string text4 = CTrtBDFichSuppmi(text3);
+				string sNomParamRepDBA = drFormat.ItemArray[3].ToString();
+				string sResultat = CTrtBDFichSuppmi(sNomParamRepDBA);
 				// The log is opened with its associated program, and the dialog waits until the
 				// user closes it before asking for confirmation; when that program reuses a
 				// running instance, no process is returned and nothing is awaited.
@@ -901,13 +898,13 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				// When the format check failed, the user may still confirm only if the extra
 				// marker is also present; otherwise the import stops and the format log is merged
 				// and shown.
-				if (text4.IndexOf(StringResources.StringTable.Get(48266)) != -1)
+				if (sResultat.IndexOf(StringResources.StringTable.Get(48266)) != -1)
 				{
-					if (text4.IndexOf(StringResources.StringTable.Get(58396)) != -1)
+					if (sResultat.IndexOf(StringResources.StringTable.Get(58396)) != -1)
 					{
-						if (MessageBox.Show(StringResources.StringTable.Get(58408) + text + StringResources.StringTable.Get(58504), StringResources.StringTable.Get(58558) + text, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
+						if (MessageBox.Show(StringResources.StringTable.Get(58408) + sLibelleFic + StringResources.StringTable.Get(58504), StringResources.StringTable.Get(58558) + sLibelleFic, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
 						{
-							ValidationBDD(text2, text3);
+							ValidationBDD(sTypeFic, sNomParamRepDBA);
 						}
 						else
 						{
@@ -916,7 +913,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					}
 					else
 					{
-						MessageBox.Show(StringResources.StringTable.Get(58408) + text + StringResources.StringTable.Get(58730), StringResources.StringTable.Get(58558) + text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+						MessageBox.Show(StringResources.StringTable.Get(58408) + sLibelleFic + StringResources.StringTable.Get(58730), StringResources.StringTable.Get(58558) + sLibelleFic, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 						if (File.Exists(sPathFicSup + StringResources.StringTable.Get(47748)))
 						{
 							oMet.CopieFicInFic(sPathFicSup + StringResources.StringTable.Get(47748), sPathFicSup, bAppend: true);
@@ -925,31 +922,31 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 						Process.Start(sPathFicSup)?.WaitForExit();
 					}
 				}
-				else if (text4.IndexOf(StringResources.StringTable.Get(58788)) == -1)
+				else if (sResultat.IndexOf(StringResources.StringTable.Get(58788)) == -1)
 				{
-					if (MessageBox.Show(StringResources.StringTable.Get(58818) + text + StringResources.StringTable.Get(58504), StringResources.StringTable.Get(58558) + text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+					if (MessageBox.Show(StringResources.StringTable.Get(58818) + sLibelleFic + StringResources.StringTable.Get(58504), StringResources.StringTable.Get(58558) + sLibelleFic, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 					{
-						ValidationBDD(text2, text3);
+						ValidationBDD(sTypeFic, sNomParamRepDBA);
 					}
 					else
 					{
 						MessageBox.Show(StringResources.StringTable.Get(58608), StringResources.StringTable.Get(58688), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					}
 				}
-				else if (MessageBox.Show(StringResources.StringTable.Get(58408) + text + StringResources.StringTable.Get(58504), StringResources.StringTable.Get(58558) + text, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
+				else if (MessageBox.Show(StringResources.StringTable.Get(58408) + sLibelleFic + StringResources.StringTable.Get(58504), StringResources.StringTable.Get(58558) + sLibelleFic, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
 				{
-					ValidationBDD(text2, text3);
+					ValidationBDD(sTypeFic, sNomParamRepDBA);
 				}
 				else
 				{
 					MessageBox.Show(StringResources.StringTable.Get(58608), StringResources.StringTable.Get(58688), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				}
 			}
-			catch (Exception ex5)
+			catch (Exception ex)
 			{
 				// Every failure in the import chain ends up here; only the innermost exception's
 				// type and message are shown.
-				MessageBox.Show(ex5.GetBaseException().GetType() + StringResources.StringTable.Get(47990) + ex5.GetBaseException().Message, StringResources.StringTable.Get(58688));
+				MessageBox.Show(ex.GetBaseException().GetType() + StringResources.StringTable.Get(47990) + ex.GetBaseException().Message, StringResources.StringTable.Get(58688));
 			}
 			finally
 			{
@@ -970,22 +967,22 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				}
 				_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, AffCart: false, AffDate: false, Append: true, StringResources.StringTable.Get(58900));
 				_oUtil._oMet.EcritFichierLog(sPathWorkApp, sPathTestApp, sPathFicSup, AffCart: false, AffDate: false, Append: true, "");
-				string text = StringResources.StringTable.Get(48342) + strAlimBD;
-				string text2 = sPathFicSup + StringResources.StringTable.Get(47748);
-				string text3 = checkFmtFichier();
-				string text4 = StringResources.StringTable.Get(48352);
-				// 6, 0, 0 and 4 are passed as is to GroupTable; num4 is 4 by default, 5 for two
+				string sNomTableSrc = StringResources.StringTable.Get(48342) + strAlimBD;
+				string sFicLog = sPathFicSup + StringResources.StringTable.Get(47748);
+				string sTypeImport = checkFmtFichier();
+				string sNomTableRef = StringResources.StringTable.Get(48352);
+				// 6, 0, 0 and 4 are passed as is to GroupTable; iLim is 4 by default, 5 for two
 				// file types and 3 for the listed set, and the last match wins.
-				int num = 6;
-				int num2 = 0;
-				int num3 = 0;
-				int num4 = 4;
-				string text5 = sPathWorkApp + ConfigurationManager.AppSettings[strCalculApres];
+				int iPosNomRef = 6;
+				int iPosTaillRef = 0;
+				int iPosDepart = 0;
+				int iLim = 4;
+				string sFicFormat = sPathWorkApp + ConfigurationManager.AppSettings[strCalculApres];
 				if (strAlimBD == StringResources.StringTable.Get(48406) || strAlimBD == StringResources.StringTable.Get(27082))
 				{
-					num4 = 5;
+					iLim = 5;
 				}
-				string[] array = new string[7]
+				string[] tListeTypesFic = new string[7]
 				{
 					StringResources.StringTable.Get(58356),
 					StringResources.StringTable.Get(58366),
@@ -995,15 +992,15 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					StringResources.StringTable.Get(12532),
 					StringResources.StringTable.Get(12554)
 				};
-				if (oMet.bCompListe(strAlimBD, array))
+				if (oMet.bCompListe(strAlimBD, tListeTypesFic))
 				{
-					num4 = 3;
+					iLim = 3;
 				}
-				_oUtil._oMet.GroupTable(sPathWorkApp, text, strAlimBD, text4, text5, text2, num, num2, num3, num4, sTmpFiness, sTmpPeriodicite, sTmpAnnee, text3, sprSelFmt);
-				if (File.Exists(text2))
+				_oUtil._oMet.GroupTable(sPathWorkApp, sNomTableSrc, strAlimBD, sNomTableRef, sFicFormat, sFicLog, iPosNomRef, iPosTaillRef, iPosDepart, iLim, sTmpFiness, sTmpPeriodicite, sTmpAnnee, sTypeImport, sprSelFmt);
+				if (File.Exists(sFicLog))
 				{
-					oMet.CopieFicInFic(text2, sPathFicSup, bAppend: true);
-					oMet.DeleteFile(text2);
+					oMet.CopieFicInFic(sFicLog, sPathFicSup, bAppend: true);
+					oMet.DeleteFile(sFicLog);
 				}
 				Process.Start(sPathFicSup)?.WaitForExit();
 			}
@@ -1106,14 +1103,14 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ChargementLstFic(ref QUATEVIAComboBox NomQUATEVIAComboBox, bool bSTC)
 		{
-			string text = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(16568)];
-			string text2 = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(27092)];
-			string requete = StringResources.StringTable.Get(16596);
+			string sFicRefSTC = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(16568)];
+			string sFicRefNonSTC = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(27092)];
+			string sNomTable = StringResources.StringTable.Get(16596);
 			string valueMember = StringResources.StringTable.Get(16614);
-			string wherewhat = StringResources.StringTable.Get(60158);
+			string displayMember = StringResources.StringTable.Get(60158);
 			try
 			{
-				NomQUATEVIAComboBox = (QUATEVIAComboBox)_oUtil.LoadRefNewVersionFichSup(NomQUATEVIAComboBox, bSTC ? text : text2, requete, valueMember, wherewhat, null, bConcat: true);
+				NomQUATEVIAComboBox = (QUATEVIAComboBox)_oUtil.LoadRefNewVersionFichSup(NomQUATEVIAComboBox, bSTC ? sFicRefSTC : sFicRefNonSTC, sNomTable, valueMember, displayMember, null, bConcat: true);
 				if (NomQUATEVIAComboBox == null)
 				{
 					throw new NullReferenceException(StringResources.StringTable.Get(60176));
@@ -1131,10 +1128,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 			try
 			{
 				cboPeriode = (QUATEVIAComboBox)_oUtil.LoadRefBDFichSup(cboPeriode, StringResources.StringTable.Get(60268) + TypePeriode + StringResources.StringTable.Get(20568), StringResources.StringTable.Get(16774), StringResources.StringTable.Get(16786));
-				string text = oTrtBD.RechBDDParamByNom(StringResources.StringTable.Get(16804));
 				// The default comes from the stored parameters; a value not in the list leaves the
 				// selection empty, and GestionChargement then fails on SelectedValue.
-				cboPeriode.SelectedValue = text;
+				cboPeriode.SelectedValue = oTrtBD.RechBDDParamByNom(StringResources.StringTable.Get(16804));
 			}
 			catch
 			{
@@ -1148,8 +1144,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 			try
 			{
 				cboAnnee = (QUATEVIAComboBox)_oUtil.LoadRefBDFichSup(cboAnnee, StringResources.StringTable.Get(60354), StringResources.StringTable.Get(16774), StringResources.StringTable.Get(16786));
-				string text = oTrtBD.RechBDDParamByNom(StringResources.StringTable.Get(60444));
-				cboAnnee.SelectedValue = text;
+				cboAnnee.SelectedValue = oTrtBD.RechBDDParamByNom(StringResources.StringTable.Get(60444));
 			}
 			catch (Exception ex)
 			{
@@ -1239,13 +1234,13 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ChargementLstFicOQN(ref QUATEVIAComboBox NomQUATEVIAComboBox)
 		{
-			string text = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(60580)];
-			string requete = StringResources.StringTable.Get(16596);
+			string sFicRefOQN = sPathWorkApp + ConfigurationManager.AppSettings[StringResources.StringTable.Get(60580)];
+			string sNomTable = StringResources.StringTable.Get(16596);
 			string valueMember = StringResources.StringTable.Get(16614);
-			string wherewhat = StringResources.StringTable.Get(60158);
+			string displayMember = StringResources.StringTable.Get(60158);
 			try
 			{
-				NomQUATEVIAComboBox = (QUATEVIAComboBox)_oUtil.LoadRefNewVersionFichSup(NomQUATEVIAComboBox, text, requete, valueMember, wherewhat, null, bConcat: true);
+				NomQUATEVIAComboBox = (QUATEVIAComboBox)_oUtil.LoadRefNewVersionFichSup(NomQUATEVIAComboBox, sFicRefOQN, sNomTable, valueMember, displayMember, null, bConcat: true);
 				if (NomQUATEVIAComboBox == null)
 				{
 					throw new NullReferenceException(StringResources.StringTable.Get(60176));
