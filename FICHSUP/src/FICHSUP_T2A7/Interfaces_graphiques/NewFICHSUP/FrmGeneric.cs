@@ -26,7 +26,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				// The loader's return value replaces the field, so the field refers to whatever
 				// control LoadRefBDFichSup hands back.
 				this.cmbPeriode = (QUATEVIA.API.PP.UTILS.DESIGN.QUATEVIAComboBox) util.LoadRefBDFichSup(this.cmbPeriode, StringResources.StringTable.GetString(16684), StringResources.StringTable.GetString(16774), StringResources.StringTable.GetString(16786));
-				string periode = (string) trtBD.RechBDDParamByNom(StringResources.StringTable.GetString(16804));
+				string periode = trtBD.RechBDDParamByNom(StringResources.StringTable.GetString(16804));
 				// Both selectors get the same saved period, so they open aligned even though the
 				// second one stays hidden.
 				this.cmbPeriode.SelectedValue = periode;
