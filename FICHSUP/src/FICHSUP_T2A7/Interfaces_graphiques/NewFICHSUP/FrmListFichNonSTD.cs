@@ -57,7 +57,6 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         {
             try
             {
-                var _oMet = _U._oMet;
                 string psPath;
                 // Sized to the checked count, so an empty selection still saves an empty list
                 // rather than skipping the save.
