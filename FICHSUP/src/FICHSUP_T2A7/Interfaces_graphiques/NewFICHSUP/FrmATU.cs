@@ -30,7 +30,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         /// <summary>
         /// Tableau pour filtre de la ComboboxFiltre
         /// </summary>
-        private string[] fewquetes = new string[] { "N° Administratif", "RUM", "Numéro", "Type Donneur", "Groupe Sanguin" };
+        private string[] listLibellesFiltre = new string[] { "N° Administratif", "RUM", "Numéro", "Type Donneur", "Groupe Sanguin" };
         private FICHSUP.BDD.DatabaseProcessor oTrtBDFichSup;
         private string _mode;
         private string codeUF;
@@ -107,7 +107,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 
                 dsQUATEVIA = AccesBD.do_REQ_SEL_DS(_sql, "ATU_Activite");
 
-                ((ComboBox)quateviaComboBoxFiltre).DataSource = this.fewquetes;
+                quateviaComboBoxFiltre.DataSource = this.listLibellesFiltre;
                 RemplirDataGridView(dataGridEx, dsQUATEVIA, new string[] { "Edit", "Delete", "ID", "CodeUF", "MOIS", "AnneeSejour", "Periode", "NbSejourTransHorsHab", "NbActeChir", "GHM_BASE_INTIT", "GHM" },
                     new string[] { "Edit", "Delete", "", "N° Administratif", "Mois", "RUM", "Numéro", "Type Donneur", "Groupe Sanguin", "GHM de base", "GHM" });
                 // The count is taken from the table just loaded, not from the grid's view.
@@ -165,13 +165,13 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             {
                 // A search needs both a search text and a filter choice. Otherwise the grid shows
                 // the viewed period.
-                if (textBoxRecherche.Text != string.Empty && ((ComboBox)quateviaComboBoxFiltre).SelectedItem.ToString() != string.Empty)
+                if (textBoxRecherche.Text != string.Empty && quateviaComboBoxFiltre.SelectedItem.ToString() != string.Empty)
                 {
                     this._sql = "SELECT [ID],[CodeUF],[MOIS],[AnneeSejour],[Periode],[NbSejourTransHorsHab],[NbActeChir],[GHM_BASE_INTIT],[GHM]"
                                 + " FROM  [dbFICHSUP].[DBO].[ATU_Activite] WHERE ";
-                    // The filter index selects a column by position, so listSQL and fewquetes must
-                    // keep the same length and order.
-                    this._sql += listSQL[((ComboBox)quateviaComboBoxFiltre).SelectedIndex];
+                    // The filter index selects a column by position, so listSQL and listLibellesFiltre
+                    // must keep the same length and order.
+                    this._sql += listSQL[quateviaComboBoxFiltre.SelectedIndex];
                     // Single quotes are doubled so the text stays inside the SQL literal.
                     this._sql = this._sql + " LIKE '%" + textBoxRecherche.Text.Replace("'", "''") + "%'";
                 }
@@ -498,7 +498,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 string _pathBase = _util._PathApplication + ConfigurationManager.AppSettings[_cheminFichier];
                 // The self-joins limit the uniqueness check to rows whose AnneeSejour and Periode
                 // equal the current fields.
-                string _sql = "SELECT A.* FROM " + _table + " A INNER JOIN " + _table + " B ON A.ID = B.ID AND B.AnneeSejour = '" + this.anneeSejour
+                string _sqlUnicite = "SELECT A.* FROM " + _table + " A INNER JOIN " + _table + " B ON A.ID = B.ID AND B.AnneeSejour = '" + this.anneeSejour
                               + "' INNER JOIN " + _table + " C ON A.ID = C.ID AND C.Periode = '" + this.periode + "'";
 
                 string _message = "Attention : le type d'activité que vous souhaitez créer présente la/les information(s) suivante(s) :";
@@ -513,7 +513,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                     {
                         // In creation the message is passed in this argument; in modification
                         // idAct takes its place.
-                        this._util.TestUnicite(_testUniciteNom, _testUnicite, _table, " WHERE ", _sql, _message);
+                        this._util.TestUnicite(_testUniciteNom, _testUnicite, _table, " WHERE ", _sqlUnicite, _message);
                         AccesBD.do_REQ_AJOUT("ATU_Activite", new string[] { "CodeUF",
                                                                               "MOIS",
                                                                               "AnneeSejour",
@@ -539,7 +539,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                     }
                     else
                     {
-                        this._util.TestUnicite(_testUniciteNom, _testUnicite, _table, " WHERE ", _sql, this.idAct);
+                        this._util.TestUnicite(_testUniciteNom, _testUnicite, _table, " WHERE ", _sqlUnicite, this.idAct);
                         // Only the row with this ID is updated. CodeUF, MOIS and AnneeSejour keep
                         // their stored values, and Periode comes from cmbPeriode rather than the
                         // periode field.
