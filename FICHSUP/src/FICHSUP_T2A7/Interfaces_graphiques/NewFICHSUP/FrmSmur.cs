@@ -128,13 +128,13 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                     // An establishment is offered only if it is MCO and SMUR-flagged for the
                     // parameter year. Any error shows a message and leaves the list holding
                     // whatever was added so far.
-                    int result = (from hFiness in ctrlFiness.RechListFinessParCol(Quatevia.ControlFiness.NomColonne.Eta, detail)
-                                  where hFiness.Mco == "1"
-                                  && hFiness.Mco_Smur == "1"
-                                  && hFiness.Annee == strAnnee
-                                  select hFiness).Count();
+                    int iNbFinessSmur = (from hFiness in ctrlFiness.RechListFinessParCol(Quatevia.ControlFiness.NomColonne.Eta, detail)
+                                         where hFiness.Mco == "1"
+                                         && hFiness.Mco_Smur == "1"
+                                         && hFiness.Annee == strAnnee
+                                         select hFiness).Count();
 
-                    if (result > 0)
+                    if (iNbFinessSmur > 0)
                         this.quateviaCBFINESSETAUO.Items.Add(detail);
                 }
 
