@@ -18,8 +18,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         private IContainer components = null;
         private Util _Util;
         private string _utilPathDeAppli;
-        private string[] iPeriodeValues;
-        private string[] iFiltreValues;
+        private string[] tPeriodeValues;
+        private string[] tFiltreValues;
         private DatabaseProcessor _oTrtBD;
         private string actionDetail;
         private string _FiNomAffichage;
@@ -69,9 +69,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         public FrmConsExtSpec()
         {
             this.components = null;
-            // iFiltreValues is the filter combo's list; the search filters on its selected column.
-            this.iPeriodeValues = new string[] { "0", "01", "02" };
-            this.iFiltreValues = new string[] { "FI", "period", "EXTSP.B09C" };
+            // tFiltreValues is the filter combo's list; the search filters on its selected column.
+            this.tPeriodeValues = new string[] { "0", "01", "02" };
+            this.tFiltreValues = new string[] { "FI", "period", "EXTSP.B09C" };
             try
             {
                 this.InitializeComponent();
@@ -155,7 +155,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 _sql += "EXTSPE3.B09E, EXTSPE3.B09F, EXTSPE3.B09G, EXTSPE3.B09H, EXTSPE3.B09I, EXTSPE3.B09J, EXTSPE3.B09K, EXTSPE3.B09L ";
                 _sql += "FROM EXTSPE3 ORDER BY FORMATAGE";
                 dsQUATEVIA = AccesBD.do_REQ_SEL_DS(_sql, StringResources.StringTable.OdhNTd3bZC(41974));
-                this.quateviaComboBoxFiltre.DataSource = this.iFiltreValues;
+                this.quateviaComboBoxFiltre.DataSource = this.tFiltreValues;
                 this.RemplirDataGridView(this.dataGridEx, this.dsQUATEVIA,
                      new string[] { StringResources.StringTable.OdhNTd3bZC(17460), StringResources.StringTable.OdhNTd3bZC(17480), StringResources.StringTable.OdhNTd3bZC(17502), "LibelleFI", StringResources.StringTable.OdhNTd3bZC(17514), "NumFI", "Periode", "CODE", StringResources.StringTable.OdhNTd3bZC(41998), StringResources.StringTable.OdhNTd3bZC(42026), StringResources.StringTable.OdhNTd3bZC(42058), StringResources.StringTable.OdhNTd3bZC(42082), StringResources.StringTable.OdhNTd3bZC(42102), StringResources.StringTable.OdhNTd3bZC(42122), StringResources.StringTable.OdhNTd3bZC(42152), StringResources.StringTable.OdhNTd3bZC(42176), StringResources.StringTable.OdhNTd3bZC(42202), StringResources.StringTable.OdhNTd3bZC(42234), StringResources.StringTable.OdhNTd3bZC(42274), StringResources.StringTable.OdhNTd3bZC(42300), StringResources.StringTable.OdhNTd3bZC(42336), StringResources.StringTable.OdhNTd3bZC(42360) },
                      new string[] { StringResources.StringTable.OdhNTd3bZC(17460), StringResources.StringTable.OdhNTd3bZC(17480), StringResources.StringTable.OdhNTd3bZC(17646), "FI", StringResources.StringTable.OdhNTd3bZC(17682), "period", "EXTSP.B09C", StringResources.StringTable.OdhNTd3bZC(31234), StringResources.StringTable.OdhNTd3bZC(33654), StringResources.StringTable.OdhNTd3bZC(33604), StringResources.StringTable.OdhNTd3bZC(42398), StringResources.StringTable.OdhNTd3bZC(42442), StringResources.StringTable.OdhNTd3bZC(42482), StringResources.StringTable.OdhNTd3bZC(42524), StringResources.StringTable.OdhNTd3bZC(33814), StringResources.StringTable.OdhNTd3bZC(33866), StringResources.StringTable.OdhNTd3bZC(42574), StringResources.StringTable.OdhNTd3bZC(42616), StringResources.StringTable.OdhNTd3bZC(42660), StringResources.StringTable.OdhNTd3bZC(42704), StringResources.StringTable.OdhNTd3bZC(42744), StringResources.StringTable.OdhNTd3bZC(42778) });
@@ -265,7 +265,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 if (textBoxRecherche.Text != string.Empty && this.quateviaComboBoxFiltre.SelectedItem.ToString() != string.Empty)
                 {
                     _sql = StringResources.StringTable.OdhNTd3bZC(42828);
-                    _sql += this.iFiltreValues[this.quateviaComboBoxFiltre.SelectedIndex];
+                    _sql += this.tFiltreValues[this.quateviaComboBoxFiltre.SelectedIndex];
                     // Single quotes in the search text are doubled, so the typed value stays
                     // inside the SQL string literal that is concatenated here.
                     _sql = _sql + StringResources.StringTable.OdhNTd3bZC(18580) + textBoxRecherche.Text.Replace("'", "''") + StringResources.StringTable.OdhNTd3bZC(18602);
