@@ -65,8 +65,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				base._PERIODEVISU = period;
 				base.cmbPeriode = (QUATEVIAComboBox)util.LoadRefBDFichSup(base.cmbPeriode, StringResources.StringTable.GetString(16684), StringResources.StringTable.GetString(16774), StringResources.StringTable.GetString(16786));
 				string text = databaseProcessor.RechBDDParamByNom(StringResources.StringTable.GetString(16804));
-				((ComboBox)base.cmbPeriode).SelectedValue = text;
-				((ComboBox)base.cmbPeriode).SelectedIndexChanged += new EventHandler(PeriodCombo_SelectedIndexChanged);
+				base.cmbPeriode.SelectedValue = text;
+				base.cmbPeriode.SelectedIndexChanged += new EventHandler(PeriodCombo_SelectedIndexChanged);
 				DisableEdition();
 				LoadData();
 			}
@@ -83,8 +83,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				Cursor = Cursors.WaitCursor;
 				_sql = StringResources.StringTable.GetString(16822);
 				dsQUATEVIA = QUATEVIA.API.PP.UTILS.BD.AccesBD.do_REQ_SEL_DS(_sql, StringResources.StringTable.GetString(17442));
-				((ComboBox)quateviaComboBoxFiltre).DataSource = filterLabels;
-				base.RemplirDataGridView((DataGridView)dataGridEx, dsQUATEVIA, new string[11]
+				quateviaComboBoxFiltre.DataSource = filterLabels;
+				base.RemplirDataGridView(dataGridEx, dsQUATEVIA, new string[11]
 				{
 					StringResources.StringTable.GetString(17460),
 					StringResources.StringTable.GetString(17480),
@@ -111,7 +111,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					StringResources.StringTable.GetString(17856),
 					StringResources.StringTable.GetString(17910)
 				});
-				((Control)quateviaLabelNbResultats).Text = dsQUATEVIA.Tables[0].Rows.Count + StringResources.StringTable.GetString(18002);
+				quateviaLabelNbResultats.Text = dsQUATEVIA.Tables[0].Rows.Count + StringResources.StringTable.GetString(18002);
 				DisplaySelection();
 			}
 			catch (Exception ex)
@@ -128,20 +128,20 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		{
 			if (dataGridEx.CurrentRow == null)
 			{
-				((Control)textBoxAmount1).Text = StringResources.StringTable.GetString(18038);
-				((Control)textBoxAmount2).Text = StringResources.StringTable.GetString(18038);
-				((Control)textBoxAmount3).Text = StringResources.StringTable.GetString(18038);
-				((Control)textBoxAmount4).Text = StringResources.StringTable.GetString(18038);
+				textBoxAmount1.Text = StringResources.StringTable.GetString(18038);
+				textBoxAmount2.Text = StringResources.StringTable.GetString(18038);
+				textBoxAmount3.Text = StringResources.StringTable.GetString(18038);
+				textBoxAmount4.Text = StringResources.StringTable.GetString(18038);
 			}
 			else
 			{
-				((Control)textBoxAmount1).Text = util.MaskMontant(dataGridEx.CurrentRow.Cells[7].Value.ToString());
-				((Control)textBoxAmount2).Text = util.MaskMontant(dataGridEx.CurrentRow.Cells[8].Value.ToString());
-				((Control)textBoxAmount3).Text = util.MaskMontant(dataGridEx.CurrentRow.Cells[9].Value.ToString());
-				((Control)textBoxAmount4).Text = util.MaskMontant(dataGridEx.CurrentRow.Cells[10].Value.ToString());
+				textBoxAmount1.Text = util.MaskMontant(dataGridEx.CurrentRow.Cells[7].Value.ToString());
+				textBoxAmount2.Text = util.MaskMontant(dataGridEx.CurrentRow.Cells[8].Value.ToString());
+				textBoxAmount3.Text = util.MaskMontant(dataGridEx.CurrentRow.Cells[9].Value.ToString());
+				textBoxAmount4.Text = util.MaskMontant(dataGridEx.CurrentRow.Cells[10].Value.ToString());
 			}
-			((Control)labelHeader).Text = StringResources.StringTable.GetString(18044) + establishment + StringResources.StringTable.GetString(18072) + year + StringResources.StringTable.GetString(18100) + period + StringResources.StringTable.GetString(18132);
-			((Control)labelHeader).Refresh();
+			labelHeader.Text = StringResources.StringTable.GetString(18044) + establishment + StringResources.StringTable.GetString(18072) + year + StringResources.StringTable.GetString(18100) + period + StringResources.StringTable.GetString(18132);
+			labelHeader.Refresh();
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void RefreshDG()
@@ -150,8 +150,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 			{
 				Cursor = Cursors.WaitCursor;
 				dsQUATEVIA = QUATEVIA.API.PP.UTILS.BD.AccesBD.do_REQ_SEL_DS(_sql, StringResources.StringTable.GetString(17442));
-				((DataGridView)dataGridEx).DataSource = dsQUATEVIA.Tables[0].DefaultView;
-				((Control)quateviaLabelNbResultats).Text = dsQUATEVIA.Tables[0].Rows.Count + StringResources.StringTable.GetString(18002);
+				dataGridEx.DataSource = dsQUATEVIA.Tables[0].DefaultView;
+				quateviaLabelNbResultats.Text = dsQUATEVIA.Tables[0].Rows.Count + StringResources.StringTable.GetString(18002);
 			}
 			catch (Exception ex)
 			{
@@ -200,7 +200,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				string text = string.Empty;
 				if (e.RowIndex != -1 && e.ColumnIndex != -1)
 				{
-					((Control)dataGridEx).Select();
+					dataGridEx.Select();
 					if (dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].ValueType.Name == StringResources.StringTable.GetString(19286))
 					{
 						text = dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].OwningColumn.ToolTipText;
@@ -215,7 +215,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					year = dataGridEx.Rows[e.RowIndex].Cells[5].Value.ToString();
 					period = dataGridEx.Rows[e.RowIndex].Cells[6].Value.ToString();
 					DisplaySelection();
-					((ComboBox)base.cmbPeriode).SelectedValue = period;
+					base.cmbPeriode.SelectedValue = period;
 				}
 				if (text == StringResources.StringTable.GetString(17460))
 				{
@@ -261,26 +261,26 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		{
 			if (editMode == StringResources.StringTable.GetString(19480))
 			{
-				((Control)quateviaButtonValider).Text = StringResources.StringTable.GetString(19494);
-				((Control)textBoxAmount1).Text = StringResources.StringTable.GetString(18038);
-				((Control)textBoxAmount2).Text = StringResources.StringTable.GetString(18038);
-				((Control)textBoxAmount3).Text = StringResources.StringTable.GetString(18038);
-				((Control)textBoxAmount4).Text = StringResources.StringTable.GetString(18038);
+				quateviaButtonValider.Text = StringResources.StringTable.GetString(19494);
+				textBoxAmount1.Text = StringResources.StringTable.GetString(18038);
+				textBoxAmount2.Text = StringResources.StringTable.GetString(18038);
+				textBoxAmount3.Text = StringResources.StringTable.GetString(18038);
+				textBoxAmount4.Text = StringResources.StringTable.GetString(18038);
 			}
 			else
 			{
-				((Control)quateviaButtonValider).Text = StringResources.StringTable.GetString(17460);
+				quateviaButtonValider.Text = StringResources.StringTable.GetString(17460);
 			}
 			panel2.Enabled = true;
-			((Control)quateviaButtonValider).Visible = true;
-			((Control)quateviaButtonAnnuler).Visible = true;
+			quateviaButtonValider.Visible = true;
+			quateviaButtonAnnuler.Visible = true;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void DisableEdition()
 		{
 			panel2.Enabled = false;
-			((Control)quateviaButtonValider).Visible = false;
-			((Control)quateviaButtonAnnuler).Visible = false;
+			quateviaButtonValider.Visible = false;
+			quateviaButtonAnnuler.Visible = false;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void Dispose(bool disposing)
@@ -306,192 +306,192 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 			labelAmount3 = new QUATEVIALabel();
 			textBoxAmount3 = new QUATEVIATextboxMontant();
 			textBoxAmount4 = new QUATEVIATextboxMontant();
-			((Control)panel1).SuspendLayout();
-			((Control)panelDataGrid).SuspendLayout();
+			panel1.SuspendLayout();
+			panelDataGrid.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)dsQUATEVIA).BeginInit();
-			((Control)panel2).SuspendLayout();
-			((Control)groupBox1).SuspendLayout();
-			((Control)groupBox2).SuspendLayout();
+			panel2.SuspendLayout();
+			groupBox1.SuspendLayout();
+			groupBox2.SuspendLayout();
 			SuspendLayout();
-			((Control)quateviaLabTitre).Size = new System.Drawing.Size(758, 50);
-			((Control)quateviaComboBoxFiltre).Location = new System.Drawing.Point(256, 0);
-			((Control)quateviaButtonRechercher).Location = new System.Drawing.Point(524, 2);
-			((Control)quateviaButtonRechercher).Click += new EventHandler(SearchButton_Click);
-			((Control)quateviaButtonValider).Font = new System.Drawing.Font(StringResources.StringTable.GetString(19512), 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			((Control)quateviaButtonValider).Location = new System.Drawing.Point(285, 285);
-			((Control)quateviaButtonValider).TabIndex = 12;
-			((Control)quateviaButtonValider).Click += new EventHandler(ValidateButton_Click);
-			((Control)quateviaButtonAnnuler).Font = new System.Drawing.Font(StringResources.StringTable.GetString(19512), 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			((Control)quateviaButtonAnnuler).Location = new System.Drawing.Point(389, 285);
-			((Control)quateviaButtonAnnuler).TabIndex = 0;
-			((Control)quateviaButtonAnnuler).TabStop = false;
-			((Control)quateviaButtonAnnuler).Click += new EventHandler(CancelButton_Click);
-			((Control)QUATEVIATextbox).Location = new System.Drawing.Point(1, 301);
-			((TextBoxBase)QUATEVIATextbox).MaxLength = 10;
-			((Control)QUATEVIATextbox).Size = new System.Drawing.Size(16, 20);
-			((Control)QUATEVIATextbox).TabIndex = 2;
-			((Control)QUATEVIATextbox).TabStop = false;
-			((Control)QUATEVIATextbox).Visible = false;
-			((Control)QUATEVIAComboBox).BackColor = System.Drawing.Color.Aqua;
-			((Control)QUATEVIAComboBox).Location = new System.Drawing.Point(-2, 294);
-			((Control)QUATEVIAComboBox).Size = new System.Drawing.Size(20, 22);
-			((Control)QUATEVIAComboBox).TabIndex = 1;
-			((Control)QUATEVIAComboBox).Visible = false;
+			quateviaLabTitre.Size = new System.Drawing.Size(758, 50);
+			quateviaComboBoxFiltre.Location = new System.Drawing.Point(256, 0);
+			quateviaButtonRechercher.Location = new System.Drawing.Point(524, 2);
+			quateviaButtonRechercher.Click += new EventHandler(SearchButton_Click);
+			quateviaButtonValider.Font = new System.Drawing.Font(StringResources.StringTable.GetString(19512), 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			quateviaButtonValider.Location = new System.Drawing.Point(285, 285);
+			quateviaButtonValider.TabIndex = 12;
+			quateviaButtonValider.Click += new EventHandler(ValidateButton_Click);
+			quateviaButtonAnnuler.Font = new System.Drawing.Font(StringResources.StringTable.GetString(19512), 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			quateviaButtonAnnuler.Location = new System.Drawing.Point(389, 285);
+			quateviaButtonAnnuler.TabIndex = 0;
+			quateviaButtonAnnuler.TabStop = false;
+			quateviaButtonAnnuler.Click += new EventHandler(CancelButton_Click);
+			QUATEVIATextbox.Location = new System.Drawing.Point(1, 301);
+			QUATEVIATextbox.MaxLength = 10;
+			QUATEVIATextbox.Size = new System.Drawing.Size(16, 20);
+			QUATEVIATextbox.TabIndex = 2;
+			QUATEVIATextbox.TabStop = false;
+			QUATEVIATextbox.Visible = false;
+			QUATEVIAComboBox.BackColor = System.Drawing.Color.Aqua;
+			QUATEVIAComboBox.Location = new System.Drawing.Point(-2, 294);
+			QUATEVIAComboBox.Size = new System.Drawing.Size(20, 22);
+			QUATEVIAComboBox.TabIndex = 1;
+			QUATEVIAComboBox.Visible = false;
 			imageListSupp.ImageStream = (System.Windows.Forms.ImageListStreamer)componentResourceManager.GetObject(StringResources.StringTable.GetString(19526));
 			imageListSupp.Images.SetKeyName(0, StringResources.StringTable.GetString(19562));
 			imageListModif.ImageStream = (System.Windows.Forms.ImageListStreamer)componentResourceManager.GetObject(StringResources.StringTable.GetString(19580));
 			imageListModif.Images.SetKeyName(0, StringResources.StringTable.GetString(19562));
 			label1.Location = new System.Drawing.Point(-5, 300);
 			label1.Size = new System.Drawing.Size(80, 20);
-			((Control)label1).Text = StringResources.StringTable.GetString(19562);
-			((Control)label1).Visible = false;
+			label1.Text = StringResources.StringTable.GetString(19562);
+			label1.Visible = false;
 			label2.Location = new System.Drawing.Point(-5, 294);
 			label2.Size = new System.Drawing.Size(104, 32);
-			((Control)label2).Text = StringResources.StringTable.GetString(19562);
-			((Control)label2).Visible = false;
-			((Control)textBoxRecherche).Location = new System.Drawing.Point(446, 2);
-			((TextBoxBase)textBoxRecherche).MaxLength = 20;
-			((Control)textBoxRecherche).KeyDown += new System.Windows.Forms.KeyEventHandler(TextBoxSearch_KeyDown);
-			((Control)panel1).Location = new System.Drawing.Point(0, 553);
-			((Control)panel1).Size = new System.Drawing.Size(758, 27);
-			((Control)quateviaLabelNbResultats).Location = new System.Drawing.Point(614, 6);
-			((Control)panelDataGrid).Location = new System.Drawing.Point(2, 379);
-			((Control)panelDataGrid).Size = new System.Drawing.Size(746, 170);
-			((System.Windows.Forms.Control)_toolBar1).Size = new System.Drawing.Size(160, 42);
+			label2.Text = StringResources.StringTable.GetString(19562);
+			label2.Visible = false;
+			textBoxRecherche.Location = new System.Drawing.Point(446, 2);
+			textBoxRecherche.MaxLength = 20;
+			textBoxRecherche.KeyDown += new System.Windows.Forms.KeyEventHandler(TextBoxSearch_KeyDown);
+			panel1.Location = new System.Drawing.Point(0, 553);
+			panel1.Size = new System.Drawing.Size(758, 27);
+			quateviaLabelNbResultats.Location = new System.Drawing.Point(614, 6);
+			panelDataGrid.Location = new System.Drawing.Point(2, 379);
+			panelDataGrid.Size = new System.Drawing.Size(746, 170);
+			_toolBar1.Size = new System.Drawing.Size(160, 42);
 			_toolBar1.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(ToolBar_ButtonClick);
-			((Control)panel2).Controls.Add(groupBox2);
-			((Control)panel2).Controls.Add(labelHeader);
-			((Control)panel2).Controls.Add(groupBox1);
-			((Control)panel2).Size = new System.Drawing.Size(746, 320);
-			((Control)panel2).Controls.SetChildIndex((Control)QUATEVIATextbox, 0);
-			((Control)panel2).Controls.SetChildIndex((Control)QUATEVIAComboBox, 0);
-			((Control)panel2).Controls.SetChildIndex((Control)label1, 0);
-			((Control)panel2).Controls.SetChildIndex((Control)label2, 0);
-			((Control)panel2).Controls.SetChildIndex((Control)groupBox1, 0);
-			((Control)panel2).Controls.SetChildIndex((Control)labelHeader, 0);
-			((Control)panel2).Controls.SetChildIndex((Control)cmbPeriode, 0);
-			((Control)panel2).Controls.SetChildIndex((Control)labelPeriode, 0);
-			((Control)panel2).Controls.SetChildIndex((Control)quateviaButtonAnnuler, 0);
-			((Control)panel2).Controls.SetChildIndex((Control)quateviaButtonValider, 0);
-			((Control)panel2).Controls.SetChildIndex((Control)groupBox2, 0);
-			((Control)dataGridEx).Size = new System.Drawing.Size(742, 166);
+			panel2.Controls.Add(groupBox2);
+			panel2.Controls.Add(labelHeader);
+			panel2.Controls.Add(groupBox1);
+			panel2.Size = new System.Drawing.Size(746, 320);
+			panel2.Controls.SetChildIndex(QUATEVIATextbox, 0);
+			panel2.Controls.SetChildIndex(QUATEVIAComboBox, 0);
+			panel2.Controls.SetChildIndex(label1, 0);
+			panel2.Controls.SetChildIndex(label2, 0);
+			panel2.Controls.SetChildIndex(groupBox1, 0);
+			panel2.Controls.SetChildIndex(labelHeader, 0);
+			panel2.Controls.SetChildIndex(cmbPeriode, 0);
+			panel2.Controls.SetChildIndex(labelPeriode, 0);
+			panel2.Controls.SetChildIndex(quateviaButtonAnnuler, 0);
+			panel2.Controls.SetChildIndex(quateviaButtonValider, 0);
+			panel2.Controls.SetChildIndex(groupBox2, 0);
+			dataGridEx.Size = new System.Drawing.Size(742, 166);
 			dataGridEx.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(DataGrid_CellClick);
-			((Control)cmbPeriode).Font = new System.Drawing.Font(StringResources.StringTable.GetString(19512), 9f, System.Drawing.FontStyle.Bold);
-			((Control)cmbPeriode).Location = new System.Drawing.Point(285, 37);
-			((Control)cmbPeriode).Size = new System.Drawing.Size(120, 23);
-			((Control)cmbPeriode).TabIndex = 12;
-			((Control)labelPeriode).Font = new System.Drawing.Font(StringResources.StringTable.GetString(114), 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			((Control)labelPeriode).Location = new System.Drawing.Point(240, 43);
-			((Control)quateviaCBPeriodeVisu).Location = new System.Drawing.Point(150, 0);
-			((ComboBox)quateviaCBPeriodeVisu).SelectedIndexChanged += new EventHandler(PeriodVisuCombo_SelectedIndexChanged);
-			((Control)labelPeriodeVisu).Location = new System.Drawing.Point(94, 0);
-			((Control)labelHeader).Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
-			((Control)labelHeader).Font = new System.Drawing.Font(StringResources.StringTable.GetString(114), 9.75f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			((Control)labelHeader).ForeColor = System.Drawing.Color.Navy;
-			((Control)labelHeader).Location = new System.Drawing.Point(3, -2);
-			((Control)labelHeader).Name = StringResources.StringTable.GetString(19636);
-			((Control)labelHeader).Size = new System.Drawing.Size(730, 40);
-			((Control)labelHeader).TabIndex = 95;
-			((Control)labelHeader).Text = StringResources.StringTable.GetString(19666);
+			cmbPeriode.Font = new System.Drawing.Font(StringResources.StringTable.GetString(19512), 9f, System.Drawing.FontStyle.Bold);
+			cmbPeriode.Location = new System.Drawing.Point(285, 37);
+			cmbPeriode.Size = new System.Drawing.Size(120, 23);
+			cmbPeriode.TabIndex = 12;
+			labelPeriode.Font = new System.Drawing.Font(StringResources.StringTable.GetString(114), 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			labelPeriode.Location = new System.Drawing.Point(240, 43);
+			quateviaCBPeriodeVisu.Location = new System.Drawing.Point(150, 0);
+			quateviaCBPeriodeVisu.SelectedIndexChanged += new EventHandler(PeriodVisuCombo_SelectedIndexChanged);
+			labelPeriodeVisu.Location = new System.Drawing.Point(94, 0);
+			labelHeader.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+			labelHeader.Font = new System.Drawing.Font(StringResources.StringTable.GetString(114), 9.75f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			labelHeader.ForeColor = System.Drawing.Color.Navy;
+			labelHeader.Location = new System.Drawing.Point(3, -2);
+			labelHeader.Name = StringResources.StringTable.GetString(19636);
+			labelHeader.Size = new System.Drawing.Size(730, 40);
+			labelHeader.TabIndex = 95;
+			labelHeader.Text = StringResources.StringTable.GetString(19666);
 			labelHeader.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-			((Control)groupBox1).Controls.Add(labelAmount2);
-			((Control)groupBox1).Controls.Add(labelAmount1);
-			((Control)groupBox1).Controls.Add(textBoxAmount1);
-			((Control)groupBox1).Controls.Add(textBoxAmount2);
-			((Control)groupBox1).Font = new System.Drawing.Font(StringResources.StringTable.GetString(114), 9.75f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			((Control)groupBox1).Location = new System.Drawing.Point(40, 66);
-			((Control)groupBox1).Name = StringResources.StringTable.GetString(784);
-			((Control)groupBox1).Size = new System.Drawing.Size(650, 100);
-			((Control)groupBox1).TabIndex = 96;
+			groupBox1.Controls.Add(labelAmount2);
+			groupBox1.Controls.Add(labelAmount1);
+			groupBox1.Controls.Add(textBoxAmount1);
+			groupBox1.Controls.Add(textBoxAmount2);
+			groupBox1.Font = new System.Drawing.Font(StringResources.StringTable.GetString(114), 9.75f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			groupBox1.Location = new System.Drawing.Point(40, 66);
+			groupBox1.Name = StringResources.StringTable.GetString(784);
+			groupBox1.Size = new System.Drawing.Size(650, 100);
+			groupBox1.TabIndex = 96;
 			groupBox1.TabStop = false;
-			((Control)groupBox1).Text = StringResources.StringTable.GetString(19690);
-			((Control)labelAmount2).AutoSize = true;
-			((Control)labelAmount2).Font = new System.Drawing.Font(StringResources.StringTable.GetString(114), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			((Control)labelAmount2).ForeColor = System.Drawing.SystemColors.ControlText;
-			((Control)labelAmount2).Location = new System.Drawing.Point(85, 60);
-			((Control)labelAmount2).Name = StringResources.StringTable.GetString(19878);
-			((Control)labelAmount2).Size = new System.Drawing.Size(342, 13);
-			((Control)labelAmount2).TabIndex = 0;
-			((Control)labelAmount2).Text = StringResources.StringTable.GetString(19902);
-			((Control)labelAmount1).Anchor = System.Windows.Forms.AnchorStyles.None;
-			((Control)labelAmount1).AutoSize = true;
-			((Control)labelAmount1).Font = new System.Drawing.Font(StringResources.StringTable.GetString(114), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			((Control)labelAmount1).ForeColor = System.Drawing.SystemColors.ControlText;
-			((Control)labelAmount1).Location = new System.Drawing.Point(85, 31);
-			((Control)labelAmount1).Name = StringResources.StringTable.GetString(19666);
-			((Control)labelAmount1).Size = new System.Drawing.Size(265, 13);
-			((Control)labelAmount1).TabIndex = 0;
-			((Control)labelAmount1).Text = StringResources.StringTable.GetString(20020);
-			((Control)textBoxAmount1).Font = new System.Drawing.Font(StringResources.StringTable.GetString(19512), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			((Control)textBoxAmount1).Location = new System.Drawing.Point(480, 24);
-			((TextBoxBase)textBoxAmount1).MaxLength = 10;
-			((Control)textBoxAmount1).Name = StringResources.StringTable.GetString(17530);
-			((Control)textBoxAmount1).Size = new System.Drawing.Size(80, 20);
-			((Control)textBoxAmount1).TabIndex = 2;
-			((Control)textBoxAmount1).Text = StringResources.StringTable.GetString(18038);
-			((Control)textBoxAmount2).Font = new System.Drawing.Font(StringResources.StringTable.GetString(19512), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			((Control)textBoxAmount2).Location = new System.Drawing.Point(480, 53);
-			((TextBoxBase)textBoxAmount2).MaxLength = 10;
-			((Control)textBoxAmount2).Name = StringResources.StringTable.GetString(17560);
-			((Control)textBoxAmount2).Size = new System.Drawing.Size(80, 20);
-			((Control)textBoxAmount2).TabIndex = 3;
-			((Control)textBoxAmount2).Text = StringResources.StringTable.GetString(18038);
-			((Control)groupBox2).Controls.Add(labelAmount4);
-			((Control)groupBox2).Controls.Add(labelAmount3);
-			((Control)groupBox2).Controls.Add(textBoxAmount3);
-			((Control)groupBox2).Controls.Add(textBoxAmount4);
-			((Control)groupBox2).Font = new System.Drawing.Font(StringResources.StringTable.GetString(114), 9.75f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			((Control)groupBox2).Location = new System.Drawing.Point(40, 176);
-			((Control)groupBox2).Name = StringResources.StringTable.GetString(20116);
-			((Control)groupBox2).Size = new System.Drawing.Size(650, 100);
-			((Control)groupBox2).TabIndex = 97;
+			groupBox1.Text = StringResources.StringTable.GetString(19690);
+			labelAmount2.AutoSize = true;
+			labelAmount2.Font = new System.Drawing.Font(StringResources.StringTable.GetString(114), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			labelAmount2.ForeColor = System.Drawing.SystemColors.ControlText;
+			labelAmount2.Location = new System.Drawing.Point(85, 60);
+			labelAmount2.Name = StringResources.StringTable.GetString(19878);
+			labelAmount2.Size = new System.Drawing.Size(342, 13);
+			labelAmount2.TabIndex = 0;
+			labelAmount2.Text = StringResources.StringTable.GetString(19902);
+			labelAmount1.Anchor = System.Windows.Forms.AnchorStyles.None;
+			labelAmount1.AutoSize = true;
+			labelAmount1.Font = new System.Drawing.Font(StringResources.StringTable.GetString(114), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			labelAmount1.ForeColor = System.Drawing.SystemColors.ControlText;
+			labelAmount1.Location = new System.Drawing.Point(85, 31);
+			labelAmount1.Name = StringResources.StringTable.GetString(19666);
+			labelAmount1.Size = new System.Drawing.Size(265, 13);
+			labelAmount1.TabIndex = 0;
+			labelAmount1.Text = StringResources.StringTable.GetString(20020);
+			textBoxAmount1.Font = new System.Drawing.Font(StringResources.StringTable.GetString(19512), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			textBoxAmount1.Location = new System.Drawing.Point(480, 24);
+			textBoxAmount1.MaxLength = 10;
+			textBoxAmount1.Name = StringResources.StringTable.GetString(17530);
+			textBoxAmount1.Size = new System.Drawing.Size(80, 20);
+			textBoxAmount1.TabIndex = 2;
+			textBoxAmount1.Text = StringResources.StringTable.GetString(18038);
+			textBoxAmount2.Font = new System.Drawing.Font(StringResources.StringTable.GetString(19512), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			textBoxAmount2.Location = new System.Drawing.Point(480, 53);
+			textBoxAmount2.MaxLength = 10;
+			textBoxAmount2.Name = StringResources.StringTable.GetString(17560);
+			textBoxAmount2.Size = new System.Drawing.Size(80, 20);
+			textBoxAmount2.TabIndex = 3;
+			textBoxAmount2.Text = StringResources.StringTable.GetString(18038);
+			groupBox2.Controls.Add(labelAmount4);
+			groupBox2.Controls.Add(labelAmount3);
+			groupBox2.Controls.Add(textBoxAmount3);
+			groupBox2.Controls.Add(textBoxAmount4);
+			groupBox2.Font = new System.Drawing.Font(StringResources.StringTable.GetString(114), 9.75f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			groupBox2.Location = new System.Drawing.Point(40, 176);
+			groupBox2.Name = StringResources.StringTable.GetString(20116);
+			groupBox2.Size = new System.Drawing.Size(650, 100);
+			groupBox2.TabIndex = 97;
 			groupBox2.TabStop = false;
-			((Control)groupBox2).Text = StringResources.StringTable.GetString(20138);
-			((Control)labelAmount4).AutoSize = true;
-			((Control)labelAmount4).Font = new System.Drawing.Font(StringResources.StringTable.GetString(114), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			((Control)labelAmount4).ForeColor = System.Drawing.SystemColors.ControlText;
-			((Control)labelAmount4).Location = new System.Drawing.Point(85, 58);
-			((Control)labelAmount4).Name = StringResources.StringTable.GetString(20328);
-			((Control)labelAmount4).Size = new System.Drawing.Size(342, 13);
-			((Control)labelAmount4).TabIndex = 0;
-			((Control)labelAmount4).Text = StringResources.StringTable.GetString(19902);
-			((Control)labelAmount3).Anchor = System.Windows.Forms.AnchorStyles.None;
-			((Control)labelAmount3).AutoSize = true;
-			((Control)labelAmount3).Font = new System.Drawing.Font(StringResources.StringTable.GetString(114), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			((Control)labelAmount3).ForeColor = System.Drawing.SystemColors.ControlText;
-			((Control)labelAmount3).Location = new System.Drawing.Point(85, 29);
-			((Control)labelAmount3).Name = StringResources.StringTable.GetString(20352);
-			((Control)labelAmount3).Size = new System.Drawing.Size(265, 13);
-			((Control)labelAmount3).TabIndex = 0;
-			((Control)labelAmount3).Text = StringResources.StringTable.GetString(20020);
-			((Control)textBoxAmount3).Font = new System.Drawing.Font(StringResources.StringTable.GetString(19512), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			((Control)textBoxAmount3).Location = new System.Drawing.Point(480, 22);
-			((TextBoxBase)textBoxAmount3).MaxLength = 10;
-			((Control)textBoxAmount3).Name = StringResources.StringTable.GetString(17588);
-			((Control)textBoxAmount3).Size = new System.Drawing.Size(80, 20);
-			((Control)textBoxAmount3).TabIndex = 2;
-			((Control)textBoxAmount3).Text = StringResources.StringTable.GetString(18038);
-			((Control)textBoxAmount4).Font = new System.Drawing.Font(StringResources.StringTable.GetString(19512), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			((Control)textBoxAmount4).Location = new System.Drawing.Point(480, 51);
-			((TextBoxBase)textBoxAmount4).MaxLength = 10;
-			((Control)textBoxAmount4).Name = StringResources.StringTable.GetString(17618);
-			((Control)textBoxAmount4).Size = new System.Drawing.Size(80, 20);
-			((Control)textBoxAmount4).TabIndex = 3;
-			((Control)textBoxAmount4).Text = StringResources.StringTable.GetString(18038);
+			groupBox2.Text = StringResources.StringTable.GetString(20138);
+			labelAmount4.AutoSize = true;
+			labelAmount4.Font = new System.Drawing.Font(StringResources.StringTable.GetString(114), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			labelAmount4.ForeColor = System.Drawing.SystemColors.ControlText;
+			labelAmount4.Location = new System.Drawing.Point(85, 58);
+			labelAmount4.Name = StringResources.StringTable.GetString(20328);
+			labelAmount4.Size = new System.Drawing.Size(342, 13);
+			labelAmount4.TabIndex = 0;
+			labelAmount4.Text = StringResources.StringTable.GetString(19902);
+			labelAmount3.Anchor = System.Windows.Forms.AnchorStyles.None;
+			labelAmount3.AutoSize = true;
+			labelAmount3.Font = new System.Drawing.Font(StringResources.StringTable.GetString(114), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			labelAmount3.ForeColor = System.Drawing.SystemColors.ControlText;
+			labelAmount3.Location = new System.Drawing.Point(85, 29);
+			labelAmount3.Name = StringResources.StringTable.GetString(20352);
+			labelAmount3.Size = new System.Drawing.Size(265, 13);
+			labelAmount3.TabIndex = 0;
+			labelAmount3.Text = StringResources.StringTable.GetString(20020);
+			textBoxAmount3.Font = new System.Drawing.Font(StringResources.StringTable.GetString(19512), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			textBoxAmount3.Location = new System.Drawing.Point(480, 22);
+			textBoxAmount3.MaxLength = 10;
+			textBoxAmount3.Name = StringResources.StringTable.GetString(17588);
+			textBoxAmount3.Size = new System.Drawing.Size(80, 20);
+			textBoxAmount3.TabIndex = 2;
+			textBoxAmount3.Text = StringResources.StringTable.GetString(18038);
+			textBoxAmount4.Font = new System.Drawing.Font(StringResources.StringTable.GetString(19512), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			textBoxAmount4.Location = new System.Drawing.Point(480, 51);
+			textBoxAmount4.MaxLength = 10;
+			textBoxAmount4.Name = StringResources.StringTable.GetString(17618);
+			textBoxAmount4.Size = new System.Drawing.Size(80, 20);
+			textBoxAmount4.TabIndex = 3;
+			textBoxAmount4.Text = StringResources.StringTable.GetString(18038);
 			AutoScaleDimensions = new System.Drawing.SizeF(6, 13);
 			base.ClientSize = new System.Drawing.Size(758, 579);
-			((Form)this).Name = StringResources.StringTable.GetString(20376);
-			((System.Windows.Forms.Control)this).KeyDown += new System.Windows.Forms.KeyEventHandler(Form_KeyDown);
-			((Control)panel1).ResumeLayout(false);
-			((Control)panel1).PerformLayout();
-			((Control)panelDataGrid).ResumeLayout(false);
+			Name = StringResources.StringTable.GetString(20376);
+			KeyDown += new System.Windows.Forms.KeyEventHandler(Form_KeyDown);
+			panel1.ResumeLayout(false);
+			panel1.PerformLayout();
+			panelDataGrid.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)dsQUATEVIA).EndInit();
-			((Control)panel2).ResumeLayout(false);
-			((Control)panel2).PerformLayout();
-			((Control)groupBox1).ResumeLayout(false);
-			((Control)groupBox1).PerformLayout();
-			((Control)groupBox2).ResumeLayout(false);
-			((Control)groupBox2).PerformLayout();
+			panel2.ResumeLayout(false);
+			panel2.PerformLayout();
+			groupBox1.ResumeLayout(false);
+			groupBox1.PerformLayout();
+			groupBox2.ResumeLayout(false);
+			groupBox2.PerformLayout();
 			ResumeLayout(false);
 			PerformLayout();
 		}
@@ -531,10 +531,10 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 						formatCode,
 						year,
 						period,
-						util.Montant(((Control)textBoxAmount1).Text),
-						util.Montant(((Control)textBoxAmount2).Text),
-						util.Montant(((Control)textBoxAmount3).Text),
-						util.Montant(((Control)textBoxAmount4).Text)
+						util.Montant(textBoxAmount1.Text),
+						util.Montant(textBoxAmount2.Text),
+						util.Montant(textBoxAmount3.Text),
+						util.Montant(textBoxAmount4.Text)
 					});
 					EnableEdition();
 					RefreshDG();
@@ -558,10 +558,10 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					}, new string[5]
 					{
 						period,
-						util.Montant(((Control)textBoxAmount1).Text),
-						util.Montant(((Control)textBoxAmount2).Text),
-						util.Montant(((Control)textBoxAmount3).Text),
-						util.Montant(((Control)textBoxAmount4).Text)
+						util.Montant(textBoxAmount1.Text),
+						util.Montant(textBoxAmount2.Text),
+						util.Montant(textBoxAmount3.Text),
+						util.Montant(textBoxAmount4.Text)
 					});
 					DisableEdition();
 					RefreshDG();
@@ -580,18 +580,18 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void PeriodCombo_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			period = ((ComboBox)base.cmbPeriode).SelectedValue.ToString();
-			((Control)labelHeader).Text = StringResources.StringTable.GetString(18044) + establishment + StringResources.StringTable.GetString(18072) + year + StringResources.StringTable.GetString(18100) + period + StringResources.StringTable.GetString(18132);
+			period = base.cmbPeriode.SelectedValue.ToString();
+			labelHeader.Text = StringResources.StringTable.GetString(18044) + establishment + StringResources.StringTable.GetString(18072) + year + StringResources.StringTable.GetString(18100) + period + StringResources.StringTable.GetString(18132);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string BuildRecord()
 		{
 			string text = string.Empty;
 			text = text + establishment.PadRight(9) + formatCode.PadRight(3) + year.PadRight(4) + period.PadRight(2);
-			text += util.Montant(((Control)textBoxAmount1).Text).PadLeft(10);
-			text += util.Montant(((Control)textBoxAmount2).Text).PadLeft(10);
-			text += util.Montant(((Control)textBoxAmount3).Text).PadLeft(10);
-			return text + util.Montant(((Control)textBoxAmount4).Text).PadLeft(10);
+			text += util.Montant(textBoxAmount1.Text).PadLeft(10);
+			text += util.Montant(textBoxAmount2.Text).PadLeft(10);
+			text += util.Montant(textBoxAmount3.Text).PadLeft(10);
+			return text + util.Montant(textBoxAmount4.Text).PadLeft(10);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void PeriodVisuCombo_SelectedIndexChanged(object sender, EventArgs e)
