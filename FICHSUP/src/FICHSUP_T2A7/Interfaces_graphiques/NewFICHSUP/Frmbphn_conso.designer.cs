@@ -57,15 +57,14 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				util = new Classe.Util();
 				pathApplication = util._PathApplication;
 				databaseProcessor = util._oTrtBD;
-				DataRow dataRow = util.RechInfosFormat(StringResources.StringTable.GetString(12554), util._PathApplication + ConfigurationManager.AppSettings[StringResources.StringTable.GetString(16568)], StringResources.StringTable.GetString(16596), StringResources.StringTable.GetString(16614));
-				formatCode = dataRow.ItemArray[3].ToString();
+				DataRow drFormat = util.RechInfosFormat(StringResources.StringTable.GetString(12554), util._PathApplication + ConfigurationManager.AppSettings[StringResources.StringTable.GetString(16568)], StringResources.StringTable.GetString(16596), StringResources.StringTable.GetString(16614));
+				formatCode = drFormat.ItemArray[3].ToString();
 				establishment = databaseProcessor.RechBDDParamByNom(StringResources.StringTable.GetString(16636));
 				year = databaseProcessor.RechBDDParamByNom(StringResources.StringTable.GetString(16652));
 				period = databaseProcessor.RechBDDParamByNom(StringResources.StringTable.GetString(16666));
 				base._PERIODEVISU = period;
 				base.cmbPeriode = (QUATEVIAComboBox)util.LoadRefBDFichSup(base.cmbPeriode, StringResources.StringTable.GetString(16684), StringResources.StringTable.GetString(16774), StringResources.StringTable.GetString(16786));
-				string text = databaseProcessor.RechBDDParamByNom(StringResources.StringTable.GetString(16804));
-				base.cmbPeriode.SelectedValue = text;
+				base.cmbPeriode.SelectedValue = databaseProcessor.RechBDDParamByNom(StringResources.StringTable.GetString(16804));
 				base.cmbPeriode.SelectedIndexChanged += new EventHandler(PeriodCombo_SelectedIndexChanged);
 				DisableEdition();
 				LoadData();
@@ -197,17 +196,17 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		{
 			try
 			{
-				string text = string.Empty;
+				string sValeurCellule = string.Empty;
 				if (e.RowIndex != -1 && e.ColumnIndex != -1)
 				{
 					dataGridEx.Select();
 					if (dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].ValueType.Name == StringResources.StringTable.GetString(19286))
 					{
-						text = dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].OwningColumn.ToolTipText;
+						sValeurCellule = dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].OwningColumn.ToolTipText;
 					}
 					else
 					{
-						text = dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+						sValeurCellule = dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
 					}
 					selectedId = dataGridEx.Rows[e.RowIndex].Cells[2].Value.ToString();
 					establishment = dataGridEx.Rows[e.RowIndex].Cells[3].Value.ToString();
@@ -217,12 +216,12 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					DisplaySelection();
 					base.cmbPeriode.SelectedValue = period;
 				}
-				if (text == StringResources.StringTable.GetString(17460))
+				if (sValeurCellule == StringResources.StringTable.GetString(17460))
 				{
 					editMode = StringResources.StringTable.GetString(19300);
 					EnableEdition();
 				}
-				else if (text == StringResources.StringTable.GetString(17480))
+				else if (sValeurCellule == StringResources.StringTable.GetString(17480))
 				{
 					if (System.Windows.Forms.MessageBox.Show(StringResources.StringTable.GetString(19314), StringResources.StringTable.GetString(19424), System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Exclamation) == System.Windows.Forms.DialogResult.OK)
 					{
@@ -498,23 +497,23 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ValidateButton_Click(object sender, EventArgs e)
 		{
-			string[] strEmplacementsUnicite = new string[1]
+			string[] tValeursUniques = new string[1]
 			{
 				StringResources.StringTable.GetString(20406)
 			};
-			string[] strValUnicite = new string[1]
+			string[] tChampsUniques = new string[1]
 			{
 				StringResources.StringTable.GetString(20406)
 			};
-			string text = StringResources.StringTable.GetString(12554);
+			string sNomTable = StringResources.StringTable.GetString(12554);
 			string fichier = util._PathApplication + ConfigurationManager.AppSettings[formatCode];
-			string strRequeteIndex = StringResources.StringTable.GetString(20422) + text + StringResources.StringTable.GetString(20440) + text + StringResources.StringTable.GetString(20500) + year + StringResources.StringTable.GetString(20524) + text + StringResources.StringTable.GetString(20540) + period + StringResources.StringTable.GetString(20568);
+			string strRequeteIndex = StringResources.StringTable.GetString(20422) + sNomTable + StringResources.StringTable.GetString(20440) + sNomTable + StringResources.StringTable.GetString(20500) + year + StringResources.StringTable.GetString(20524) + sNomTable + StringResources.StringTable.GetString(20540) + period + StringResources.StringTable.GetString(20568);
 			try
 			{
 				util.SaisieValide(fichier, BuildRecord());
 				if (editMode == StringResources.StringTable.GetString(19480))
 				{
-					util.TestUnicite(strValUnicite, strEmplacementsUnicite, text, StringResources.StringTable.GetString(20574), strRequeteIndex, StringResources.StringTable.GetString(20590));
+					util.TestUnicite(tChampsUniques, tValeursUniques, sNomTable, StringResources.StringTable.GetString(20574), strRequeteIndex, StringResources.StringTable.GetString(20590));
 					QUATEVIA.API.PP.UTILS.BD.AccesBD.do_REQ_AJOUT(StringResources.StringTable.GetString(12554), new string[8]
 					{
 						StringResources.StringTable.GetString(16636),
@@ -541,7 +540,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				}
 				else
 				{
-					util.TestUnicite(strValUnicite, strEmplacementsUnicite, text, StringResources.StringTable.GetString(20574), strRequeteIndex, selectedId);
+					util.TestUnicite(tChampsUniques, tValeursUniques, sNomTable, StringResources.StringTable.GetString(20574), strRequeteIndex, selectedId);
 					QUATEVIA.API.PP.UTILS.BD.AccesBD.do_REQ_MODIFICATION(StringResources.StringTable.GetString(12554), new string[1]
 					{
 						StringResources.StringTable.GetString(17502)
@@ -586,12 +585,12 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string BuildRecord()
 		{
-			string text = string.Empty;
-			text = text + establishment.PadRight(9) + formatCode.PadRight(3) + year.PadRight(4) + period.PadRight(2);
-			text += util.Montant(textBoxAmount1.Text).PadLeft(10);
-			text += util.Montant(textBoxAmount2.Text).PadLeft(10);
-			text += util.Montant(textBoxAmount3.Text).PadLeft(10);
-			return text + util.Montant(textBoxAmount4.Text).PadLeft(10);
+			string sLigne = string.Empty;
+			sLigne = sLigne + establishment.PadRight(9) + formatCode.PadRight(3) + year.PadRight(4) + period.PadRight(2);
+			sLigne += util.Montant(textBoxAmount1.Text).PadLeft(10);
+			sLigne += util.Montant(textBoxAmount2.Text).PadLeft(10);
+			sLigne += util.Montant(textBoxAmount3.Text).PadLeft(10);
+			return sLigne + util.Montant(textBoxAmount4.Text).PadLeft(10);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void PeriodVisuCombo_SelectedIndexChanged(object sender, EventArgs e)
