@@ -365,9 +365,9 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         private static readonly string CHAMP_APPLICATION = StringResources.StringTable.OdhNTd3bZC(16636);
         private static readonly string CHAMP_FORMAT = StringResources.StringTable.OdhNTd3bZC(16652);
         private static readonly string CHAMP_VERSION = StringResources.StringTable.OdhNTd3bZC(16666);
-        private static readonly string FSA = StringResources.StringTable.OdhNTd3bZC(16684);
+        private static readonly string REQ_PERIODES = StringResources.StringTable.OdhNTd3bZC(16684);
         private static readonly string CHAMP_REFERENCE = StringResources.StringTable.OdhNTd3bZC(16774);
-        private static readonly string TABLE_REFERENCE = StringResources.StringTable.OdhNTd3bZC(16786);
+        private static readonly string CHAMP_LIBELLE = StringResources.StringTable.OdhNTd3bZC(16786);
         private static readonly string NOMPERIODEPRINC = StringResources.StringTable.OdhNTd3bZC(16804);
         private static readonly string BPHNNBACT = StringResources.StringTable.OdhNTd3bZC(23970);
         private static readonly string VSBPHNNBACT = StringResources.StringTable.OdhNTd3bZC(24044);
@@ -428,7 +428,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         private string[] tagcol = { RECH_APPLICATION, RECH_FORMAT, RECH_VERSION, RECH_REFERENCE };
         private string[] tabfiltre = { ENTETE_APPLICATION, ENTETE_FORMAT, ENTETE_VERSION, ENTETE_REFERENCE };
 
-        private FICHSUP_T2A7.Classe.Util cr;
+        private FICHSUP_T2A7.Classe.Util _oUtil;
         private string _PathApplication;
         private FICHSUP.BDD.DatabaseProcessor _oTrtBD;
         private string laction;
@@ -450,21 +450,20 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 // Requis pour la prise en charge du Concepteur Windows Forms
                 //
                 InitializeComponent();
-                cr = new FICHSUP_T2A7.Classe.Util();
-                _PathApplication = cr._PathApplication;
-                _oTrtBD = cr._oTrtBD;
-                System.Data.DataRow row = cr.RechInfosFormat(NOMTABLE, string.Concat(cr._PathApplication, System.Configuration.ConfigurationManager.AppSettings[TABLEAPPARIEMENT]), NOMLIBELLE, CODEFORMAT);
+                _oUtil = new FICHSUP_T2A7.Classe.Util();
+                _PathApplication = _oUtil._PathApplication;
+                _oTrtBD = _oUtil._oTrtBD;
+                System.Data.DataRow row = _oUtil.RechInfosFormat(NOMTABLE, string.Concat(_oUtil._PathApplication, System.Configuration.ConfigurationManager.AppSettings[TABLEAPPARIEMENT]), NOMLIBELLE, CODEFORMAT);
                 nomF = row.ItemArray[3].ToString();
                 application = _oTrtBD.RechBDDParamByNom(CHAMP_APPLICATION);
                 format = _oTrtBD.RechBDDParamByNom(CHAMP_FORMAT);
                 version = _oTrtBD.RechBDDParamByNom(CHAMP_VERSION);
                 _PERIODEVISU = version;
 
-                cr.Load2ComboBox(ref quateviaComboBoxCode, ref QUATEVIAComboBox,
-                    BPHNNBACT, CHAMP_REFERENCE, TABLE_REFERENCE);
-                this.cmbPeriode = (QUATEVIA.API.PP.UTILS.DESIGN.QUATEVIAComboBox)cr.LoadRefBDFichSup(this.cmbPeriode, FSA, CHAMP_REFERENCE, TABLE_REFERENCE);
-                string codeppal = _oTrtBD.RechBDDParamByNom(NOMPERIODEPRINC);
-                cmbPeriode.SelectedValue = codeppal;
+                _oUtil.Load2ComboBox(ref quateviaComboBoxCode, ref QUATEVIAComboBox,
+                    BPHNNBACT, CHAMP_REFERENCE, CHAMP_LIBELLE);
+                this.cmbPeriode = (QUATEVIA.API.PP.UTILS.DESIGN.QUATEVIAComboBox)_oUtil.LoadRefBDFichSup(this.cmbPeriode, REQ_PERIODES, CHAMP_REFERENCE, CHAMP_LIBELLE);
+                cmbPeriode.SelectedValue = _oTrtBD.RechBDDParamByNom(NOMPERIODEPRINC);
                 cmbPeriode.SelectedIndexChanged += new System.EventHandler(this.cmbPeriode_QUATEVIASelectedIndexChanged);
 
                 escape();
@@ -493,7 +492,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             }
             catch (Exception er)
             {
-                cr.Exception(er);
+                _oUtil.Exception(er);
             }
             finally
             {
@@ -536,7 +535,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             }
             catch (Exception er)
             {
-                cr.Exception(er);
+                _oUtil.Exception(er);
             }
             finally
             {
@@ -575,14 +574,14 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
         {
             try
             {
-                string col = string.Empty;
+                string sValeurCellule = string.Empty;
                 if (e.RowIndex != -1 && e.ColumnIndex != -1)
                 {
                     dataGridEx.Select();
                     if (dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].ValueType.Name == TYPEIMAGE)
-                        col = dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].OwningColumn.ToolTipText;
+                        sValeurCellule = dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].OwningColumn.ToolTipText;
                     else
-                        col = dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                        sValeurCellule = dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
 
                     Bphncode = dataGridEx.Rows[e.RowIndex].Cells[2].Value.ToString();
                     application = dataGridEx.Rows[e.RowIndex].Cells[3].Value.ToString();
@@ -595,12 +594,12 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 
                     cmbPeriode.SelectedValue = version;
                 }
-                if (col == NOMMODIF)
+                if (sValeurCellule == NOMMODIF)
                 {
                     laction = MODIFIER;
                     Validation();
                 }
-                else if (col == NOMSUPPRIME)
+                else if (sValeurCellule == NOMSUPPRIME)
                 {
                     if (MessageBox.Show(SUPPCONFIRMATION, CONFIRMATIONSUPP, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK)
                     {
@@ -658,17 +657,17 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 
         private void quateviaButtonValider_QUATEVIAClick(object sender, System.EventArgs e)
         {
-            string[] instrumatch = new string[] { Convert.ToString(QUATEVIAComboBox.SelectedValue) };
-            string[] blockmatch = new string[] { CHAMP_REFERENCE };
+            string[] tValeursUniques = new string[] { Convert.ToString(QUATEVIAComboBox.SelectedValue) };
+            string[] tChampsUniques = new string[] { CHAMP_REFERENCE };
             string table = NOMTABLE;
-            string fichpath = cr._PathApplication + System.Configuration.ConfigurationManager.AppSettings[nomF];
+            string fichpath = _oUtil._PathApplication + System.Configuration.ConfigurationManager.AppSettings[nomF];
             string filtre = FILTRE_DEBUT + table + FILTRE_JOINTURE + table + FILTRE_FORMAT + format + FILTRE_TABLE + table + FILTRE_VERSION + version + FILTRE_FIN;
             try
             {
-                cr.SaisieValide(fichpath, CreationMatriceBphn());
+                _oUtil.SaisieValide(fichpath, CreationMatriceBphn());
                 if (laction == MAJ)
                 {
-                    cr.TestUnicite(blockmatch, instrumatch, table, CHAMP_UNICITE, filtre, DDNONTROUVAJOUT);
+                    _oUtil.TestUnicite(tChampsUniques, tValeursUniques, table, CHAMP_UNICITE, filtre, DDNONTROUVAJOUT);
                     QUATEVIA.API.PP.UTILS.BD.AccesBD.do_REQ_AJOUT(
                         NOMTABLE,
                         new string[] { CHAMP_APPLICATION, CHAMP_FICHIER, CHAMP_FORMAT, CHAMP_VERSION, CHAMP_REFERENCE, CHAMP_VALEUR1, CHAMP_VALEUR2, CHAMP_VALEUR3, CHAMP_VALEUR4 },
@@ -679,7 +678,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 }
                 else
                 {
-                    cr.TestUnicite(blockmatch, instrumatch, table, CHAMP_UNICITE, filtre, Bphncode);
+                    _oUtil.TestUnicite(tChampsUniques, tValeursUniques, table, CHAMP_UNICITE, filtre, Bphncode);
                     QUATEVIA.API.PP.UTILS.BD.AccesBD.do_REQ_MODIFICATION(
                         NOMTABLE,
                         new string[] { CHAMP_CODE },
@@ -714,18 +713,18 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 
         private string CreationMatriceBphn()
         {
-            string temp = string.Empty;
-            temp = temp 
+            string sLigne = string.Empty;
+            sLigne = sLigne 
                 + application.PadRight(9)
                 + nomF.PadRight(3)
                 + format.PadRight(4)
                 + version.PadRight(2);
-            temp += QUATEVIAComboBox.SelectedValue.ToString().PadRight(4);
-            temp += quateviaTextboxValeur1.Text.PadLeft(10);
-            temp += quateviaTextboxValeur2.Text.PadLeft(10);
-            temp += quateviaTextboxValeur3.Text.PadLeft(10);
-            temp += quateviaTextboxValeur4.Text.PadLeft(10);
-            return temp;
+            sLigne += QUATEVIAComboBox.SelectedValue.ToString().PadRight(4);
+            sLigne += quateviaTextboxValeur1.Text.PadLeft(10);
+            sLigne += quateviaTextboxValeur2.Text.PadLeft(10);
+            sLigne += quateviaTextboxValeur3.Text.PadLeft(10);
+            sLigne += quateviaTextboxValeur4.Text.PadLeft(10);
+            return sLigne;
         }
 
         private void quateviaCBPeriodeVisu_QUATEVIASelectedIndexChanged(object sender, EventArgs e)
