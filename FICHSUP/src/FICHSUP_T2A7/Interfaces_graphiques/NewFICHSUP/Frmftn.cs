@@ -64,8 +64,8 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				this._oTrBD = this.U._oTrtBD;
 				// Column 3 of the matching format-reference row supplies the file type that is
 				// stored with each record and used to pick the validation layout.
-				DataRow dataRow = this.U.RechInfosFormat("ftn", this.U._PathApplication + ConfigurationSettings.AppSettings["RefLstFicNonSTC"], "fichier", "extension");
-				this._TYPFIC = dataRow.ItemArray[3].ToString();
+				DataRow drFormat = this.U.RechInfosFormat("ftn", this.U._PathApplication + ConfigurationSettings.AppSettings["RefLstFicNonSTC"], "fichier", "extension");
+				this._TYPFIC = drFormat.ItemArray[3].ToString();
 				this._FINESS = this._oTrBD.RechBDDParamByNom("FINESS");
 				this._ANNEE = this._oTrBD.RechBDDParamByNom("ANNEE");
 				this._PERIODE = this._oTrBD.RechBDDParamByNom("PERIODE");
@@ -518,12 +518,12 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		}
 		private void quateviaButtonValider_Click(object sender, EventArgs e)
 		{
-			string[] value = new string[]
+			string[] tValeursUniques = new string[]
 			{
 				this.QUATEVIAComboBox.SelectedValue.ToString(),
 				this.QUATEVIATextbox.Text
 			};
-			string[] array = new string[]
+			string[] tChampsUniques = new string[]
 			{
 				"TYPMAT",
 				"FINAUTO"
@@ -556,7 +556,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					// In add mode, the literal "_NOBS" is passed as the record to exclude. In edit
 					// mode, the current _NOBS is passed so the record being edited does not clash
 					// with itself.
-					this.U.TestUnicite(array, value, table, "Config", lasuite, "_NOBS");
+					this.U.TestUnicite(tChampsUniques, tValeursUniques, table, "Config", lasuite, "_NOBS");
 					AccesBD.do_REQ_AJOUT("ftn", new string[]
 					{
 						"FINESS",
@@ -589,7 +589,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				}
 				else
 				{
-					this.U.TestUnicite(array, value, table, "Config", lasuite, this._NOBS);
+					this.U.TestUnicite(tChampsUniques, tValeursUniques, table, "Config", lasuite, this._NOBS);
 					// An edit can move the record to the period chosen in cmbPeriode. FINESS,
 					// TYPFIC and ANNEE are never changed.
 					AccesBD.do_REQ_MODIFICATION("ftn", new string[]
