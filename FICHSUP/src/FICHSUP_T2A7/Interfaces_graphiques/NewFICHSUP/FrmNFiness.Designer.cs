@@ -291,16 +291,16 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                     (QUATEVIAComboBox)
                     _oUtil.LoadRefNewVersionFichSup(quateviaComboFormat, a_NomDll, "VersionSyntaxe", "IdFormat", "IdFormat",
                                                     null, false);
-                String ss = _oTrtBD.RechBDDParamByNom("VersionSyntaxe");
-                quateviaComboFormat.SelectedValue = ss;
+                String sValeurParam = _oTrtBD.RechBDDParamByNom("VersionSyntaxe");
+                quateviaComboFormat.SelectedValue = sValeurParam;
 
                 a_NomDll = _oUtil._PathApplication + System.Configuration.ConfigurationManager.AppSettings["NomDll"];
                 quateviaComboVersionSyntaxe =
                     (QUATEVIAComboBox)
                     _oUtil.LoadRefNewVersionFichSup(quateviaComboVersionSyntaxe, a_NomDll, "Version", "IdFormat", "IdFormat",
                                                     null, false);
-                ss = _oTrtBD.RechBDDParamByNom("Version");
-                quateviaComboVersionSyntaxe.SelectedValue = ss;
+                sValeurParam = _oTrtBD.RechBDDParamByNom("Version");
+                quateviaComboVersionSyntaxe.SelectedValue = sValeurParam;
 
                 if (_oTrtBD.RechBDDParamByNom("ChkOPErrorC") == "1")
                 {
