@@ -121,7 +121,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 				this.oUtil = new Util();
 				this.pathApplication = this.oUtil._PathApplication;
 				this.oTrtBD = this.oUtil._oTrtBD;
-				DataRow dataRow = this.oUtil.RechInfosFormat("LAC V3, SURP JMP RMN.7", this.oUtil._PathApplication + ConfigurationManager.AppSettings["cheminParamlac"], "paramLac", "FOR_FORMAT");
+				DataRow drInfosFormat = this.oUtil.RechInfosFormat("LAC V3, SURP JMP RMN.7", this.oUtil._PathApplication + ConfigurationManager.AppSettings["cheminParamlac"], "paramLac", "FOR_FORMAT");
 				// This key is used twice: it selects the format file in the application settings
 				// and it is stored in TYPE_ENFANT. Its first 3 characters take the 3-character slot
 				// of the record.
@@ -297,7 +297,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		{
 			try
 			{
-				string text = string.Empty;
+				string sAction = string.Empty;
 				if (e.RowIndex != -1 && e.ColumnIndex != -1)
 				{
 					this.dataGridEx.Select();
@@ -305,11 +305,11 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					// name ("Modifier" or "Supprimer") that is tested below.
 					if (this.dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].ValueType.Name == "Bitmap")
 					{
-						text = this.dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].OwningColumn.ToolTipText;
+						sAction = this.dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].OwningColumn.ToolTipText;
 					}
 					else
 					{
-						text = this.dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+						sAction = this.dataGridEx.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
 					}
 					// The id and the three parameter fields are taken from the clicked row before
 					// any action runs, so Delete and Modify always act on the row under the click.
@@ -323,15 +323,14 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 					// value back into the orientation field and refreshes the parameter label.
 					this.cmbPeriode.SelectedValue = this.orientation;
 				}
-				// A click on a header row or a row header leaves the text empty, which falls to
+				// A click on a header row or a row header leaves sAction empty, which falls to
 				// the final branch and locks the edit panel.
-				string text2 = text;
-				if (text2 == "Modifier")
+				if (sAction == "Modifier")
 				{
 					this.action = "MODIFIER";
 					this.InitialisationFenetre();
 				}
-				else if (text2 == "Supprimer")
+				else if (sAction == "Supprimer")
 				{
 					if (MessageBox.Show("La suppression est définitive." + Environment.NewLine + "Etes-vous sûr(e) de vouloir supprimer ce paramètre ?", "Suppression", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.OK)
 					{
@@ -943,24 +942,24 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 
 		private string CreerChaine()
 		{
-			string text = "";
+			string sChaine = "";
 			// The record is fixed-width: 9 + 9 + 3 + 4 + 2 = 27 characters of header, then eight
 			// amounts of 7 each, 83 in total. PadRight and PadLeft only widen, so a value longer
 			// than its slot shifts every later field instead of being cut; the child-type key,
 			// longer than its slot, is cut to 3.
-			text = text + this.depassementRemuneration.PadRight(9) + this.numFiness.PadRight(9) + this.type_enfantStr.PadRight(3).Substring(0, 3) + this.depassementDotation.PadRight(4) + this.orientation.PadRight(2);
+			sChaine = sChaine + this.depassementRemuneration.PadRight(9) + this.numFiness.PadRight(9) + this.type_enfantStr.PadRight(3).Substring(0, 3) + this.depassementDotation.PadRight(4) + this.orientation.PadRight(2);
 			// Amounts are right-aligned in 7 characters; a formatted amount of "1250" becomes "
 			// 1250". The text boxes cap input at 7 characters, but the formatted value from
 			// Montant is what gets padded.
-			text += this.oUtil.Montant(this.QUATEVIATextbox_cas_grave_remunerationUM1P1.Text).PadLeft(7);
-			text += this.oUtil.Montant(this.QUATEVIATextbox_cas_grave_remunerationPlatinium.Text).PadLeft(7);
-			text += this.oUtil.Montant(this.QUATEVIATextbox_cas_grave_remunerationUM1P3.Text).PadLeft(7);
-			text += this.oUtil.Montant(this.QUATEVIATextbox_cas_grave_borne_debut.Text).PadLeft(7);
-			text += this.oUtil.Montant(this.QUATEVIATextbox_cas_grave_remunerationUM1P2.Text).PadLeft(7);
-			text += this.oUtil.Montant(this.QUATEVIATextbox_cas_grave_remunerationDefaut.Text).PadLeft(7);
-			text += this.oUtil.Montant(this.QUATEVIATextbox_an_remunerationUM1P2.Text).PadLeft(7);
-			text += this.oUtil.Montant(this.QUATEVIATextbox_an_remunerationUM1P1.Text).PadLeft(7);
-			return text;
+			sChaine += this.oUtil.Montant(this.QUATEVIATextbox_cas_grave_remunerationUM1P1.Text).PadLeft(7);
+			sChaine += this.oUtil.Montant(this.QUATEVIATextbox_cas_grave_remunerationPlatinium.Text).PadLeft(7);
+			sChaine += this.oUtil.Montant(this.QUATEVIATextbox_cas_grave_remunerationUM1P3.Text).PadLeft(7);
+			sChaine += this.oUtil.Montant(this.QUATEVIATextbox_cas_grave_borne_debut.Text).PadLeft(7);
+			sChaine += this.oUtil.Montant(this.QUATEVIATextbox_cas_grave_remunerationUM1P2.Text).PadLeft(7);
+			sChaine += this.oUtil.Montant(this.QUATEVIATextbox_cas_grave_remunerationDefaut.Text).PadLeft(7);
+			sChaine += this.oUtil.Montant(this.QUATEVIATextbox_an_remunerationUM1P2.Text).PadLeft(7);
+			sChaine += this.oUtil.Montant(this.QUATEVIATextbox_an_remunerationUM1P1.Text).PadLeft(7);
+			return sChaine;
 		}
 
 		private void FrmList_KeyDown(object sender, KeyEventArgs e)
