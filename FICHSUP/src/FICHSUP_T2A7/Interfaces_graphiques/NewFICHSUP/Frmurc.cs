@@ -484,15 +484,12 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 
         private void quateviaButtonValider_Click(object sender, EventArgs e)
         {
-            string tableInsert = string.Empty;
-            string strPath = string.Empty;
             string[] strChampsToTest = new string[] { "CODECCAM" };
-            tableInsert = "urc";
-            strPath = this.U._PathApplication + ConfigurationSettings.AppSettings[this._TYPFIC];
-            string strWHERE = string.Empty;
+            string tableInsert = "urc";
+            string strPath = this.U._PathApplication + ConfigurationSettings.AppSettings[this._TYPFIC];
             // The uniqueness scope is the current FINESS, year and period joined to Config; the
             // period is the one chosen in cmbPeriode, not necessarily the Config period.
-            strWHERE = "" + " WHERE " + tableInsert + ".FINESS = Config.FINESS AND " + tableInsert + ".ANNEE = '" + this._ANNEE + "' AND " + tableInsert + ".PERIODE = '" + this._PERIODE + "'";
+            string strWHERE = "" + " WHERE " + tableInsert + ".FINESS = Config.FINESS AND " + tableInsert + ".ANNEE = '" + this._ANNEE + "' AND " + tableInsert + ".PERIODE = '" + this._PERIODE + "'";
             try
             {
                 // An empty activity defaults to "1" here as well as in the Validating handler,
