@@ -62,7 +62,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                 _IdPeriode = _oTrtBD.RechBDDParamByNom("USMP_ID_PERIODE_INST");
                 
                 // The edit panel starts disabled until New or a "Numero" click opens it.
-                Annulattribu_menure_tailleform();
+                ModeNonSaisie();
 
                 affichage_datagridview();
                 
@@ -246,12 +246,12 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                         if (MessageBox.Show("Voulez-vous supprimer cette ligne ?", "Suppression", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.OK)
                         {
                             AccesBD.do_REQ_SUPPRESSION("USMP", new string[] { "USMP_NUM" }, new string[] { _num });
-                            Annulattribu_menure_tailleform();
+                            ModeNonSaisie();
                             RefreshDG();
                         }
                         break;
                     default:
-                        Annulattribu_menure_tailleform();
+                        ModeNonSaisie();
                         break;
                 }
 
@@ -293,7 +293,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
             quateviaButtonAnnuler.Visible = true;
         }
 
-        private void Annulattribu_menure_tailleform()
+        private void ModeNonSaisie()
         {
             panel2.Enabled = false;
             quateviaButtonValider.Visible = false;
@@ -597,7 +597,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
                     AccesBD.do_REQ_MODIFICATION("USMP", new string[] { "USMP_NUM" },
                                               new string[] { _num }, new string[] { "USMP_ID_PERIODE_INST", "USMP_TYPE_PRELEV", "USMP_MONTANT"},
                                               new string[] { cmbPeriode.SelectedValue.ToString(), QUATEVIATextbox.Text, _util.Montant(QUATEVIAMontant.Text) });
-                    Annulattribu_menure_tailleform();
+                    ModeNonSaisie();
                     RefreshDG();
                  }
 			}
@@ -611,7 +611,7 @@ namespace FICHSUP_T2A7.Interfaces_graphiques.NewFICHSUP
 		//==============================================
 		private void quateviaButtonAnnuler_Click(object sender, System.EventArgs e)
 		{
-			Annulattribu_menure_tailleform();
+			ModeNonSaisie();
 		}
 		//==============================================
 
